@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+using SharedLibrary.Code;
+using SharedLibrary.Code.Properties;
+using priberel.Code;
+
+namespace priberel.Controls.WF
+{
+    /// <summary>
+    /// Label control. All its behaviour comes from WFControl.
+    /// </summary>
+    public class WFLabel : WFControl, ILabel
+    {
+        public WFLabel(ControlProperties props, IPage parentPage)
+            : base(props, parentPage)
+        {
+        }
+    }
+
+}
