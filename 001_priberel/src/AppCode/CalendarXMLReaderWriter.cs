@@ -3,7 +3,7 @@ using System.IO;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using SharedLibrary;
+using SharedLibrary.Code;
 using System.Collections.Generic;
 using priberel.Helper;
 using System.Xml.Serialization;

@@ -8,7 +8,6 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
-using AudioAPI2;
 using priberel.DeviceProtocols;
 using priberel.DigitalSignage;
 using priberel.Helper;
@@ -18,7 +17,6 @@ using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
 using SharedLibrary.Devices;
 using ObjectType = SharedLibrary.Code.Properties.ObjectType;
-using Screen=priberel.DigitalSignage.Screen;
 
 namespace priberel.AppCode
 {

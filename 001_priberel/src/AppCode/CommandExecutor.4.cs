@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Text;
 using SharedLibrary.Code;
 using System.Windows.Forms;
-using SharedLibrary.Data_Parsers;
 using System.Data;
 
 using System.Threading;
 using SharedLibrary.Devices;
 using SharedLibrary.Controls;
 using priberel.Controls;
-using SharedLibrary.Code.Languages;
 
 using SharedLibrary;
-using SharedLibrary.Calendar;
 using priberel.Controls.WF;
 using priberel.Helper;
 using priberel.DeviceProtocols;

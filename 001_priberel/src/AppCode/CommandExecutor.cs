@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SharedLibrary.Classes;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using priberel.Controls;
 using SharedLibrary.Code;
 using System.Drawing.Printing;
-using priberel.Code;
 using priberel.Forms;
-using priberel.Helpers;
 using BCGSoft.Controls.TabStrip;
 
 namespace priberel.AppCode
@@ -23,7 +20,6 @@ namespace priberel.AppCode
         private IxvaraControl parentControl;
         private SystemVariable parentSystemVariable;
         private List<CommandTrigger> triggers;
-        public bool IsRunning { get; set; }
 
         private SetObjectProperty SetObjectPropertyDelegate;
         private FaderIncrement FaderIncrementDelegate;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using priberel.Controllers;
 using priberel.DeviceProtocols;
 using priberel.EIB;
 using SharedLibrary;

@@ -6,21 +6,16 @@ using System.Threading;
 using System.Windows.Forms;
 using priberel.EIB;
 using System.Data;
-using Helper.Crossthreading;
 using priberel.Helper;
-using BCGSoft.BCGControlBarPro;
 using priberel.Forms;
-using priberel.RSS;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 using SharedLibrary.Code;
 using SharedLibrary.Components;
 using SharedLibrary.Devices;
 using SharedLibrary.Helper;
-using priberel.MIFARE;
 using Microsoft.Win32;
 using priberel.AppCode;
-using priberel.ELTAKO;
 using System.Timers;
 
 namespace priberel.AppCode
@@ -42,6 +37,7 @@ namespace priberel.AppCode
         private bool sendBufferEmpty = false;
         private bool sendBufferFull = false;
         private System.Threading.Timer sendBufferCallbackTimer = null;
+        private const int SendBufferSize = 256;
 
         private bool alive;
 
@@ -108,6 +104,135 @@ namespace priberel.AppCode
         {
             if (this.ConnectionStateChangedEvent != null)
                 ConnectionStateChangedEvent(this.Name, this.ConnectionText);
+        }
+
+        /// <summary>
+        /// Takes the connection settings of the device: socket type, address and ports, serial
+        /// port, web, RSS and Outlook settings, the EIB sender address and the reconnect options.
+        /// Serial devices get the COMPort socket type that Start opens a serial client for. Remote
+        /// buttons are associated with the project's macro functions by their remote index.
+        /// Nothing is opened here; Start builds the connection and its protocol.
+        /// </summary>
+        public ConnectionController(IxvaraDevice device, SharedLibrary.Code.Properties.ProjectProperties props)
+        {
+            this.Name = device.DisplayName;
+            this.IsActive = device.IsActive;
+            this.DeviceType = device.DeviceType;
+            this.AwaitedResponses = new List<IxvaraCommand>();
+            this.sendBuffer = new byte[SendBufferSize][];
+            this.sendBufferEmpty = true;
+
+            if (device is IxvaraNetworkDevice)
+            {
+                IxvaraNetworkDevice networkDevice = (IxvaraNetworkDevice)device;
+                this.SocketType = (networkDevice.Protocol == DeviceSocketType.Serial) ? DeviceSocketType.COMPort : networkDevice.Protocol;
+                this.IP = networkDevice.IPAddress;
+                this.Port = networkDevice.SendPort;
+                this.ReceivePort = networkDevice.ReceivePort;
+                this.SendInterval = networkDevice.SendInterval;
+                this.UseLocalEndPoint = networkDevice.UseLocalEndPoint;
+            }
+            if (device is IxvaraNetworkAndRS232Device)
+            {
+                IxvaraNetworkAndRS232Device serialDevice = (IxvaraNetworkAndRS232Device)device;
+                this.COMPortName = serialDevice.PortName;
+                this.BaudRate = serialDevice.BaudRate;
+                this.Parity = serialDevice.Parity;
+                this.DataBits = serialDevice.DataBits;
+                this.StopBits = serialDevice.StopBits;
+            }
+            if (device is IxvaraWebDevice)
+            {
+                IxvaraWebDevice webDevice = (IxvaraWebDevice)device;
+                this.WebProxyHost = webDevice.Proxy;
+                this.WebProxyPort = webDevice.Port;
+                this.AuthentificationRequired = webDevice.AuthentificationRequired;
+                this.WebUserName = webDevice.Username;
+                this.WebPassword = webDevice.Password;
+            }
+            if (device is DeviceRSSFeed)
+            {
+                this.RSSURL = ((DeviceRSSFeed)device).WebAddress;
+                this.RDFFormat = ((DeviceRSSFeed)device).RDFFormat;
+            }
+            if (device is DeviceOutlookCalendar)
+            {
+                DeviceOutlookCalendar calendar = (DeviceOutlookCalendar)device;
+                this.OutlookProfile = calendar.Profile;
+                this.OutlookPassword = calendar.Password;
+                this.OutlookFolder = calendar.Subfolder;
+                this.OutlookRefreshInterval = calendar.RefreshRateInMinutes;
+                this.OutloolUseMinutesFilter = calendar.UseMinutesFilter;
+                this.OutlookMinutesFilterValue = calendar.MinutesFilterValue;
+                this.OutlookMinutesFilterValueAfterBegin = calendar.MinutesFilterValueAfterBegin;
+                this.OutlookDaysInFuture = calendar.DaysInFuture;
+                this.OutlookSaveAppointmentsLocally = calendar.SaveAppointmentsLocally;
+            }
+            string physicalAddress = null;
+            if (device is DeviceSiemensN146)
+                physicalAddress = ((DeviceSiemensN146)device).PhysicalAddress;
+            else if (device is DeviceSiemensN148)
+                physicalAddress = ((DeviceSiemensN148)device).PhysicalAddress;
+            else if (device is DeviceABBIPGateway)
+                physicalAddress = ((DeviceABBIPGateway)device).PhysicalAddress;
+            if (physicalAddress != null && physicalAddress.Trim().Length > 0)
+            {
+                // An address that does not parse leaves the sender unset; the frames then carry
+                // 0.0.0, which the gateway replaces by its own address.
+                try
+                {
+                    this.EIBSenderAddress = new EIBAddress(physicalAddress);
+                }
+                catch (Exception)
+                {
+                    this.EIBSenderAddress = null;
+                }
+            }
+            if (device is DeviceLANDMX512InOut)
+                this.AutomaticRequest = ((DeviceLANDMX512InOut)device).AutomaticRequest;
+            if (device is DeviceTouchControlRemote)
+            {
+                DeviceTouchControlRemote remote = (DeviceTouchControlRemote)device;
+                this.IsMaster = remote.IsMaster;
+                if (remote.OutputObjects != null)
+                {
+                    this.OutputObjects = new string[remote.OutputObjects.Count][];
+                    for (int i = 0; i < remote.OutputObjects.Count; i++)
+                        this.OutputObjects[i] = (remote.OutputObjects[i] != null) ? remote.OutputObjects[i].ToArray() : new string[0];
+                }
+            }
+            if (device is DeviceUserDevice)
+            {
+                DeviceUserDevice userDevice = (DeviceUserDevice)device;
+                this.ReconnectBeforeUsage = userDevice.ReconnectBeforeUsage;
+                this.ReconnectAfterUsage = userDevice.ReconnectAfterUsage;
+                this.ReconnectBeforeUsageWaitTime = userDevice.ReconnectBeforeUsageWaitTime;
+                // The interval is in seconds; Start arms the timer, and each tick restarts the
+                // connection.
+                if (userDevice.ReconnectInterval > 0)
+                {
+                    this.reconnectTimeout = userDevice.ReconnectInterval;
+                    this.reconnect = new System.Windows.Forms.Timer();
+                    this.reconnect.Tick += new EventHandler(Reconnect_Tick);
+                }
+            }
+
+            // Button n of a remote runs the macro function whose remote index is n; buttons
+            // without one map to -1, which runs nothing.
+            if (props != null && props.MacroFunctions != null)
+            {
+                int buttons = 0;
+                foreach (MacroFunction function in props.MacroFunctions)
+                    buttons = Math.Max(buttons, function.RemoteIndex);
+                this.ButtonAssociations = new int[buttons];
+                for (int i = 0; i < buttons; i++)
+                    this.ButtonAssociations[i] = -1;
+                for (int i = 0; i < props.MacroFunctions.Count; i++)
+                {
+                    if (props.MacroFunctions[i].RemoteIndex > 0 && this.ButtonAssociations[props.MacroFunctions[i].RemoteIndex - 1] == -1)
+                        this.ButtonAssociations[props.MacroFunctions[i].RemoteIndex - 1] = i;
+                }
+            }
         }
 
         ~ConnectionController()

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Data;
 using System.Windows.Forms;
-using SharedLibrary;
+using SharedLibrary.Code;
 using System.Collections.Generic;
 using priberel.DeviceProtocols;
 using priberel.Helper;

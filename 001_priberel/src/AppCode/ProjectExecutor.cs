@@ -10,8 +10,6 @@ using priberel.Controls;
 using priberel.DigitalSignage;
 using priberel.DigitalSignage.Database;
 
-using SharedLibrary.Code.Enums;
-using SharedLibrary.Code.Interfaces;
 using SharedLibrary.Code.Properties;
 
 using SharedLibrary.Controls;
@@ -208,6 +206,143 @@ namespace priberel.AppCode
         {
           GC.Collect();
         }
+      }
+    }
+
+    /// <summary>
+    /// Body of the screen thread: loads the project, builds its screen, checks it against the
+    /// licence, starts its connections and runs the screen until it is closed. Afterwards the
+    /// project is disposed and the program returns to the project list.
+    /// </summary>
+    private void Execute()
+    {
+      IsRunning = true;
+      WFProject project = null;
+
+      try
+      {
+        if (Program.Server != null)
+        {
+          Program.Server.Status = priberel.Helper.ServerStatus.Loading;
+        }
+
+        // The standard client has no project file of its own; its project comes from the
+        // digital signage database.
+        if (ProjectPath.IndexOf("Digital Signage Client") > 0)
+        {
+          projectProps = DownloadDigitalSignageDisplayProject();
+        }
+        else
+        {
+          projectProps = ProjectProperties.Deserialize(ProjectPath);
+        }
+
+        if (projectProps == null)
+        {
+          Program.ErrorOccured(SharedLibrary.Components.RM.GetString("ERROR_PROJECT_LOAD") + ": " + ProjectPath);
+          return;
+        }
+
+        // A full-screen project is scaled to fill the primary screen, keeping its aspect ratio.
+        double factor = 1;
+        if (Program.MySettings.ScreenFullscreen && projectProps.Resolution.Width > 0 && projectProps.Resolution.Height > 0)
+        {
+          Rectangle bounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+          factor = Math.Min((double)bounds.Width / projectProps.Resolution.Width, (double)bounds.Height / projectProps.Resolution.Height);
+        }
+        ScaleProject(projectProps, factor);
+
+        viewerProject = project = new WFProject(projectProps);
+        Program.CurrentProject = project;
+        Program.CurrentScreen = project.Screen;
+
+        CheckProjectToLicense(project);
+
+        Program.CurrentScreen.UpdateSettings();
+        project.SetVisibilityVariableListeners();
+        project.CreateBackgroundThreads();
+
+        // Connections, timers and the jukebox start beside the screen, so the screen shows while
+        // the devices are still connecting.
+        Thread dynamicComponents = new Thread(new ThreadStart(project.StartDynamicComponents));
+        dynamicComponents.IsBackground = true;
+        dynamicComponents.Start();
+
+        if (Program.Server != null)
+        {
+          Program.Server.Status = priberel.Helper.ServerStatus.Running;
+        }
+        priberel.Helper.EventLogger.Log("SYSTEM;Project started: " + project.Name);
+
+        project.Run(Program.MySettings.ProjectLocation);
+      }
+      catch (ThreadAbortException)
+      {
+      }
+      catch (Exception ex)
+      {
+        // A licence restriction or a digital signage error ends the start with its message.
+        Program.WriteLog(ex.ToString());
+        MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+      }
+      finally
+      {
+        if (project != null)
+        {
+          priberel.Helper.EventLogger.Log("SYSTEM;Project ended: " + project.Name);
+
+          // Disposing stops the connections, which still read Program.CurrentProject.
+          project.Dispose();
+
+          try
+          {
+            if (!project.Screen.IsDisposed)
+            {
+              project.Screen.Dispose();
+            }
+          }
+          catch { }
+        }
+
+        // Only this run's project is cleared; a project started meanwhile stays current.
+        if (Program.CurrentProject == null || Program.CurrentProject == project)
+        {
+          Program.CurrentProject = null;
+          if (project == null || Program.CurrentScreen == project.Screen)
+          {
+            Program.CurrentScreen = null;
+          }
+          viewerProject = null;
+          projectProps = null;
+          IsRunning = false;
+        }
+
+        // When another project replaces this one, the program does not return to the list.
+        if (!Program.SuppressProjectFinalize)
+        {
+          if (Program.Server != null)
+          {
+            Program.Server.Status = priberel.Helper.ServerStatus.Idle;
+          }
+
+          if (Program.MySettings.HideTaskbar)
+          {
+            Taskbar.Show();
+          }
+          Cursor.Show();
+
+          if (Program.ProjectView != null)
+          {
+            try
+            {
+              Program.ProjectView.BeginInvoke(new MethodInvoker(Program.ProjectView.BringToFront));
+            }
+            catch { }
+          }
+        }
+        Program.SuppressProjectFinalize = false;
+
+        GC.Collect();
       }
     }
 

@@ -3,7 +3,6 @@ using priberel.Controls;
 using priberel.Controls.WF;
 using priberel.Forms;
 using System.Drawing;
-using priberel.Controls.Page;
 
 namespace priberel.AppCode
 {

@@ -8,7 +8,6 @@ using System.Text;
 using System.IO;
 using System.Data;
 using SharedLibrary.Helper;
-using priberel.Screens;
 
 namespace priberel.DeviceProtocols
 {

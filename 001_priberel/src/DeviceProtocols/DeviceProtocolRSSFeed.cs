@@ -1,11 +1,9 @@
 using System;
 using priberel.Helper;
-using priberel.Network;
 using System.Threading;
 using SharedLibrary.Helper;
 using System.Net.Sockets;
 using System.Windows.Forms;
-using priberel.Components;
 using SharedLibrary.Devices;
 using SharedLibrary;
 

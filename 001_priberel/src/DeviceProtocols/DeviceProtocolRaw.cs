@@ -51,7 +51,7 @@ namespace priberel.DeviceProtocols
                                     // Each placeholder becomes '²', so splitting on '²' yields the
                                     // fixed text between parameters. This breaks if the expected
                                     // text itself contains '²'.
-                                    valuesToWaitFor = valuesToWaitFor.Replace(Connection.Controller.AwaitedResponses[i].Parameters[j].Placeholder, "²");
+                                    valuesToWaitFor = valuesToWaitFor.Replace("" + Connection.Controller.AwaitedResponses[i].Parameters[j].Placeholder, "²");
                                 }
 
                                 // Compare the response with the awaited response

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SharedLibrary.Code;
-using SharedLibrary.Screen;
 using System.Net;
 using System.Windows.Forms;
 using System.Threading;
@@ -587,7 +586,7 @@ namespace priberel.DigitalSignage
             string sourcePath = "", 
                 targetPath = Program.MySettings.PathDSFiles + path;
 
-            if (dsSettings.TransferMode == TransferType.SharedFolder)
+            if (dsSettings.TransferMode == Database.TransferMode.SharedFolder)
             {
                 sourcePath = dsSettings.PathSharedFolder + path;
                 storage = new FileStorageShared();

@@ -39,6 +39,7 @@ namespace priberel.EIB
 		public PointPDUXlator_String()
 		{
 			this.initMap();
+			this.charset = "US-ASCII";
 		}
 		private void initMap()
 		{
@@ -53,7 +54,7 @@ namespace priberel.EIB
 		{
 			int num;
 			// Reading stops at the first zero or after 14 entries, the width of the text field.
-			for (num = 0; num < 14 && this.pdu[num] != 0; num++)
+			for (num = 0; num < 14 && num < this.pdu.Length && this.pdu[num] != 0; num++)
 			{
 			}
 			byte[] array = new byte[num];

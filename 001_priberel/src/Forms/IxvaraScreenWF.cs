@@ -3,11 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using priberel.AppCode;
 using priberel.Helper;
-using priberel.interfacce;
 using BCG = System.Windows.Forms;
-using AxGdViewer4Lib;
 using AxShockwaveFlashObjects;
-using VLCPlayer;
 using MySql.Data.MySqlClient;
 
 namespace priberel.Forms

@@ -170,7 +170,10 @@ namespace priberel.Forms
 
         private void projectListTimer_Tick(object sender, EventArgs e)
         {
-            UpdateProjectList(false);
+            // A project received or deleted by the control server forces a rebuild.
+            bool force = Program.UpdateProjectList;
+            Program.UpdateProjectList = false;
+            UpdateProjectList(force);
         }
 
 

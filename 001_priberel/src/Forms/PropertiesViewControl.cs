@@ -19,6 +19,255 @@ namespace priberel.Forms
     /// </summary>
 	public partial class PropertiesViewControl : BaseViewControl
 	{
+        #region construction
+        /// <summary>
+        /// False while the form is filled from the settings and while a capture is being built,
+        /// so the change handlers do not write back or restart the capture.
+        /// </summary>
+        private bool allowEvents = false;
+        private DirectX.Capture.Filters filters = null;
+        private DirectX.Capture.Capture captureManager = null;
+
+        public PropertiesViewControl()
+        {
+            InitializeComponent();
+
+            Title = SharedLibrary.Components.RM.GetString("SETTINGS");
+
+            // Admin password and PowerPoint
+            chkUseAdminPassword.Checked = Program.MySettings.AdminPassword != "";
+            chkUserPowerPointViewer.Checked = panelPowerPointPath.Visible = Program.MySettings.StartPowerpointAsProcess;
+            txtPowerPointPath.Text = Program.MySettings.PathToPowerpointViewer;
+
+            // Exchange
+            txtProfile.Text = Program.MySettings.ExchangeProfile;
+            txtPassword.Text = Program.MySettings.ExchangePassword;
+            txtSubfolder.Text = Program.MySettings.ExchangeSubfolder;
+            txtCategories.Text = Program.MySettings.ExchangeCategories;
+            txtLocation.Text = Program.MySettings.ExchangeLocation;
+            chkOverwriteOutlookSettings.Checked = Program.MySettings.ExchangeOverwriteSettings;
+            chkOverwriteOutlookSettings_CheckedChanged(null, null);
+            pictureBoxExchangeSuccess.Image = pictureBoxExchangeSuccess.ErrorImage;
+
+            // Digital signage
+            labelIdentification.Text = Program.MySettings.DSDisplayID.ToString();
+            labelGroupname.Text = "-";
+            chkAutomaticPageJumps.Checked = Program.MySettings.DSAutomaticPageJumps;
+            chkTimeSync.Checked = Program.MySettings.DSSyncTime;
+            chkAutoDelete.Checked = numericUpDownDeleteDays.Enabled = Program.MySettings.DSAutoDelete;
+            numericUpDownDeleteDays.Value = Math.Max(numericUpDownDeleteDays.Minimum, Math.Min(numericUpDownDeleteDays.Maximum, Program.MySettings.DSAutoDeleteInDays));
+
+            // Live video, channel 1
+            LoadVideoFormats(input_video_mode);
+            input_video_resh.Value = Math.Max(input_video_resh.Minimum, Math.Min(input_video_resh.Maximum, Program.MySettings.VideoSizeH));
+            input_video_resv.Value = Math.Max(input_video_resv.Minimum, Math.Min(input_video_resv.Maximum, Program.MySettings.VideoSizeV));
+            input_video_framerate.Value = Math.Max(input_video_framerate.Minimum, Math.Min(input_video_framerate.Maximum, (decimal)Program.MySettings.VideoFrames));
+
+            // Live video channels
+            listBoxChannels.Items.Clear();
+            for (int i = 0; i < Program.MySettings.LiveVideoChannels.Count; i++)
+            {
+                listBoxChannels.Items.Add("Channel " + (i + 1));
+            }
+
+            allowEvents = true;
+        }
+
+        private void btnBack_Click(object sender, EventArgs e)
+        {
+            this.Hide();
+            Program.MySettings.Save();
+        }
+
+        /// <summary>
+        /// Writes the Exchange text boxes to the settings.
+        /// </summary>
+        private void SetExchangeValues()
+        {
+            if (allowEvents)
+            {
+                Program.MySettings.ExchangeProfile = txtProfile.Text;
+                Program.MySettings.ExchangePassword = txtPassword.Text;
+                Program.MySettings.ExchangeSubfolder = txtSubfolder.Text;
+                Program.MySettings.ExchangeCategories = txtCategories.Text;
+                Program.MySettings.ExchangeLocation = txtLocation.Text;
+            }
+        }
+        #endregion
+
+        #region device lists
+        /// <summary>
+        /// Lists the analog video standards in the combo box.
+        /// </summary>
+        private void LoadVideoFormats(ComboBox combo)
+        {
+            combo.Items.Clear();
+            foreach (DShowNET.AnalogVideoStandard standard in Enum.GetValues(typeof(DShowNET.AnalogVideoStandard)))
+            {
+                combo.Items.Add(standard);
+            }
+        }
+
+        /// <summary>
+        /// Lists "no device" and then the given devices, selecting the one named selectedName.
+        /// </summary>
+        private void FillDeviceList(ComboBox combo, DirectX.Capture.FilterCollection devices, string selectedName)
+        {
+            combo.Items.Clear();
+            combo.Items.Add("(none)");
+            foreach (DirectX.Capture.Filter device in devices)
+            {
+                combo.Items.Add(device.Name);
+            }
+
+            int index = combo.Items.IndexOf(selectedName);
+            combo.SelectedIndex = index > 0 ? index : 0;
+        }
+
+        private void LoadVideoFormats2()
+        {
+            comboVideoFormat2.SelectedIndexChanged -= new EventHandler(comboVideoFormat2_SelectedIndexChanged);
+            LoadVideoFormats(comboVideoFormat2);
+            comboVideoFormat2.SelectedIndexChanged += new EventHandler(comboVideoFormat2_SelectedIndexChanged);
+        }
+
+        /// <summary>
+        /// Finds the capture devices once and lists them for channel 2. The change handlers are
+        /// detached meanwhile, so refilling does not rebuild the capture with a half-filled list.
+        /// </summary>
+        private void LoadAVAdapters2()
+        {
+            if (filters == null)
+            {
+                filters = new DirectX.Capture.Filters();
+            }
+
+            comboVideoInput2.SelectedIndexChanged -= new EventHandler(comboVideoInput2_SelectedIndexChanged);
+            comboAudioInput2.SelectedIndexChanged -= new EventHandler(comboAudioInput2_SelectedIndexChanged);
+
+            FillDeviceList(comboVideoInput2, filters.VideoInputDevices, "");
+            FillDeviceList(comboAudioInput2, filters.AudioInputDevices, "");
+
+            comboVideoInput2.SelectedIndexChanged += new EventHandler(comboVideoInput2_SelectedIndexChanged);
+            comboAudioInput2.SelectedIndexChanged += new EventHandler(comboAudioInput2_SelectedIndexChanged);
+        }
+        #endregion
+
+        #region live video start and stop
+        /// <summary>
+        /// Rebuilds the capture of channel 1 from the chosen devices and video standard and shows
+        /// its preview.
+        /// </summary>
+        private void input_video_mode_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (!allowEvents)
+            {
+                return;
+            }
+
+            allowEvents = false;
+            Cursor.Current = Cursors.WaitCursor;
+            try
+            {
+                if (filters == null)
+                {
+                    filters = new DirectX.Capture.Filters();
+                    FillDeviceList(input_video_input, filters.VideoInputDevices, Program.MySettings.VideoInput);
+                    FillDeviceList(input_audio_input, filters.AudioInputDevices, Program.MySettings.AudioInput);
+                }
+
+                StopLiveVideo1();
+
+                DirectX.Capture.Filter videoDevice = null;
+                DirectX.Capture.Filter audioDevice = null;
+
+                if (input_video_input.SelectedIndex > 0)
+                {
+                    videoDevice = filters.VideoInputDevices[input_video_input.SelectedIndex - 1];
+                }
+                if (input_audio_input.SelectedIndex > 0)
+                {
+                    audioDevice = filters.AudioInputDevices[input_audio_input.SelectedIndex - 1];
+                }
+
+                if (videoDevice != null || audioDevice != null)
+                {
+                    captureManager = new DirectX.Capture.Capture(videoDevice, audioDevice);
+                    if (input_video_mode.SelectedItem != null)
+                    {
+                        captureManager.VideoFormat = (DShowNET.AnalogVideoStandard)input_video_mode.SelectedItem;
+                    }
+                    captureManager.PreviewWindow = this.panelLiveVideo1;
+
+                    FillVideoPorts1();
+                    FillAudioPorts1();
+                    ApplyFrameSettings1();
+                }
+            }
+            catch
+            {
+                Program.WriteLog("PropertiesViewControl.input_video_mode_SelectedIndexChanged: could not start capturing!");
+            }
+            Cursor.Current = Cursors.Default;
+            allowEvents = true;
+        }
+
+        private void frame1_Changed(object sender, EventArgs e)
+        {
+            if (allowEvents)
+            {
+                ApplyFrameSettings1();
+            }
+        }
+
+        /// <summary>
+        /// Stops the capture of channel 1 and clears its preview.
+        /// </summary>
+        private void StopLiveVideo1()
+        {
+            if (captureManager != null)
+            {
+                captureManager.PreviewWindow = null;
+                captureManager.Stop();
+                captureManager.Dispose();
+                captureManager = null;
+            }
+            panelLiveVideo1.Invalidate();
+        }
+
+        /// <summary>
+        /// Stops the capture of the selected channel and clears its preview.
+        /// </summary>
+        private void StopLiveVideo2()
+        {
+            if (captureManager != null)
+            {
+                captureManager.PreviewWindow = null;
+                captureManager.Stop();
+                captureManager.Dispose();
+                captureManager = null;
+            }
+            labelDVBStatus.Text = "";
+            panelLiveVideo2.Invalidate();
+        }
+
+        /// <summary>
+        /// Tunes the selected DVB channel. No DVB receiver can be driven from here, so the analog
+        /// capture is stopped and the tuning of the channel is shown in the preview.
+        /// </summary>
+        private void PlayDVBVideo2()
+        {
+            StopLiveVideo2();
+
+            if (listBoxChannels.SelectedIndex != -1 && Program.MySettings.LiveVideoChannels[listBoxChannels.SelectedIndex] is DVBSettings)
+            {
+                DVBSettings dvb = (DVBSettings)Program.MySettings.LiveVideoChannels[listBoxChannels.SelectedIndex];
+                labelDVBStatus.Text = dvb.DVBType + ": " + dvb.DVBFrequency + " kHz, program " + dvb.DVBProgram;
+                EventLogger.Log("USER;DVB channel " + (listBoxChannels.SelectedIndex + 1) + " tuned to " + dvb.ToString());
+            }
+        }
+        #endregion
+
         #region capturing
         /// <summary>
         /// Apply the adapter settings

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.IO;
 using System.Net;
-using SharedLibrary.Communication;
 using SharedLibrary.Components;
 using MySql.Data.MySqlClient;
 

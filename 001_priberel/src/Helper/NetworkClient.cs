@@ -3,7 +3,6 @@ namespace priberel.Helper
     using ICSharpCode.SharpZipLib.Tar;
     using priberel;
     using priberel.AppCode;
-    using priberel.Network;
     using SharedLibrary.Components;
     using System;
     using System.Collections.Generic;

@@ -15,6 +15,10 @@ namespace SharedLibrary.Code
 			: base()
 		{ }
 
+		public IxvaraEvent(IxvaraDevice father, string name, List<byte> values, CommandType type)
+			: base(father, name, values, 0, new List<IxvaraCommandParameter>(), type)
+		{ }
+
 		public IxvaraEvent(IxvaraDevice father, string name, List<byte> values, int connection, List<IxvaraCommandParameter> parameters, CommandType type)
 			: base(father, name, values, connection, parameters, type)
 		{ }

@@ -138,7 +138,7 @@ namespace SharedLibrary.Devices {
         }
 
         protected override void SetDeviceType() {
-            deviceType = SharedLibrary.Code.DeviceProtocolType.EIBN148;
+            deviceType = DeviceProtocolType.EIBN148;
         }
 
         /// <summary>

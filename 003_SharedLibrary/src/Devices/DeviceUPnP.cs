@@ -63,7 +63,7 @@ namespace SharedLibrary.Devices {
         }
 
         protected override void SetDeviceType() {
-            deviceType = SharedLibrary.Code.DeviceProtocolType.UPnP;
+            deviceType = DeviceProtocolType.UPnP;
         }
 
         #region Properties and methods

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
-using SharedLibrary.Properties;
 
 namespace SharedLibrary.Devices
 {

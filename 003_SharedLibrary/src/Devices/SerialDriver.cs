@@ -1,5 +1,4 @@
 using SharedLibrary.Code;
-using SharedLibrary.Procedure;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
-using priberel.Code;
-using AppStarter.Helper;
 using Microsoft.Win32;
 
 namespace priberel.Controls.WF

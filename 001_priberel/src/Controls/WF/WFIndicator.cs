@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
-using priberel.Code;
 
 namespace priberel.Controls.WF
 {
@@ -13,6 +12,23 @@ namespace priberel.Controls.WF
         public WFIndicator(ControlProperties props, IPage parentPage)
             : base(props, parentPage)
         {
+        }
+
+        /// <summary>
+        /// On shows the pressed look. A change runs the OnIndicatorOn or OnIndicatorOff commands.
+        /// </summary>
+        public bool StateIsOn
+        {
+            get { return Status == ObjectStatus.Down; }
+            set
+            {
+                if (StateIsOn != value)
+                {
+                    Status = value ? ObjectStatus.Down : ObjectStatus.Normal;
+                    Invalidate();
+                    ExecuteEvents(value ? CommandTrigger.OnIndicatorOn : CommandTrigger.OnIndicatorOff);
+                }
+            }
         }
     }
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
-using priberel.Code;
 
 namespace priberel.Controls.WF
 {

@@ -5,16 +5,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 
-using priberel.Code.Screen;
 
 using SharedLibrary.Code.Properties;
 
-using priberel.Code.Controls.Menu;
 using System.Drawing.Design;
 
 using Microsoft.Office.Interop.PowerPoint;
 using priberel.Forms;
-using priberel.Code;
 using SharedLibrary;
 using System.Diagnostics;
 

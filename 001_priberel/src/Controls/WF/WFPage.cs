@@ -12,7 +12,7 @@ namespace priberel.Controls.WF
     /// One page of the presentation. It draws its own background and control images, does its own
     /// hit testing and sends mouse events to its controls.
     /// </summary>
-    public class WFPage : Panel, SharedLibrary.Code.IPage, IDisposable
+    public class WFPage : Panel, priberel.Controls.IPage, IDisposable
     {
         PageProperties props;
         List<IxvaraControl> controls;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using priberel.Helper;
 using System.Windows.Forms;
 using System.Drawing;
-using priberel.Code;
 using SharedLibrary;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;

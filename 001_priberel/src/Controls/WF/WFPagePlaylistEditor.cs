@@ -8,7 +8,6 @@ using System.Data;
 using priberel.Helper;
 using priberel.Jukebox;
 using priberel.AppCode;
-using priberel.Code;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
 using SharedLibrary.Components;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using priberel.Code;
 using SharedLibrary.Code.Properties;
 using priberel.Helper;
 

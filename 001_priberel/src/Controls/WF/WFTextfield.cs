@@ -14,7 +14,6 @@ using priberel.DigitalSignage.Database;
 using priberel.AppCode;
 using priberel.DeviceProtocols;
 using SharedLibrary.Code;
-using SharedLibrary.Priorities;
 using SharedLibrary.Devices;
 
 namespace priberel.Controls.WF

@@ -10,6 +10,47 @@ namespace priberel.Controls.WF
     {
         private Control browser;
 
+        /// <summary>
+        /// The browser is a child window of the page at the control's place. If no browser can be
+        /// created, the control stays empty and every browser action does nothing.
+        /// </summary>
+        public WFWebbrowser(ControlProperties props, IPage parentPage)
+            : base(props, parentPage)
+        {
+            ControlPropertiesWebbrowser webProps = props as ControlPropertiesWebbrowser;
+            try
+            {
+                MyBrowser myBrowser = new MyBrowser();
+                myBrowser.Location = props.RealLocation;
+                myBrowser.Size = props.RealSize;
+                myBrowser.Visible = props.Visible;
+                myBrowser.ScriptErrorsSuppressed = true;
+                if (webProps != null)
+                {
+                    myBrowser.ScrollBarsEnabled = webProps.ShowScrollbars;
+                }
+                browser = myBrowser;
+                ((WFPage)parentPage).Controls.Add(browser);
+                browser.BringToFront();
+                if (webProps != null)
+                {
+                    if (webProps.ZoomFactorInPercent != 100)
+                    {
+                        myBrowser.Zoom(webProps.ZoomFactorInPercent);
+                    }
+                    if (!string.IsNullOrEmpty(webProps.Url))
+                    {
+                        SetURL(webProps.Url);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                browser = null;
+                Program.WriteLog("WFWebbrowser: " + ex.Message + "\r\n" + ex.StackTrace);
+            }
+        }
+
         private void firefoxBrowser_DocumentCompleted(object sender, EventArgs e)
         {
         }
@@ -76,6 +117,45 @@ namespace priberel.Controls.WF
             {
                 browser.Visible = visible;
             }
+        }
+
+        /// <summary>
+        /// Changes the zoom by step percent, e.g. 10 from 100 gives 110.
+        /// </summary>
+        public void ZoomByStep(int step)
+        {
+            if (browser != null)
+            {
+                if (browser is MyBrowser)
+                    ((MyBrowser)browser).Zoom(((MyBrowser)browser).ZoomFactor + step);
+            }
+        }
+
+        public void ZoomTo(int zoomFactorInPercent)
+        {
+            if (browser != null)
+            {
+                if (browser is MyBrowser)
+                    ((MyBrowser)browser).Zoom(zoomFactorInPercent);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && browser != null)
+            {
+                try
+                {
+                    if (browser.Parent != null)
+                    {
+                        browser.Parent.Controls.Remove(browser);
+                    }
+                    browser.Dispose();
+                }
+                catch { }
+                browser = null;
+            }
+            base.Dispose(disposing);
         }
     }
 

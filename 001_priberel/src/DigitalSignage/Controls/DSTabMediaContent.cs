@@ -65,7 +65,7 @@ namespace priberel.DigitalSignage.Controls
             // Storage is chosen once here. If the share or the FTP server cannot be reached, the
             // control is disabled and returns before any handler is wired, so Initialized stays
             // false.
-            if (settings.TransferMode == TransferMode.Shared)
+            if (settings.TransferMode == Database.TransferMode.SharedFolder)
             {
                 bool accessOK = false;
                 btnSynchronize.Visible = true;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using priberel.DigitalSignage.ControlHelpers;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Security.AccessControl;

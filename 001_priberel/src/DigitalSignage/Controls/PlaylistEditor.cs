@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using priberel.Outputs;
-using priberel.SignageOutputs;
 using priberel.DigitalSignage.Database;
-using priberel.Database;
 using priberel.DigitalSignage.Forms;
-using priberel.Gui;
 using priberel.Helper;
 using System.IO;
 using MediaObject = priberel.DigitalSignage.Database.DSMediaobject;

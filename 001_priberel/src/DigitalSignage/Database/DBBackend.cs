@@ -24,7 +24,9 @@ namespace priberel.DigitalSignage.Database
         SWF = 10,
         PPT = 11,
         None = 12,
-        Executable = 13
+        Executable = 13,
+        HTML = 14,
+        Channel = 15
     }
 
     /// <summary>

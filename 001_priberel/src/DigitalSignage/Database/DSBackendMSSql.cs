@@ -132,6 +132,28 @@ namespace priberel.DigitalSignage.Database
             return _command.ExecuteNonQuery();
         }
 
+        /// <summary>
+        /// Backs the connected database up into the given file on the server.
+        /// </summary>
+        public override void CreateBackup(string filename)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            parameters.Add("@file", filename);
+            ExecuteCommand("DECLARE @db sysname; SET @db = DB_NAME(); BACKUP DATABASE @db TO DISK = @file WITH INIT", parameters);
+        }
+
+        /// <summary>
+        /// Replaces the connected database with the backup in the given file, then connects again.
+        /// </summary>
+        public override void ResetDatabaseWithBackup(string filename)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            parameters.Add("@file", filename);
+            ExecuteCommand("DECLARE @db sysname; SET @db = DB_NAME(); USE master; RESTORE DATABASE @db FROM DISK = @file WITH REPLACE", parameters);
+            conn.Close();
+            ConnectToDatabase();
+        }
+
         public override string DateTime2String(DateTime dt)
         {
             // Fields are not zero-padded; for example 2024-03-05 07:08:09 becomes "2024-3-5

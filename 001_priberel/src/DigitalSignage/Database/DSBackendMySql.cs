@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Data;
 using System.Data.Common;
 using System.Reflection;
-using SharedLibrary.Security;
 using SharedLibrary;
 using MySql.Data.MySqlClient;
 

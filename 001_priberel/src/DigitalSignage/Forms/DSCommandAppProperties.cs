@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using priberel.DigitalSignage.Code;
 using priberel.DigitalSignage.Database;
 using SharedLibrary.Code.Properties;
 using SharedLibrary.Components;
@@ -452,7 +451,7 @@ namespace priberel.DigitalSignage.Forms
                 {
                     // The project file is read only in passive transfer mode. Otherwise pp stays
                     // null, tempAssociation stays empty and OK assigns no playlists.
-                    if (this.settings.TransferMode == DsTransferMode.MODE_PASSIVE)
+                    if (this.settings.TransferMode == Database.TransferMode.SharedFolder)
                     {
                         // Example: shared folder "C:\share" and project "Lobby" give
                         // "C:\share\Lobby.tcpd".

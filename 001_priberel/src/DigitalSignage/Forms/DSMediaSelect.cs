@@ -4,10 +4,8 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using SharedLibrary.Utilities;
 using priberel.DigitalSignage.Database;
 using System.IO;
-using SS = SharedLibrary.Settings;
 using priberel.DigitalSignage.Forms;
 using AxGdViewer4;
 

@@ -9,7 +9,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Xml.Serialization;
 
-using SharedLibrary.Code.Communication;
 using SharedLibrary.Code.Templates;
 
 

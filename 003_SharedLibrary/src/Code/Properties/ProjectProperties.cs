@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Drawing;
-using Components;
+using SharedLibrary.Components;
 using SharedLibrary;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Templates;

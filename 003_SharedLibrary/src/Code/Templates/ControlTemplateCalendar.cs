@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Drawing;
 using System.Runtime.Serialization;
-using SharedLibrary.UI_Elements;
 
 namespace SharedLibrary.Code.Templates
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 using System.Runtime.Serialization;
-using SharedLibrary.UI_Elements;
 
 namespace SharedLibrary.Code.Templates
 {

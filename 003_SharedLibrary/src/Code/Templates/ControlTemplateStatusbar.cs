@@ -3,7 +3,6 @@ using System.Text;
 using System.Drawing;
 using System.Runtime.Serialization;
 using SharedLibrary.Code.Templates;
-using SharedLibrary.UI_Elements;
 
 namespace SharedLibrary.Code.Templates
 {

@@ -1,0 +1,10 @@
+namespace priberel.Controls
+{
+    /// <summary>
+    /// A button whose switch state can be set from a value.
+    /// </summary>
+    public interface IButton
+    {
+        void UpdateValueMethod(int val);
+    }
+}

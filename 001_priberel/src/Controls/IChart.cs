@@ -1,0 +1,9 @@
+namespace priberel.Controls
+{
+    /// <summary>
+    /// Marks a chart control.
+    /// </summary>
+    public interface IChart
+    {
+    }
+}

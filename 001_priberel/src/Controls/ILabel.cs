@@ -1,0 +1,9 @@
+namespace priberel.Controls
+{
+    /// <summary>
+    /// Marks a label control.
+    /// </summary>
+    public interface ILabel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace priberel.DigitalSignage
+{
+    /// <summary>
+    /// Data of the NewAppointmentEventHandler event.
+    /// </summary>
+    public class NewAppointmentEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,37 @@
+namespace SharedLibrary.Code
+{
+    public enum CommandTrigger
+    {
+        OnLoad,
+        OnExit,
+        OnClick,
+        OnClicked,
+        OnDoubleClick,
+        OnPressed,
+        OnReleased,
+        OnRelease,
+        OnButtonDown,
+        OnButtonUp,
+        OnHoldDown,
+        OnChange,
+        OnValueChanged,
+        OnValueChanging,
+        OnStatusChange,
+        OnSpecialValue,
+        OnIndicatorOn,
+        OnIndicatorOff,
+        OnIfClauseTrue,
+        OnTimer,
+        TimerTicked,
+        FaderMouseUp,
+        FaderValueSet,
+        AfterMediaPlayback,
+        Button,
+        ButtonClickObjectIndex,
+        CLICK,
+        Executed,
+        Load,
+        MacroFunctionTrigger,
+        START_IF_COMMAND
+    }
+}

@@ -1,0 +1,10 @@
+namespace SharedLibrary.Code
+{
+    public enum CommandType
+    {
+        Send,
+        Get,
+        Link,
+        INFO
+    }
+}

@@ -1,0 +1,8 @@
+namespace SharedLibrary.Code
+{
+    public enum Platform
+    {
+        XP,
+        CE
+    }
+}

@@ -1,0 +1,8 @@
+namespace SharedLibrary.Code.Properties
+{
+    public enum CalendarStartEndAction
+    {
+        StopOnLastShow,
+        TRIGGER
+    }
+}

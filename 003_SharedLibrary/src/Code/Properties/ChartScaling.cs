@@ -1,0 +1,9 @@
+namespace SharedLibrary.Code.Properties
+{
+    public enum ChartScaling
+    {
+        Secondi,
+        Minutes,
+        Hours
+    }
+}

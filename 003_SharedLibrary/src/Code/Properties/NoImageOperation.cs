@@ -1,0 +1,10 @@
+namespace SharedLibrary.Code.Properties
+{
+    public enum NoImageOperation
+    {
+        None,
+        DefaultImage,
+        Text,
+        Hide
+    }
+}

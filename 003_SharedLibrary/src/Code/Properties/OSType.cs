@@ -1,0 +1,7 @@
+namespace SharedLibrary.Code.Properties
+{
+    public enum OSType
+    {
+        XP
+    }
+}

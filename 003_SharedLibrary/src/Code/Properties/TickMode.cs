@@ -1,0 +1,10 @@
+namespace SharedLibrary.Code.Properties
+{
+    public enum TickMode
+    {
+        None,
+        Horizontal,
+        Vertical,
+        Off
+    }
+}

@@ -1,0 +1,9 @@
+namespace SharedLibrary.Code.Templates
+{
+    public enum ObjectShape
+    {
+        Unspecified,
+        RoundedRectangle,
+        Ellipse
+    }
+}

@@ -1,0 +1,8 @@
+namespace SharedLibrary.Devices
+{
+    public enum SerialDriverReadMode
+    {
+        ReadDriverHeader,
+        ReadDriverBody
+    }
+}

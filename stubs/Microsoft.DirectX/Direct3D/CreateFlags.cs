@@ -1,0 +1,12 @@
+// Stand-in for Managed DirectX (Direct3D) used by the text ticker: draws with GDI+ into the render window (not the vendor's code).
+using System;
+
+namespace Microsoft.DirectX.Direct3D
+{
+    [Flags]
+    public enum CreateFlags
+    {
+        SoftwareVertexProcessing = 1,
+        HardwareVertexProcessing = 2
+    }
+}
