@@ -35,7 +35,7 @@ namespace priberel
         private static object logLock = new object();
 
         #region settings and paths
-        public static Properties.Settings MySettings;
+        public static Properties.Settings MySettings = Properties.Settings.Default;
 
         public static string CommonAppDataPath = "";
         public static string PathProjects = "";
@@ -133,7 +133,6 @@ namespace priberel
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
 
-            MySettings = Properties.Settings.Default;
             // The admin password counts as entered only for the session in which it was typed.
             MySettings.AdminPasswordEntered = false;
 

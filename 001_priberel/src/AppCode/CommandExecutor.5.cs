@@ -373,7 +373,7 @@ namespace priberel.AppCode
             int number;
             lock (randomNumbers)
             {
-                // Next excludes its upper bound, so the maximum is made reachable.
+                // Every whole number from minimum to maximum, both included, is equally likely.
                 number = (int)(minimum + (long)(randomNumbers.NextDouble() * ((long)maximum - minimum + 1)));
             }
             ReportGetterResult(number.ToString());
@@ -470,8 +470,10 @@ namespace priberel.AppCode
 
         private void ConnectAll()
         {
+            // Started one after another with a short pause, as the project start does.
             foreach (ConnectionController controller in Program.CurrentProject.Controllers)
             {
+                Thread.Sleep(100);
                 controller.Start();
             }
             Program.CurrentProject.ConnectionsEnabled = true;
@@ -1273,7 +1275,7 @@ namespace priberel.AppCode
                 DSSettings settings;
                 lock (db)
                     settings = db.Settings;
-                if (settings.TransferMode == priberel.DigitalSignage.TransferType.SharedFolder)
+                if (settings.TransferMode == priberel.DigitalSignage.Database.TransferMode.SharedFolder)
                 {
                     sourcePath = settings.PathSharedFolder + mediaObject.FolderPath;
                     storage = new priberel.DigitalSignage.FileStorageShared();

@@ -25,6 +25,7 @@ namespace priberel.Controls
 
         private System.Windows.Forms.Timer repeatTimer = null;
         private bool eventExecutionDisabled = false;
+        private bool connectionStarted = false;
         private ObjectStatus mouseStatusBeforeMouseDown;
         private DateTime lastRSSUpdate = DateTime.Now.AddYears(-100);
         private zalneria.c_localNodeValueIxvaraControl zalneriaChannel = null;
@@ -297,18 +298,23 @@ namespace priberel.Controls
         /// </summary>
         public virtual void OnConnectionStart()
         {
+            this.connectionStarted = true;
             this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.Load, CommandTrigger.OnLoad });
         }
 
         /// <summary>
-        /// Called before the project's connections stop: stops timers and playback and runs the
-        /// Exit commands at once, while the connections are still open.
+        /// Called before the project's connections stop: stops timers and playback and, if the
+        /// connections were started, runs the Exit commands at once, while they are still open.
         /// </summary>
         public virtual void OnConnectionStop()
         {
             this.EnableRepeatTimer = false;
             this.StopPlaylist();
-            this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnExit }, false);
+            if (this.connectionStarted)
+            {
+                this.connectionStarted = false;
+                this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnExit }, false);
+            }
         }
 
         #endregion

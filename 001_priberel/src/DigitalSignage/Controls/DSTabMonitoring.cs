@@ -46,6 +46,9 @@ namespace priberel.DigitalSignage.Controls
         public DSTabMonitoring()
         {
             InitializeComponent();
+            updateTimer = new System.Windows.Forms.Timer();
+            updateTimer.Interval = 2000;
+            updateTimer.Tick += new EventHandler( updateTimer_Tick );
         }
 
         public void Init( DSOperator currentUser, DSOperatorGroup currentUsersGroup )
@@ -59,6 +62,7 @@ namespace priberel.DigitalSignage.Controls
             if( db != null && currentUser != null && currentUsersGroup != null )
             {
                 initialized = true;
+                updateTimer.Start();
             }
         }
         private void updateTimer_Tick( object sender, EventArgs e )
@@ -117,6 +121,10 @@ namespace priberel.DigitalSignage.Controls
             if( disposing && components != null )
             {
                 components.Dispose();
+            }
+            if( disposing )
+            {
+                updateTimer.Dispose();
             }
             base.Dispose( disposing );
         }

@@ -79,7 +79,7 @@ namespace priberel.DigitalSignage.Controls
 
                 if (settings != null)
                 {
-                    if (settings.TransferMode == TransferMode.SharedFolder)
+                    if (settings.TransferMode == Database.TransferMode.SharedFolder)
                     {
                         bool pathAvailable = false;
                         try
@@ -206,7 +206,7 @@ namespace priberel.DigitalSignage.Controls
             if (settings != null)
             {
                 string[] fileNames = new String[0];
-                if (settings.TransferMode == TransferMode.SharedFolder)
+                if (settings.TransferMode == Database.TransferMode.SharedFolder)
                 {
                     fileNames = fileStorage.GetProjectNames(settings.PathSharedFolder);
                 }
@@ -1294,11 +1294,11 @@ namespace priberel.DigitalSignage.Controls
                         // types Movie and VLCPlayer.
                         if (control.RemoteIndex > 0)
                         {
-                            if (control.ObjectType == ControlType.Movie)
+                            if (control.ObjectType == ObjectType.Media)
                             {
                                 db.InsertMediafield(control.Name, false, slaveId);
                             }
-                            else if (control.ObjectType == ControlType.VLCPlayer)
+                            else if (control.ObjectType == ObjectType.Textfield)
                             {
                                 db.InsertMediafield(control.Name, true, slaveId);
                             }
@@ -1484,7 +1484,7 @@ namespace priberel.DigitalSignage.Controls
                 // -1 and the whole string is kept.
                 string targetPath = sourcePath.Substring(sourcePath.LastIndexOf(@"\") + 1);
 
-                if (settings.TransferMode == TransferMode.SharedFolder)
+                if (settings.TransferMode == Database.TransferMode.SharedFolder)
                 {
                     if (settings.PathSharedFolder != "")
                     {
@@ -1676,7 +1676,7 @@ namespace priberel.DigitalSignage.Controls
                 }
 
                 DateTime created;
-                if (settings.TransferMode == TransferMode.SharedFolder)
+                if (settings.TransferMode == Database.TransferMode.SharedFolder)
                 {
                     // The creation date is looked up under the shared folder in SharedFolder mode.
                     // In FTP mode the bare file name is used.

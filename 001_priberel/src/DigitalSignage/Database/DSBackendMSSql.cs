@@ -39,7 +39,7 @@ namespace priberel.DigitalSignage.Database
                     this.conn.Close();
                 }
                 this.conn = null;
-                Program.WriteLog(Components.RM.GetString("DB_ERROR") + " in " + System.Reflection.MethodBase.GetCurrentMethod().Name + "\r\n" + ex.Message);
+                Program.WriteLog(SharedLibrary.Components.RM.GetString("DB_ERROR") + " in " + System.Reflection.MethodBase.GetCurrentMethod().Name + "\r\n" + ex.Message);
             }
             return false;
         }

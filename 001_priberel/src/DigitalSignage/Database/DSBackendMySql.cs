@@ -53,7 +53,7 @@ namespace priberel.DigitalSignage.Database
                     this.conn.Close();
                 }
                 this.conn = null;
-                Program.WriteLog(Components.RM.GetString("DB_ERROR") + " in " + System.Reflection.MethodBase.GetCurrentMethod().Name + "\r\n" + e.Message);
+                Program.WriteLog(SharedLibrary.Components.RM.GetString("DB_ERROR") + " in " + System.Reflection.MethodBase.GetCurrentMethod().Name + "\r\n" + e.Message);
                 return false;
             }
         }

@@ -108,7 +108,7 @@ namespace priberel.DigitalSignage.Forms
             playlistEditor.Init(currentUser, currentUserGroup);
             settings = db.Settings;
             // Projects and media are read over FTP in that mode, otherwise from the shared folder.
-            if (settings.TransferMode == TransferMode.FTP)
+            if (settings.TransferMode == Database.TransferMode.FTP)
             {
                 fileStorage = new FileStorageFTP();
             }
