@@ -901,6 +901,9 @@ namespace priberel.DigitalSignage.Controls {
 			if(disposing && (components != null)) {
 				components.Dispose();
 			}
+			if(disposing) {
+				timerTimer.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

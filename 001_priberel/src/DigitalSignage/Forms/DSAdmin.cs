@@ -221,7 +221,9 @@ namespace priberel.DigitalSignage.Forms
             }
             catch (Exception ex)
             {
-                Program.WriteLog("DSAdmin " + typeof(T).Name + ": " + ex.Message);
+                // new T() reports the constructor's own exception as inner exception.
+                Exception cause = ex.InnerException ?? ex;
+                Program.WriteLog("DSAdmin " + typeof(T).Name + ": " + cause.Message);
                 return null;
             }
             TabPage page = new TabPage(text);
