@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using priberel;
+using priberel.AppCode;
+using priberel.Helper;
+using SharedLibrary.Code;
+using SharedLibrary.Code.Properties;
+using SharedLibrary.Devices;
+using Xunit;
+
+namespace Tests.Devices
+{
+    // Device tests share Program's statics (licence, current project), so they run one at a time.
+    [CollectionDefinition("Devices", DisableParallelization = true)]
+    public class DevicesCollection { }
+
+    /// <summary>Shared helpers: licence, controllers as ViewerProject makes them, local peers, polling.</summary>
+    static class Kit
+    {
+        public static readonly List<ConnectionController> Started = new List<ConnectionController>();
+
+        /// <summary>Sets the licence in the test's own call (never a key) and the program's value processor.</summary>
+        public static void Licensed()
+        {
+            Program.License = new LicenseModelPremium();
+            if (Program.ValueProcessor == null)
+                Program.ValueProcessor = new ValueProcessor();
+        }
+
+        public static T Net<T>(T device, DeviceSocketType socket, int port) where T : IxvaraNetworkDevice
+        {
+            device.IPAddress = "127.0.0.1";
+            device.SendPort = port;
+            device.Protocol = socket;
+            return device;
+        }
+
+        /// <summary>Builds the controller the way ViewerProject does and starts it behind the licence.</summary>
+        public static ConnectionController Start(IxvaraDevice device, ProjectProperties props = null)
+        {
+            Licensed();
+            ConnectionController controller = new ConnectionController(device, props ?? new ProjectProperties());
+            controller.Start();
+            lock (Started) Started.Add(controller);
+            return controller;
+        }
+
+        public static void StopAll()
+        {
+            lock (Started)
+            {
+                foreach (ConnectionController c in Started)
+                    try { c.Stop(); } catch { }
+                Started.Clear();
+            }
+        }
+
+        public static bool Until(Func<bool> condition, int timeoutMs = 3000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < timeoutMs)
+            {
+                try { if (condition()) return true; } catch { }
+                Thread.Sleep(10);
+            }
+            return condition();
+        }
+
+        public static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        public static string Hex(byte[] b)
+        {
+            return BitConverter.ToString(b);
+        }
+
+        public static byte[] Bytes(string hex)
+        {
+            string[] parts = hex.Split('-', ' ');
+            byte[] b = new byte[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
+                b[i] = Convert.ToByte(parts[i], 16);
+            return b;
+        }
+    }
+
+    /// <summary>A device on 127.0.0.1 that the viewer connects to over TCP.</summary>
+    sealed class TcpPeer : IDisposable
+    {
+        readonly TcpListener listener;
+        public Socket Client;
+        public readonly int Port;
+
+        public TcpPeer(int port = 0)
+        {
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        public Socket Accept(int timeoutMs = 3000)
+        {
+            Assert.True(listener.Server.Poll(timeoutMs * 1000, SelectMode.SelectRead), "no connection to the peer");
+            Client = listener.AcceptSocket();
+            Client.ReceiveTimeout = timeoutMs;
+            return Client;
+        }
+
+        /// <summary>Reads until count bytes came, or the timeout.</summary>
+        public byte[] Read(int count, Socket s = null)
+        {
+            s = s ?? Client;
+            byte[] buffer = new byte[count];
+            int got = 0;
+            while (got < count)
+            {
+                int n = s.Receive(buffer, got, count - got, SocketFlags.None);
+                if (n == 0) break;
+                got += n;
+            }
+            Array.Resize(ref buffer, got);
+            return buffer;
+        }
+
+        public void Send(byte[] data) { Client.Send(data); }
+
+        public void Drop()
+        {
+            // A reset, as a device that loses power mid-session.
+            Client.LingerState = new LingerOption(true, 0);
+            Client.Close();
+        }
+
+        public void Dispose()
+        {
+            try { if (Client != null) Client.Close(); } catch { }
+            listener.Stop();
+        }
+    }
+
+    /// <summary>A UDP device on 127.0.0.1.</summary>
+    sealed class UdpPeer : IDisposable
+    {
+        public readonly Socket Socket;
+        public IPEndPoint LastSender;
+
+        public UdpPeer(int port = 0)
+        {
+            Socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            Socket.Bind(new IPEndPoint(IPAddress.Loopback, port));
+            Socket.ReceiveTimeout = 3000;
+        }
+
+        public int Port { get { return ((IPEndPoint)Socket.LocalEndPoint).Port; } }
+
+        public byte[] Receive()
+        {
+            byte[] buffer = new byte[2048];
+            EndPoint from = new IPEndPoint(IPAddress.Any, 0);
+            int n = Socket.ReceiveFrom(buffer, ref from);
+            LastSender = (IPEndPoint)from;
+            Array.Resize(ref buffer, n);
+            return buffer;
+        }
+
+        /// <summary>Receives until a datagram passes the filter (others, e.g. keep-alives, are skipped).</summary>
+        public byte[] Receive(Func<byte[], bool> wanted)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 3000)
+            {
+                byte[] b = Receive();
+                if (wanted(b)) return b;
+            }
+            throw new TimeoutException("no matching datagram");
+        }
+
+        public void SendTo(byte[] data, IPEndPoint to) { Socket.SendTo(data, to); }
+
+        public void Dispose() { Socket.Close(); }
+    }
+}

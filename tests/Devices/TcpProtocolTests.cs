@@ -1,0 +1,133 @@
+using System;
+using System.Text;
+using priberel.AppCode;
+using SharedLibrary.Code;
+using SharedLibrary.Devices;
+using Xunit;
+
+namespace Tests.Devices
+{
+    [Collection("Devices")]
+    public class TcpProtocolTests : IDisposable
+    {
+        public void Dispose() { Kit.StopAll(); }
+
+        [Fact]
+        public void RawDeviceSendsCommandAndAwaitedReplyReachesVariable()
+        {
+            using (TcpPeer peer = new TcpPeer())
+            {
+                ConnectionController c = Kit.Start(Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.TCP, peer.Port));
+                peer.Accept();
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // What a command with a return command registers: the awaited text with a placeholder.
+                SystemVariable volume = new SystemVariable();
+                IxvaraCommand awaited = new IxvaraCommand();
+                awaited.ValuesToWaitFor.AddRange(Encoding.ASCII.GetBytes("VOL=%1;"));
+                IxvaraCommandParameter p = new IxvaraCommandParameter();
+                p.Placeholder = "%1";
+                p.ValueType = ParameterType.VARIABLE_TEXT;
+                awaited.Parameters.Add(p);
+                awaited.ReturnCommandSender = volume;
+                awaited.ReturnCommandTimestamp = DateTime.Now.Ticks;
+                awaited.ReturnCommandTimeout = 3000;
+                c.AwaitedResponses.Add(awaited);
+
+                c.Send(Encoding.ASCII.GetBytes("GET VOL\r"));
+                Assert.Equal("GET VOL\r", Encoding.ASCII.GetString(peer.Read(8)));
+
+                // A reply that does not match (a partial one) leaves the command waiting.
+                peer.Send(Encoding.ASCII.GetBytes("VOL"));
+                Assert.True(Kit.Until(() => c.LastReceivedString == "VOL"));
+                Assert.Single(c.AwaitedResponses);
+                peer.Send(Encoding.ASCII.GetBytes("VOL=42;"));
+                Assert.True(Kit.Until(() => volume.Value != null && volume.Value.ToString() == "42"), "reply did not reach the variable: " + volume.Value);
+                Assert.Empty(c.AwaitedResponses);
+            }
+        }
+
+        [Fact]
+        public void MasterModulesPassBytesThroughBothWays()
+        {
+            IxvaraDevice[] devices = { new DeviceMasterLite("Lite", null, 0), new DeviceMaster4("M4", null, 0), new DeviceMaster16("M16", null, 0) };
+            foreach (IxvaraNetworkDevice device in devices)
+            {
+                using (TcpPeer peer = new TcpPeer())
+                {
+                    ConnectionController c = Kit.Start(Kit.Net(device, DeviceSocketType.TCP, peer.Port));
+                    peer.Accept();
+                    Assert.True(Kit.Until(() => c.Connected), device.DisplayName);
+                    Assert.Contains(c.Connection.DeviceProtocol.GetType().Name, new[] { "DeviceProtocolSCMasterLite", "DeviceProtocolSCMaster4", "DeviceProtocolSCMaster16" });
+                    c.Send(new byte[] { 0x10, 0x02, 0x05, 0xFF });
+                    Assert.Equal("10-02-05-FF", Kit.Hex(peer.Read(4)));
+                    peer.Send(new byte[] { 0x41, 0x42 });
+                    Assert.True(Kit.Until(() => c.LastReceivedString == "AB"));
+                    c.Stop();
+                    Assert.False(c.Connected);
+                }
+            }
+        }
+
+        [Fact]
+        public void PCControlFramesEscapesAndFollowsAliveMessages()
+        {
+            using (TcpPeer peer = new TcpPeer())
+            {
+                ConnectionController c = Kit.Start(Kit.Net(new DevicePCControl("PC", null, 0), DeviceSocketType.TCP, peer.Port));
+                peer.Accept();
+                // The PC answers with alive messages of its own; while they come, the link is up.
+                bool answering = true;
+                System.Threading.Thread alive = new System.Threading.Thread(() =>
+                {
+                    while (answering) { try { peer.Send(Kit.Bytes("FF 02 28 00 FE")); } catch { } System.Threading.Thread.Sleep(100); }
+                });
+                alive.Start();
+                try
+                {
+                    Assert.True(Kit.Until(() => c.Connected), "alive answer not seen");
+                    // The viewer sends its alive message framed (start, length, body, stop), and a
+                    // command's bytes that collide with the frame bytes are escaped.
+                    c.Send(new byte[] { 0x05, 0xFF, 0xFE, 0xFD });
+                    bool sawAlive = false;
+                    Assert.True(Kit.Until(() =>
+                    {
+                        byte[] frame = peer.Read(5);
+                        if (Kit.Hex(frame) == "FF-02-28-00-FE") { sawAlive = true; return false; }
+                        return Kit.Hex(Concat(frame, peer.Read(5))) == "FF-04-05-FD-7F-FD-7E-FD-7D-FE";
+                    }));
+                    Assert.True(Kit.Until(() => sawAlive || Kit.Hex(peer.Read(5)) == "FF-02-28-00-FE"));
+                }
+                finally { answering = false; alive.Join(); }
+                // No alive answer any more: the link counts as down.
+                Assert.True(Kit.Until(() => !c.Connected));
+            }
+        }
+
+        [Fact]
+        public void ConnectionComesBackAfterThePeerDrops()
+        {
+            using (TcpPeer peer = new TcpPeer())
+            {
+                ConnectionController c = Kit.Start(Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.TCP, peer.Port));
+                peer.Accept();
+                Assert.True(Kit.Until(() => c.Connected));
+                peer.Drop();
+                Assert.True(Kit.Until(() => !c.Connected));
+                // The controller waits 5.5 s before it restarts the connection.
+                peer.Accept(9000);
+                Assert.True(Kit.Until(() => c.Connected));
+                c.Send(new byte[] { 0x31 });
+                Assert.Equal("31", Kit.Hex(peer.Read(1)));
+            }
+        }
+
+        static byte[] Concat(byte[] a, byte[] b)
+        {
+            byte[] r = new byte[a.Length + b.Length];
+            a.CopyTo(r, 0);
+            b.CopyTo(r, a.Length);
+            return r;
+        }
+    }
+}
