@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using priberel;
 using priberel.AppCode;
@@ -68,6 +69,21 @@ namespace Tests.Devices
                 Thread.Sleep(10);
             }
             return condition();
+        }
+
+        /// <summary>Runs one of CommandExecutor's KNX steps (e.g. GroupAddressWrite) as a control's command does.</summary>
+        public static void Knx(string step, object protocol, SystemVariable target, params object[] args)
+        {
+            CommandExecutor executor = new CommandExecutor(new List<IxvaraCommand>(), target, new List<CommandTrigger>());
+            object[] all = new object[args.Length + 1];
+            all[0] = protocol;
+            args.CopyTo(all, 1);
+            Type[] types = new Type[all.Length];
+            for (int i = 0; i < all.Length; i++)
+                types[i] = all[i].GetType();
+            MethodInfo m = typeof(CommandExecutor).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance, null, types, null);
+            try { m.Invoke(executor, all); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
         }
 
         public static int FreePort()
@@ -188,6 +204,13 @@ namespace Tests.Devices
         }
 
         public void SendTo(byte[] data, IPEndPoint to) { Socket.SendTo(data, to); }
+
+        /// <summary>Answers the last sender from another port, as a gateway's data channel does.</summary>
+        public void Reply(byte[] data)
+        {
+            using (Socket other = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+                other.SendTo(data, LastSender);
+        }
 
         public void Dispose() { Socket.Close(); }
     }

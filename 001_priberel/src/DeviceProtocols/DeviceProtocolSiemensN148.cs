@@ -238,7 +238,7 @@ namespace priberel.DeviceProtocols
                 {
                     // Acknowledge before decoding, so the gateway is answered even if decoding
                     // below throws.
-                    CEMI_Connection_Ack ack = new CEMI_Connection_Ack(0x421, this.ChannelID, 0, 0);
+                    CEMI_Connection_Ack ack = new CEMI_Connection_Ack(0x421, this.ChannelID, bytes_out[8], 0);
                     base.Connection.Send(ack.toByteArray(), false);
                     CEMI_L_DATA3 cemi_l_data = new CEMI_L_DATA3(bytes_out, this);
                     byte[] data = cemi_l_data.getData();

@@ -1,0 +1,65 @@
+using System;
+using priberel.AppCode;
+using priberel.DeviceProtocols;
+using SharedLibrary.Code;
+using SharedLibrary.Devices;
+using Xunit;
+
+namespace Tests.Devices
+{
+    [Collection("Devices")]
+    public class KnxTests : IDisposable
+    {
+        public void Dispose() { Kit.StopAll(); }
+
+        static string Body(byte[] frame, int from) { return Kit.Hex(frame).Substring(from * 3); }
+
+        [Fact]
+        public void N148TunnelConnectsWritesAcksIncomingAndDisconnects()
+        {
+            using (UdpPeer gateway = new UdpPeer())
+            {
+                DeviceSiemensN148 device = Kit.Net(new DeviceSiemensN148("KNX", null, 0), DeviceSocketType.UDP, gateway.Port);
+                device.UseLocalEndPoint = true;
+                device.PhysicalAddress = "1.1.5";
+                ConnectionController c = Kit.Start(device);
+
+                // Connect request: header, two HPAIs, CRI for a link-layer tunnel.
+                byte[] connect = gateway.Receive();
+                Assert.Equal("06-10-02-05-00-1A", Kit.Hex(connect).Substring(0, 17));
+                Assert.Equal("04-04-02-00", Body(connect, 22));
+                Assert.False(c.Connected);
+                gateway.Reply(Kit.Bytes("06 10 02 06 00 14 15 00 08 01 7F 00 00 01 0E 57 04 04 11 FF"));
+                Assert.True(Kit.Until(() => c.Connected));
+                DeviceProtocolSiemensN148 knx = (DeviceProtocolSiemensN148)c.Connection.DeviceProtocol;
+                Assert.Equal(0x15, knx.ChannelID);
+
+                // A switch's command writes 1 to 1/2/3: tunnelling request on channel 0x15, sequence 0.
+                SystemVariable status = new SystemVariable();
+                Kit.Knx("GroupAddressWrite", knx, status, "1/2/3", "1 Bit", "1");
+                byte[] write = gateway.Receive();
+                Assert.Equal("06-10-04-20-00-15-04-15-00-00-11-00-BC-E0-11-05-0A-03-01-00-81", Kit.Hex(write));
+                gateway.Reply(Kit.Bytes("06 10 04 21 00 0A 04 15 00 00"));
+
+                // An incoming telegram (sequence 7) writes 0x2A to 1/2/3 as 1 byte: acked with its own
+                // sequence, and the cache holds the value for the next status read.
+                gateway.Reply(Kit.Bytes("06 10 04 20 00 16 04 15 07 00 29 00 BC E0 11 01 0A 03 02 00 80 2A"));
+                byte[] ack = gateway.Receive(b => b[2] == 0x04 && b[3] == 0x21);
+                Assert.Equal("06-10-04-21-00-0A-04-15-07-00", Kit.Hex(ack));
+                Assert.True(Kit.Until(() =>
+                {
+                    Kit.Knx("GroupAddressRead", knx, status, "1/2/3", false);
+                    return status.Value != null && status.Value.ToString().Trim() == "42";
+                }), "cache value: " + status.Value);
+
+                // Without an ack for a sent telegram the connection fails after 2 s; with it, it stays.
+                Assert.True(c.Connected);
+
+                // Stopping sends the disconnect request for the channel.
+                c.Stop();
+                byte[] disconnect = gateway.Receive(b => b[2] == 0x02 && b[3] == 0x09);
+                Assert.Equal("15-00", Kit.Hex(disconnect).Substring(18, 5));
+            }
+        }
+    }
+}
