@@ -61,5 +61,45 @@ namespace Tests.Devices
                 Assert.Equal("15-00", Kit.Hex(disconnect).Substring(18, 5));
             }
         }
+
+        [Fact]
+        public void N146RoutingWritesReadsAndCachesIncomingTelegrams()
+        {
+            UdpPeer router = new UdpPeer();
+            int port = router.Port;
+            DeviceSiemensN146 device = Kit.Net(new DeviceSiemensN146("Routing", null, 0), DeviceSocketType.UDP, port);
+            device.PhysicalAddress = "1.1.7";
+            ConnectionController c = Kit.Start(device);
+            Assert.True(Kit.Until(() => c.Connected));
+            object knx = c.Connection.DeviceProtocol;
+            Assert.Equal("DeviceProtocolSiemensN146", knx.GetType().Name);
+
+            // A slider's command writes 21.5 as a 2-byte float to 2/0/1: a routing indication.
+            SystemVariable status = new SystemVariable();
+            Kit.Knx("GroupAddressWrite", knx, status, "2/0/1", "2 Byte", "21.5");
+            Assert.Equal("06-10-05-30-00-13-29-00-BC-E0-11-07-10-01-03-00-80-0C-33", Kit.Hex(router.Receive()));
+            // A status read of an address not yet cached asks the bus.
+            Kit.Knx("GroupAddressRead", knx, status, "2/0/1", true);
+            Assert.Equal("06-10-05-30-00-11-29-00-BC-E0-11-07-10-01-01-00-00", Kit.Hex(router.Receive()));
+            router.Dispose();
+
+            // Telegrams from the bus: a cut-off one and one of another protocol are dropped, a whole
+            // one lands in the cache that status reads answer from.
+            using (System.Net.Sockets.UdpClient bus = new System.Net.Sockets.UdpClient())
+            {
+                System.Net.IPEndPoint to = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, port);
+                foreach (string telegram in new[] { "06 10 05 30 00 13 29 00 BC", "07 20 05 30 00 08 01 02", "06 10 05 30 00 13 29 00 BC E0 11 01 10 01 03 00 80 0C 33" })
+                {
+                    byte[] b = Kit.Bytes(telegram);
+                    bus.Send(b, b.Length, to);
+                }
+            }
+            Assert.True(Kit.Until(() =>
+            {
+                Kit.Knx("GroupAddressRead", knx, status, "2/0/1", false);
+                return status.Value != null && status.Value.ToString().Trim().StartsWith("21.5");
+            }), "cache value: " + status.Value);
+            Assert.True(c.Connected);
+        }
     }
 }

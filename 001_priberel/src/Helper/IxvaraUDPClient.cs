@@ -53,7 +53,6 @@ namespace priberel.Helper
 					((DeviceProtocolSiemensN146)this.DeviceProtocol).SenderAddress = controller.EIBSenderAddress;
 					break;
 				case DeviceProtocolType.EIB_Simple:
-				case DeviceProtocolType.EIBN148:
 					this.DeviceProtocol = new DeviceProtocolSiemensN148();
 					((DeviceProtocolSiemensN148)this.DeviceProtocol).SenderAddress = controller.EIBSenderAddress;
 					break;

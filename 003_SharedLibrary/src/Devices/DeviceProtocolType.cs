@@ -33,17 +33,11 @@ namespace SharedLibrary.Devices
         OwnDevice,
         HDPlayerLite,
         ABBIPGateway,
-        ABBussDevice,
-        SiemensN146,
-        SiemensN148,
         EIB,
         EIBNET,
         EIBN148,
-        EIB_Simple,
         KNX,
         KNXNET_IP,
-        KNXN_281,
-        KNXN_TWISTED,
         ELTAKO,
         ELTAKO_KNX,
         IR,
@@ -91,6 +85,13 @@ namespace SharedLibrary.Devices
         WEB_RESOURCE = WebResource,
         Web = WebResource,
         UPnPDevice = UPnP,
-        WINGS_PLATINUM = WingsPlatinum
+        WINGS_PLATINUM = WingsPlatinum,
+        // The viewer names the KNX gateways by these; they are the types the device classes carry.
+        ABBussDevice = ABBIPGateway,
+        SiemensN146 = EIB,
+        KNXN_TWISTED = EIB,
+        SiemensN148 = EIBN148,
+        KNXN_281 = EIBN148,
+        EIB_Simple = EIBN148
     }
 }
