@@ -43,7 +43,7 @@ namespace Tests.Devices
                 Assert.Single(c.AwaitedResponses);
                 peer.Send(Encoding.ASCII.GetBytes("VOL=42;"));
                 Assert.True(Kit.Until(() => volume.Value != null && volume.Value.ToString() == "42"), "reply did not reach the variable: " + volume.Value);
-                Assert.Empty(c.AwaitedResponses);
+                Assert.True(Kit.Until(() => c.AwaitedResponses.Count == 0));
             }
         }
 
