@@ -121,6 +121,8 @@ namespace priberel.AppCode
             this.AwaitedResponses = new List<IxvaraCommand>();
             this.sendBuffer = new byte[SendBufferSize][];
             this.sendBufferEmpty = true;
+            // Devices without an address or profile have none (""), which the licence count skips.
+            this.IP = this.OutlookProfile = "";
 
             if (device is IxvaraNetworkDevice)
             {

@@ -1,0 +1,123 @@
+using System;
+using priberel;
+using priberel.AppCode;
+using SharedLibrary.Code;
+using SharedLibrary.Code.Properties;
+using SharedLibrary.Devices;
+using Xunit;
+
+namespace Tests.Devices
+{
+    /// <summary>Device jobs that need the running project (its controllers, screen, listeners).</summary>
+    [Collection("Devices")]
+    public class ProjectDeviceTests : IDisposable
+    {
+        WFProject project;
+
+        public void Dispose()
+        {
+            Kit.StopAll();
+            if (project != null)
+            {
+                foreach (ConnectionController c in project.Controllers)
+                    c.Stop();
+                project.Screen.Dispose();
+            }
+            Program.CurrentProject = null;
+            Program.CurrentScreen = null;
+        }
+
+        WFProject Open(ProjectProperties props)
+        {
+            Kit.Licensed();
+            project = new WFProject(props);
+            Program.CurrentProject = project;
+            Program.CurrentScreen = project.Screen;
+            return project;
+        }
+
+        static ProjectProperties Props()
+        {
+            ProjectProperties props = new ProjectProperties();
+            props.Pages.Add(new PageProperties("Start", new System.Drawing.Size(800, 600), 10));
+            return props;
+        }
+
+        static IxvaraDevice User(string ip, bool active = true)
+        {
+            DeviceUserDevice d = new DeviceUserDevice("Amp", null, 0);
+            d.IPAddress = ip;
+            d.IsActive = active;
+            return d;
+        }
+
+        static IxvaraDevice Calendar(string profile)
+        {
+            DeviceOutlookCalendar d = new DeviceOutlookCalendar("Cal", null, 0);
+            d.Profile = profile;
+            return d;
+        }
+
+        [Fact]
+        public void LicenceCountsSharedEndpointsOnceAndSkipsInactiveDevices()
+        {
+            ProjectProperties props = Props();
+            props.Devices.AddRange(new[]
+            {
+                User("127.0.0.1"), User("127.0.0.1"), User("127.0.0.1", false),
+                Calendar("Office"), Calendar("Office"), Calendar("Home"),
+                new DeviceWebResource("Web", null, 0),
+            });
+            Open(props);
+            Program.License = new LicenseModelLite();
+            // 7 controllers, one inactive, two repeated endpoints: 6 - 2 - 3 = 1 of Lite's 2.
+            Assert.True(ProjectExecutor.CheckProjectToLicense(project));
+
+            // Two more devices without an endpoint each count: 8 - 2 - 3 = 3 exceeds 2.
+            props.Devices.Add(new DeviceWebResource("Web2", null, 0));
+            props.Devices.Add(new DeviceRSSFeed("News", null, 0));
+            project.Screen.Dispose();
+            Open(props);
+            Program.License = new LicenseModelLite();
+            Exception e = Assert.ThrowsAny<Exception>(() => ProjectExecutor.CheckProjectToLicense(project));
+            Assert.Contains(" 2 ", e.Message);
+
+            Program.License = null;
+            Assert.False(ProjectExecutor.CheckProjectToLicense(project));
+        }
+
+        [Fact]
+        public void IncomingTelegramUpdatesTheLinkedControlThroughTheCache()
+        {
+            int port = Kit.FreePort();
+            ProjectProperties props = Props();
+            DeviceSiemensN146 knx = Kit.Net(new DeviceSiemensN146("KNX", null, 0), DeviceSocketType.UDP, port);
+            props.Devices.Add(knx);
+            // A label whose KNX command (default EIB, value 2) shows group address 3/1/1.
+            ControlPropertiesLabel label = new ControlPropertiesLabel(100, 30, 10, 10);
+            label.Id = 5;
+            IxvaraCommand command = new IxvaraCommand();
+            command.ConnectionIndex = 0;
+            command.Values.Add(2);
+            command.Parameters.Add(new IxvaraCommandParameter { Value = "3/1/1" });
+            command.Parameters.Add(new IxvaraCommandParameter { Value = "1 Bit" });
+            label.Commands.Add(command);
+            props.Pages[0].Controls.Add(label);
+            Open(props);
+            IntPtr handle = project.Screen.Handle;
+
+            ConnectionController c = project.Controllers[0];
+            c.Start();
+            Assert.True(Kit.Until(() => c.Connected));
+            project.CreateAllEIBCache(null);
+
+            using (System.Net.Sockets.UdpClient bus = new System.Net.Sockets.UdpClient())
+            {
+                byte[] on = Kit.Bytes("06 10 05 30 00 11 29 00 BC E0 11 01 19 01 01 00 81");
+                bus.Send(on, on.Length, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, port));
+            }
+            priberel.Controls.IxvaraControl shown = project.Pages[0].IxvaraControls[0];
+            Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return shown.Text == "1"; }), "label shows '" + shown.Text + "'");
+        }
+    }
+}
