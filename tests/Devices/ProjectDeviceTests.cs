@@ -1,6 +1,7 @@
 using System;
 using priberel;
 using priberel.AppCode;
+using priberel.DeviceProtocols;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
 using SharedLibrary.Devices;
@@ -118,6 +119,51 @@ namespace Tests.Devices
             }
             priberel.Controls.IxvaraControl shown = project.Pages[0].IxvaraControls[0];
             Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return shown.Text == "1"; }), "label shows '" + shown.Text + "'");
+        }
+
+        [Fact]
+        public void LanDmxModuleStreamsValuesAndItsListenerTakesReplies()
+        {
+            using (UdpPeer module = new UdpPeer())
+            {
+                int replyPort = Kit.FreePort();
+                ProjectProperties props = Props();
+                DeviceLANDMX512InOut dmx = Kit.Net(new DeviceLANDMX512InOut("DMX", null, 0), DeviceSocketType.UDP, module.Port);
+                dmx.ReceivePort = replyPort;
+                dmx.SendInterval = 20;
+                props.Devices.Add(dmx);
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                Assert.True(Kit.Until(() => c.Connected));
+                DeviceProtocolSCLan lan = (DeviceProtocolSCLan)c.Connection.DeviceProtocol;
+                Assert.NotNull(project.FindLanListener(replyPort));
+
+                // Idle, the module gets its keep-alive; a fader's value goes out as the whole universe.
+                Assert.Equal("AA", Kit.Hex(module.Receive()));
+                lan.SendValues[0] = 0x7F;
+                lan.SendValues[511] = 0x01;
+                lan.DMXValueChanged = true;
+                byte[] universe = module.Receive(b => b.Length > 1);
+                Assert.Equal(513, universe.Length);
+                Assert.Equal("A0-7F-00", Kit.Hex(universe).Substring(0, 8));
+                Assert.Equal(0x01, universe[512]);
+
+                // Replies reach the listener on the receive port; short or unknown ones change nothing.
+                using (System.Net.Sockets.UdpClient reply = new System.Net.Sockets.UdpClient())
+                {
+                    System.Net.IPEndPoint to = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, replyPort);
+                    foreach (string r in new[] { "A3 05", "B7 01 02", "A1 11 22", "A3 05 33" })
+                    {
+                        byte[] b = Kit.Bytes(r);
+                        reply.Send(b, b.Length, to);
+                    }
+                }
+                Assert.True(Kit.Until(() => lan.ReturnValues[5] == 0x33));
+                Assert.Equal(0x11, lan.ReturnValues[0]);
+                Assert.Equal(0x22, lan.ReturnValues[1]);
+                Assert.Equal(0x00, lan.ReturnValues[2]);
+            }
         }
     }
 }

@@ -89,6 +89,7 @@ namespace priberel.Helper
 				case DeviceProtocolType.ScMasterLan2:
 				case DeviceProtocolType.ScMasterLan:
 				case DeviceProtocolType.ScMasterLanD3:
+				case DeviceProtocolType.LANMSTR: case DeviceProtocolType.RELAYGW: case DeviceProtocolType.SCLanSwitchIn:
 					this.DeviceProtocol = new DeviceProtocolSCLan();
 					((DeviceProtocolSCLan)this.DeviceProtocol).PortReceiving = controller.ReceivePort;
 					((DeviceProtocolSCLan)this.DeviceProtocol).AutoPoll = controller.AutomaticRequest;
