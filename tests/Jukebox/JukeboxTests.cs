@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using priberel.AppCode;
+using priberel.Controls;
+using priberel.Controls.WF;
+using priberel.DigitalSignage.Controls;
+using priberel.Helper;
+using Xunit;
+using static Tests.Jukebox.JukeboxRig;
+
+namespace Tests.Jukebox
+{
+    [Collection("Program.CurrentProject")]
+    public class JukeboxTests
+    {
+        static DateTime Today(int hour, int minute)
+        {
+            return DateTime.Today.AddHours(hour).AddMinutes(minute);
+        }
+
+        [Fact]
+        public void JukeboxPagesAreBuiltOnlyWithTheJukeboxLicence()
+        {
+            using (JukeboxRig plain = new JukeboxRig(jukeboxLicence: false))
+            {
+                Assert.All(plain.Project.Pages, p => Assert.Equal(typeof(WFPage), p.GetType()));
+                Assert.Null(plain.Project.JukeboxCalendar);
+            }
+            using (JukeboxRig rig = new JukeboxRig())
+            {
+                Assert.IsType<WFPageCalendar>(rig.Project.Pages[1]);
+                Assert.IsType<WFPagePlaylistEditor>(rig.Project.Pages[2]);
+                Assert.IsType<WFPagePlaybackViewer>(rig.Project.Pages[3]);
+                Assert.Same(rig.Project.Pages[1], rig.Project.JukeboxCalendar);
+            }
+        }
+
+        [Fact]
+        public void SingleAppointmentIsAddedEditedMovedAndDeletedAndSaved()
+        {
+            using (JukeboxRig rig = new JukeboxRig())
+            {
+                WFPageCalendar page = rig.Project.JukeboxCalendar;
+                CalendarView view = Field<CalendarView>(page, "calendarView");
+                rig.Project.WingsPlaylists.Add(new priberel.Jukebox.WingsPlatinumPlaylist(rig.Project.Name, 0, "Evening"));
+                page.LoadXML();
+
+                // Add: a double click on a free time span.
+                Call(view, "SelectTimeSpan", Today(9, 0), Today(10, 0));
+                Call(view, "OnDoubleClick", EventArgs.Empty);
+                Appointment a = Assert.Single(rig.Project.JukeboxAppointments);
+                Assert.Equal(Today(9, 0), a.StartDate);
+                Assert.True(File.Exists(rig.RuntimeFile("Calendar.xml")));
+
+                // Edit: playlist, begin, end and loop through the page's own controls.
+                Call(view, "SelectAppointment", a);
+                Field<ComboBox>(page, "comboPlaylists").SelectedIndex = 0;
+                Field<DateTimePicker>(page, "timeBegin").Value = Today(8, 30);
+                Call(Field<Control>(page, "chkLoop"), "OnClick", EventArgs.Empty);
+                Field<DateTimePicker>(page, "timeEnd").Value = Today(23, 59);
+                Assert.Equal("Evening", a.Title);
+                Assert.True(a.PlaylistOrTimelineSet);
+                Assert.Equal(Today(8, 30), a.StartDate);
+                Assert.Equal(Today(23, 59).AddSeconds(59), a.EndDate);
+                Assert.True(a.Loop);
+
+                // Move: dragged to the next day, as the draw tool does.
+                a.StartDate = a.StartDate.AddDays(1);
+                a.EndDate = a.EndDate.AddDays(1);
+                Call(view, "RaiseAppointmentMove", a);
+
+                rig.Project.JukeboxAppointments = new List<Appointment>();
+                page.LoadXML();
+                Appointment read = Assert.Single(rig.Project.JukeboxAppointments);
+                Assert.Equal(new object[] { "Evening", Today(8, 30).AddDays(1), true },
+                    new object[] { read.Title, read.StartDate, read.Loop });
+
+                // Delete the selected one.
+                Call(view, "SelectAppointment", read);
+                Call(view, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                page.LoadXML();
+                Assert.Empty(rig.Project.JukeboxAppointments);
+            }
+        }
+    }
+}
