@@ -84,5 +84,75 @@ namespace Tests.Jukebox
                 Assert.Empty(rig.Project.JukeboxAppointments);
             }
         }
+            [Fact]
+        public void SeriesExpandsOnItsWeekdaysSkipsExcludedDaysStopsAtExpiryAndMovesAsAWhole()
+        {
+            using (JukeboxRig rig = new JukeboxRig())
+            {
+                WFPageCalendar page = rig.Project.JukeboxCalendar;
+                CalendarView view = Field<CalendarView>(page, "calendarView");
+                DateTime monday = DateTime.Today.AddDays(8 - (int)DateTime.Today.DayOfWeek).AddHours(18);
+                Appointment series = new Appointment();
+                series.StartDate = monday;
+                series.EndDate = monday.AddHours(1);
+                series.Series = series.Monday = series.Wednesday = true;
+                series.ExcludedDays = " " + monday.AddDays(2).ToShortDateString() + " ";
+                series.ExpirationDateUsed = true;
+                series.ExpirationDate = monday.Date.AddDays(14);
+                rig.Project.JukeboxAppointmentSeries.Add(series);
+                page.LoadXML();
+
+                List<Appointment> shown = (List<Appointment>)Call(view, "OnResolveAppointments", monday.Date.AddDays(-7), monday.Date.AddDays(60));
+                Assert.Equal(new[] { monday, monday.AddDays(7), monday.AddDays(9) }, shown.ConvertAll(a => a.StartDate).ToArray());
+                Assert.All(shown, a => Assert.Same(series, a.ParentSeriesAppointment));
+
+                // Dragging one occurrence moves the time of the whole series, not its dates.
+                Appointment copy = shown[1];
+                copy.StartDate = copy.StartDate.AddHours(2);
+                copy.EndDate = copy.EndDate.AddHours(2);
+                Call(view, "RaiseAppointmentMove", copy);
+                Assert.Equal(monday.AddHours(2), series.StartDate);
+
+                rig.Project.JukeboxAppointmentSeries = new List<Appointment>();
+                page.LoadXML();
+                Appointment read = Assert.Single(rig.Project.JukeboxAppointmentSeries);
+                Assert.Equal(new object[] { monday.AddHours(2), "13", series.ExcludedDays, series.ExpirationDate },
+                    new object[] { read.StartDate, read.Weekdays, read.ExcludedDays, read.ExpirationDate });
+                shown = (List<Appointment>)Call(view, "OnResolveAppointments", monday.Date, monday.Date.AddDays(60));
+                Assert.Equal(3, shown.Count);
+            }
+        }
+
+        [Fact]
+        public void DamagedCalendarFileFallsBackToItsBackup()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "priberel-calendar-" + Path.GetRandomFileName());
+            string file = Path.Combine(dir, "Calendar.xml");
+            try
+            {
+                Appointment a = new Appointment();
+                a.StartDate = Today(7, 15);
+                a.EndDate = Today(8, 0);
+                a.Color = System.Drawing.Color.Red;
+                Appointment s = new Appointment();
+                s.Series = s.Friday = true;
+                CalendarXMLReaderWriter writer = new CalendarXMLReaderWriter();
+                Assert.True(writer.WriteXML(new List<Appointment> { a }, new List<Appointment> { s }, file));
+                Assert.True(File.Exists(file + ".backup"));
+
+                File.WriteAllText(file, "<CalendarXML><Appointments><anyType");
+                CalendarXMLReaderWriter reader = new CalendarXMLReaderWriter();
+                Assert.True(reader.ReadXML(file));
+                Appointment read = Assert.Single(reader.Appointments);
+                Assert.Equal(new object[] { a.StartDate, a.EndDate, a.Color.ToArgb() }, new object[] { read.StartDate, read.EndDate, read.Color.ToArgb() });
+                Assert.Equal("5", Assert.Single(reader.AppointmentSeries).Weekdays);
+                // The main file is restored from the backup.
+                Assert.Equal(File.ReadAllText(file + ".backup"), File.ReadAllText(file));
+            }
+            finally
+            {
+                try { Directory.Delete(dir, true); } catch (Exception) { }
+            }
+        }
     }
 }

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using priberel.AppCode;
+using priberel.Controls.WF;
+using priberel.Helper;
+using priberel.Jukebox;
+using Xunit;
+using static Tests.Jukebox.JukeboxRig;
+
+namespace Tests.Jukebox
+{
+    [Collection("Program.CurrentProject")]
+    public class JukeboxPlaybackTests
+    {
+        /// <summary>A playlist of the player's shows, by their remote indexes.</summary>
+        static WingsPlatinumPlaylist Playlist(JukeboxRig rig, string name, params int[] shows)
+        {
+            WingsPlatinumPlaylist playlist = new WingsPlatinumPlaylist(rig.Project.Name, 0, name);
+            foreach (int show in shows)
+            {
+                WingsPlatinumTimeline timeline = rig.Project.ParentWP.Timelines[show - 1].Clone();
+                timeline.ParentPlaylist = playlist;
+                playlist.Timelines.Add(timeline);
+            }
+            rig.Project.WingsPlaylists.Add(playlist);
+            return playlist;
+        }
+
+        static Appointment Appointment(string title, DateTime start, DateTime end)
+        {
+            Appointment a = new Appointment();
+            a.StartDate = start;
+            a.EndDate = end;
+            a.Title = title;
+            return a;
+        }
+
+        [Fact]
+        public void PlaylistEditorBuildsAPlaylistFromThePlayersShowsAndSavesIt()
+        {
+            using (JukeboxRig rig = new JukeboxRig(connect: true))
+            {
+                WFPagePlaylistEditor editor = rig.Project.PlaylistEditor;
+                rig.Project.Screen.Show();
+                editor.Show();
+                editor.LoadXML();
+                editor.UpdateShows();
+                ListView shows = Field<ListView>(editor, "listShows");
+                ListView entries = Field<ListView>(editor, "listSelectedPlaylist");
+                Assert.Equal(new[] { "Intro", "Main", "Finale" }, new[] { shows.Items[0].Text, shows.Items[1].Text, shows.Items[2].Text });
+
+                editor.NewClicked();
+                WingsPlatinumPlaylist playlist = Assert.Single(rig.Project.WingsPlaylists);
+                Assert.Equal("Playlist0", playlist.Name);
+                shows.Items[0].Selected = shows.Items[2].Selected = true;
+                editor.MoveClicked();
+                Assert.Equal(2, playlist.Timelines.Count);
+                Assert.Equal(2, entries.Items.Count);
+                entries.Items[1].Selected = true;
+                editor.UpClicked();
+                Assert.Equal(new[] { "Finale", "Intro" }, playlist.Timelines.ConvertAll(t => t.Name).ToArray());
+                Assert.Equal("00:04:00", playlist.DurationString);
+
+                string file = rig.RuntimeFile("Playlists.xml");
+                File.WriteAllText(file, "damaged");
+                editor.LoadXML();
+                WingsPlatinumPlaylist read = Assert.Single(rig.Project.WingsPlaylists);
+                Assert.Equal(new[] { "Finale", "Intro" }, read.Timelines.ConvertAll(t => t.Name).ToArray());
+                Assert.Equal(new[] { 3, 1 }, read.Timelines.ConvertAll(t => t.RemoteIndex).ToArray());
+                Assert.Same(read, read.Timelines[0].ParentPlaylist);
+            }
+        }
+
+        [Fact]
+        public void SchedulerStartsTheDueAppointmentAndTheViewerShowsWhatPlaysAndWhatIsNext()
+        {
+            using (JukeboxRig rig = new JukeboxRig(connect: true))
+            {
+                Playlist(rig, "Evening", 1, 2);
+                Appointment due = Appointment("Evening", DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(30));
+                rig.Project.JukeboxAppointments.Add(due);
+                rig.Project.JukeboxAppointments.Add(Appointment("Evening", DateTime.Now.AddHours(2), DateTime.Now.AddHours(3)));
+
+                Call(rig.Project, "SchedulerCheckAppointments");
+                Assert.Same(due, rig.Project.CurrentStartAppointment);
+                WaitFor(() => rig.Peer.Playing == 1);
+                rig.Run(ControlCommands.APPOINTMENT_GET_NAME);
+                Assert.Equal("Evening", rig.Label.Text);
+
+                WFPagePlaybackViewer viewer = rig.Project.PlaybackViewer;
+                ListView list = Field<ListView>(viewer, "listSelectedPlaylist");
+                rig.Project.UpdatePlaybackViewerDelegate();
+                Assert.Equal(new[] { "Intro", "Main" }, new[] { list.Items[0].Text, list.Items[1].Text });
+                Assert.True(list.Items[0].Selected && list.Items[0].Font.Bold);
+                Assert.Equal(Color.Gray, list.Items[1].ForeColor);
+
+                // The player ends the show: the playlist goes on with the next one.
+                WaitFor(() => rig.Project.ParentWP.ApplicationStatus == 1);
+                rig.Peer.Status = 0;
+                WaitFor(() => rig.Peer.Playing == 2);
+                rig.Project.UpdatePlaybackViewerDelegate();
+                Assert.True(list.Items[1].Selected && list.Items[1].Font.Bold);
+
+                // A later check does not start the running appointment again.
+                int plays = rig.Peer.Received(0x19).Count;
+                Call(rig.Project, "SchedulerCheckAppointments");
+                Assert.Equal(plays, rig.Peer.Received(0x19).Count);
+            }
+        }
+
+        [Fact]
+        public void OverlappingAppointmentsStartOnceEachAndTheLaterOneKeepsThePlayer()
+        {
+            using (JukeboxRig rig = new JukeboxRig(connect: true))
+            {
+                Playlist(rig, "Evening", 1);
+                Appointment first = Appointment("Evening", DateTime.Now.AddMinutes(-10), DateTime.Now.AddMinutes(10));
+                Appointment second = Appointment("Main", DateTime.Now.AddMinutes(-5), DateTime.Now.AddMinutes(20));
+                rig.Project.JukeboxAppointments.AddRange(new[] { first, second });
+
+                Call(rig.Project, "SchedulerCheckAppointments");
+                WaitFor(() => rig.Peer.Received(0x19).Count == 2);
+                Assert.Equal(new[] { 1, 2 }, rig.Peer.Received(0x19).ConvertAll(m => (int)m[2]).ToArray());
+                Assert.Same(second, rig.Project.CurrentStartAppointment);
+                Assert.Null(rig.Project.ParentWP.CurrentPlayingPlaylist);
+
+                // The first one ends while the second still runs: nothing is stopped or restarted.
+                first.EndDate = DateTime.Now.AddSeconds(-20);
+                Call(rig.Project, "SchedulerCheckAppointments");
+                Assert.True(first.EndEventsExecuted);
+                System.Threading.Thread.Sleep(600);
+                Assert.Equal(2, rig.Peer.Received(0x19).Count);
+                Assert.Empty(rig.Peer.Received(60));
+                Assert.Equal(2, rig.Peer.Playing);
+            }
+        }
+
+        [Fact]
+        public void PlaylistAndTimelineCommandsDriveThePlayer()
+        {
+            using (JukeboxRig rig = new JukeboxRig(connect: true))
+            {
+                Playlist(rig, "Evening", 1, 2);
+                rig.Run(ControlCommands.CONTROL_PLAYLIST_PLAY, "Evening");
+                WaitFor(() => rig.Peer.Playing == 1);
+                rig.Run(ControlCommands.CONTROL_GET_PLAYLIST_NAME);
+                Assert.Equal("Evening", rig.Label.Text);
+
+                rig.Run(ControlCommands.CONTROL_PLAYLIST_NEXT);
+                WaitFor(() => rig.Peer.Playing == 2);
+
+                rig.Run(ControlCommands.CONTROL_PLAYLIST_STOP);
+                WaitFor(() => rig.Peer.Received(60).Count == 1);
+                rig.Run(ControlCommands.CONTROL_GET_PLAYLIST_NAME);
+                Assert.Equal("", rig.Label.Text);
+
+                rig.Run(ControlCommands.CONTROL_TIMELINE_PLAY, "Finale");
+                WaitFor(() => rig.Peer.Playing == 3);
+                // The player's own replies: version and the show it reports as current.
+                WaitFor(() => rig.Project.ParentWP.CurrentTimeline == 2);
+                Assert.Equal(4.1, rig.Project.ParentWP.Version, 3);
+                Assert.Equal("r7", rig.Project.ParentWP.RevisionString);
+            }
+        }
+
+        [Fact]
+        public void NextAppointmentCommandsListSinglesAndSeriesOccurrencesInOrder()
+        {
+            using (JukeboxRig rig = new JukeboxRig())
+            {
+                DateTime tomorrow = DateTime.Today.AddDays(1);
+                rig.Project.JukeboxAppointments.Add(Appointment("Past", DateTime.Now.AddHours(-3), DateTime.Now.AddHours(-2)));
+                rig.Project.JukeboxAppointments.Add(Appointment("Morning", tomorrow.AddHours(9), tomorrow.AddHours(10)));
+                Appointment weekly = Appointment("Weekly", DateTime.Today.AddHours(12), DateTime.Today.AddHours(13));
+                weekly.Series = true;
+                switch (tomorrow.AddDays(1).DayOfWeek)
+                {
+                    case DayOfWeek.Monday: weekly.Monday = true; break;
+                    case DayOfWeek.Tuesday: weekly.Tuesday = true; break;
+                    case DayOfWeek.Wednesday: weekly.Wednesday = true; break;
+                    case DayOfWeek.Thursday: weekly.Thursday = true; break;
+                    case DayOfWeek.Friday: weekly.Friday = true; break;
+                    case DayOfWeek.Saturday: weekly.Saturday = true; break;
+                    default: weekly.Sunday = true; break;
+                }
+                rig.Project.JukeboxAppointmentSeries.Add(weekly);
+
+                List<byte> next = new List<byte> { ControlCommands.APPOINTMENT_GET_START, 1 };
+                rig.Run(next, 0, "Name");
+                Assert.Equal("Morning", rig.Label.Text);
+                rig.Run(next, 1, "Date");
+                Assert.Equal(tomorrow.AddDays(1).ToShortDateString(), rig.Label.Text);
+                rig.Run(next, 2, "StartTime");
+                Assert.Equal(tomorrow.AddDays(8).AddHours(12).ToShortTimeString(), rig.Label.Text);
+                rig.Run(next, 1, "Duration");
+                Assert.Equal("60 min", rig.Label.Text);
+            }
+        }
+    }
+}
