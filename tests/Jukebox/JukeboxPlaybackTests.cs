@@ -112,6 +112,30 @@ namespace Tests.Jukebox
         }
 
         [Fact]
+        public void SchedulerStartsASeriesOnItsWeekdayOnlyBeforeItExpires()
+        {
+            using (JukeboxRig rig = new JukeboxRig(connect: true))
+            {
+                Playlist(rig, "Evening", 1);
+                DateTime start = DateTime.Now.AddDays(-7).AddMinutes(-1);
+                Appointment series = Appointment("Evening", start, start.AddMinutes(30));
+                series.Series = true;
+                typeof(Appointment).GetField(DateTime.Today.DayOfWeek.ToString()).SetValue(series, true);
+                series.ExpirationDateUsed = true;
+                series.ExpirationDate = DateTime.Today;
+                rig.Project.JukeboxAppointmentSeries.Add(series);
+
+                Call(rig.Project, "SchedulerCheckAppointmentsSeries");
+                Assert.False(series.StartEventsExecuted);
+
+                series.ExpirationDate = DateTime.Today.AddDays(1);
+                Call(rig.Project, "SchedulerCheckAppointmentsSeries");
+                Assert.Same(series, rig.Project.CurrentStartAppointment);
+                WaitFor(() => rig.Peer.Playing == 1);
+            }
+        }
+
+        [Fact]
         public void OverlappingAppointmentsStartOnceEachAndTheLaterOneKeepsThePlayer()
         {
             using (JukeboxRig rig = new JukeboxRig(connect: true))
@@ -176,16 +200,7 @@ namespace Tests.Jukebox
                 rig.Project.JukeboxAppointments.Add(Appointment("Morning", tomorrow.AddHours(9), tomorrow.AddHours(10)));
                 Appointment weekly = Appointment("Weekly", DateTime.Today.AddHours(12), DateTime.Today.AddHours(13));
                 weekly.Series = true;
-                switch (tomorrow.AddDays(1).DayOfWeek)
-                {
-                    case DayOfWeek.Monday: weekly.Monday = true; break;
-                    case DayOfWeek.Tuesday: weekly.Tuesday = true; break;
-                    case DayOfWeek.Wednesday: weekly.Wednesday = true; break;
-                    case DayOfWeek.Thursday: weekly.Thursday = true; break;
-                    case DayOfWeek.Friday: weekly.Friday = true; break;
-                    case DayOfWeek.Saturday: weekly.Saturday = true; break;
-                    default: weekly.Sunday = true; break;
-                }
+                typeof(Appointment).GetField(tomorrow.AddDays(1).DayOfWeek.ToString()).SetValue(weekly, true);
                 rig.Project.JukeboxAppointmentSeries.Add(weekly);
 
                 List<byte> next = new List<byte> { ControlCommands.APPOINTMENT_GET_START, 1 };

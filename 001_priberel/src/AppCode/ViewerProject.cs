@@ -1768,7 +1768,7 @@ namespace priberel.AppCode
                             {
                                 if (appointment.ExpirationDateUsed)
                                 {
-                                    DateTime tmpexpire = new DateTime(appointment.StartDate.Year, appointment.StartDate.Month, appointment.StartDate.Day);
+                                    DateTime tmpexpire = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
                                     if (tmpexpire.CompareTo(appointment.ExpirationDate) >= 0)
                                         continue;
                                 }
@@ -1807,7 +1807,7 @@ namespace priberel.AppCode
                                 {
                                     if (appointment.ExpirationDateUsed)
                                     {
-                                        DateTime tmpexpire = new DateTime(appointment.StartDate.Year, appointment.StartDate.Month, appointment.StartDate.Day);
+                                        DateTime tmpexpire = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
                                         if (tmpexpire.CompareTo(appointment.ExpirationDate) >= 0)
                                             continue;
                                     }
