@@ -216,6 +216,34 @@ namespace Tests.Jukebox
             new CommandExecutor(new List<IxvaraCommand> { cmd }, Label, new List<CommandTrigger> { CommandTrigger.OnClick }).Start(false);
         }
 
+        /// <summary>
+        /// Clicks the button with this text in the next message box that opens on this thread
+        /// (the box runs its own modal loop, in which the timer ticks).
+        /// </summary>
+        public static void AnswerNextMessageBox(string button)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            DateTime end = DateTime.Now.AddSeconds(5);
+            timer.Tick += delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    foreach (System.Windows.Forms.Control c in form.Controls)
+                    {
+                        if (c is System.Windows.Forms.Button && c.Text.Replace("&", "") == button)
+                        {
+                            timer.Dispose();
+                            ((System.Windows.Forms.Button)c).PerformClick();
+                            return;
+                        }
+                    }
+                }
+                if (DateTime.Now > end)
+                    timer.Dispose();
+            };
+            timer.Start();
+        }
+
         public static object Call(object target, string name, params object[] args)
         {
             for (Type t = target.GetType(); t != null; t = t.BaseType)

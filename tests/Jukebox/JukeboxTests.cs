@@ -120,6 +120,18 @@ namespace Tests.Jukebox
                     new object[] { read.StartDate, read.Weekdays, read.ExcludedDays, read.ExpirationDate });
                 shown = (List<Appointment>)Call(view, "OnResolveAppointments", monday.Date, monday.Date.AddDays(60));
                 Assert.Equal(3, shown.Count);
+
+                // Deleting an occurrence: "No" leaves out only that day, "Yes" the whole series.
+                Call(view, "SelectAppointment", shown[1]);
+                AnswerNextMessageBox("No");
+                Call(view, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                shown = (List<Appointment>)Call(view, "OnResolveAppointments", monday.Date, monday.Date.AddDays(60));
+                Assert.Equal(new[] { monday.AddHours(2), monday.AddDays(9).AddHours(2) }, shown.ConvertAll(a => a.StartDate).ToArray());
+                Call(view, "SelectAppointment", shown[0]);
+                AnswerNextMessageBox("Yes");
+                Call(view, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                page.LoadXML();
+                Assert.Empty(rig.Project.JukeboxAppointmentSeries);
             }
         }
 
