@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using priberel;
 using priberel.AppCode;
 using priberel.Controls.WF;
 using priberel.Helper;
@@ -39,7 +41,7 @@ namespace Tests.Jukebox
         }
 
         [Fact]
-        public void PlaylistEditorBuildsAPlaylistFromThePlayersShowsAndSavesIt()
+        public void PlaylistEditorBuildsAndSavesAPlaylistOfThePlayersShowsThatTheViewerPlays()
         {
             using (JukeboxRig rig = new JukeboxRig(connect: true))
             {
@@ -71,6 +73,16 @@ namespace Tests.Jukebox
                 Assert.Equal(new[] { "Finale", "Intro" }, read.Timelines.ConvertAll(t => t.Name).ToArray());
                 Assert.Equal(new[] { 3, 1 }, read.Timelines.ConvertAll(t => t.RemoteIndex).ToArray());
                 Assert.Same(read, read.Timelines[0].ParentPlaylist);
+
+                // The playback viewer offers it beside the shows and plays it with its button.
+                WFPagePlaybackViewer viewer = rig.Project.PlaybackViewer;
+                ComboBox combo = Field<ComboBox>(viewer, "comboAvailablePlaylistsAndTimelines");
+                viewer.UpdateSelectList();
+                Assert.Equal(new object[] { "Playlist0", "Intro", "Main", "Finale" }, new List<object>(combo.Items.Cast<object>()).ToArray());
+                combo.SelectedIndex = 0;
+                Call(Field<WFButton>(viewer, "btnPlay"), "ExecuteSpecialButtonEvents");
+                WaitFor(() => rig.Peer.Playing == 3);
+                Assert.Same(read, rig.Project.ParentWP.CurrentPlayingPlaylist);
             }
         }
 
@@ -187,6 +199,13 @@ namespace Tests.Jukebox
                 WaitFor(() => rig.Project.ParentWP.CurrentTimeline == 2);
                 Assert.Equal(4.1, rig.Project.ParentWP.Version, 3);
                 Assert.Equal("r7", rig.Project.ParentWP.RevisionString);
+
+                // A text the player sends shows in the label with its remote index.
+                rig.Project.Screen.Show();
+                Program.CurrentScreen = rig.Project.Screen;
+                Call(rig.Project, "AssignIncomingEvents");
+                rig.Peer.Send(77, new byte[] { 5, 0, (byte)'O', (byte)'n', 0 });
+                WaitFor(() => rig.Label.Text == "On");
             }
         }
 

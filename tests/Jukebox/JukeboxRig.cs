@@ -105,7 +105,7 @@ namespace Tests.Jukebox
             }
         }
 
-        void Send(byte flag, byte[] body)
+        public void Send(byte flag, byte[] body)
         {
             List<byte> data = new List<byte> { (byte)(body.Length + 2), flag, 0 };
             data.AddRange(body);
@@ -127,7 +127,7 @@ namespace Tests.Jukebox
     }
 
     /// <summary>
-    /// A project made in the test: a start page with a label (id 50), the calendar, playlist editor
+    /// A project made in the test: a start page with a label (id 50, remote index 5), the calendar, playlist editor
     /// and playback viewer pages, a Wings Platinum device (connection 0) and an internal device
     /// for the control commands (connection 1). The licences are set here, in the test's own call.
     /// </summary>
@@ -153,6 +153,7 @@ namespace Tests.Jukebox
             PageProperties start = new PageProperties("Start", size, 1);
             ControlPropertiesLabel label = new ControlPropertiesLabel(200, 30, 10, 10);
             label.Id = 50;
+            label.RemoteIndex = 5;
             start.Controls.Add(label);
             props.Pages.Add(start);
             props.Pages.Add(new PageCalendarProperties("Calendar", size, 2, new ControlTemplateLabel()));
@@ -195,6 +196,7 @@ namespace Tests.Jukebox
                 if (DateTime.Now > end)
                     throw new TimeoutException("condition not met in " + ms + " ms");
                 Thread.Sleep(50);
+                System.Windows.Forms.Application.DoEvents();
             }
         }
 
@@ -272,6 +274,7 @@ namespace Tests.Jukebox
             if (Peer != null)
                 Peer.Dispose();
             Program.CurrentProject = null;
+            Program.CurrentScreen = null;
             Program.License = null;
             Program.LicenseJukebox = null;
             try { Directory.Delete(Dir, true); } catch (Exception) { }
