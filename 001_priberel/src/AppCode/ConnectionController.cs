@@ -118,6 +118,12 @@ namespace priberel.AppCode
             this.Name = device.DisplayName;
             this.IsActive = device.IsActive;
             this.DeviceType = device.DeviceType;
+            // The project's own device is the viewer itself: its commands run here, over no socket.
+            if (device is DeviceOwnDevice)
+            {
+                this.DeviceType = DeviceProtocolType.RAW;
+                this.SocketType = DeviceSocketType.INTERNAL;
+            }
             this.AwaitedResponses = new List<IxvaraCommand>();
             this.sendBuffer = new byte[SendBufferSize][];
             this.sendBufferEmpty = true;

@@ -150,6 +150,7 @@ namespace priberel.AppCode
 
                 pages.Add(page);
             }
+            if (props.StartPageIndex < 0 || props.StartPageIndex >= pages.Count) props.StartPageIndex = 0;
             currentPage = pages[props.StartPageIndex];
 
             foreach (SystemVariable property in props.SystemVariables)
@@ -286,6 +287,7 @@ namespace priberel.AppCode
             this.StartProjectConnections();
             Thread.Sleep(2000); //Wait for devices to start
             this.EnableAllObjectTimersAndSystemVariables();
+            this.ExecuteEvents(this.props.OnLoadCommands, new List<CommandTrigger>() { CommandTrigger.Load, CommandTrigger.OnLoad });
             this.LoadJukebox();
             this.SchedulerStart();
         }
@@ -1485,8 +1487,8 @@ namespace priberel.AppCode
         private void InitLinkages()
         {
             this.AudioChannelValues = new AudioChannelLinkage[12];
-            this.FaderValues = new List<FaderLinkage>();
-            this.SwitchValues = new List<SwitchLinkage>();
+            this.FaderValues = new List<FaderLinkage>(new FaderLinkage[256]);
+            this.SwitchValues = new List<SwitchLinkage>(new SwitchLinkage[256]);
             this.WingsData = new WingsData();
         }
 

@@ -9,6 +9,7 @@ namespace priberel.AppCode
   public class WFProject : ViewerProject
   {
     private IxvaraScreenWF screen;
+    private Timer screensaverTimer;
     public WFProject(SharedLibrary.Code.Properties.ProjectProperties props)
       : base(props)
     {
@@ -35,6 +36,20 @@ namespace priberel.AppCode
         Pages[0].Show();
       }
       
+      // Without touch or key input for the wait time, the screensaver page is shown.
+      if (props.UseScreensaverPage)
+      {
+        screensaverTimer = new Timer();
+        screensaverTimer.Interval = System.Math.Max(1, props.ScreensaverWaitSeconds) * 1000;
+        screensaverTimer.Tick += delegate { screensaverTimer.Stop(); PageJumpMethod(props.ScreensaverPageIndex, true, false, "-"); };
+        foreach (IPage page in this.Pages)
+        {
+          ((Control)page).MouseDown += delegate { screensaverTimer.Stop(); screensaverTimer.Start(); };
+          ((Control)page).KeyPress += delegate { screensaverTimer.Stop(); screensaverTimer.Start(); };
+        }
+        screensaverTimer.Start();
+      }
+
       screen.DebugToolStrip.Visible = Program.InDebugMode;
       if (Program.InDebugMode)
       {

@@ -58,22 +58,18 @@ namespace priberel.Controls
         }
 
         /// <summary>
-        /// The look the page draws. Going to Down remembers the status before, which tells a
-        /// switch command whether the press switched on or off.
+        /// The look the page draws.
         /// </summary>
         public ObjectStatus Status
         {
             get { return this.props.MouseStatus; }
-            set
-            {
-                if (value == ObjectStatus.Down && this.props.MouseStatus != ObjectStatus.Down)
-                {
-                    this.mouseStatusBeforeMouseDown = this.props.MouseStatus;
-                }
-                this.props.MouseStatus = value;
-            }
+            set { this.props.MouseStatus = value; }
         }
 
+        /// <summary>
+        /// The status a switch keeps when the mouse is not down on it: Down while switched on,
+        /// Normal while off. It tells a switch command whether the press switched on or off.
+        /// </summary>
         public ObjectStatus MouseStatusBeforeMouseDown
         {
             get { return this.mouseStatusBeforeMouseDown; }

@@ -37,7 +37,6 @@ namespace SharedLibrary.Devices
         SiemensN146,
         SiemensN148,
         EIB,
-        EIBNET,
         EIBN148,
         EIB_Simple,
         KNX,
@@ -91,6 +90,8 @@ namespace SharedLibrary.Devices
         WEB_RESOURCE = WebResource,
         Web = WebResource,
         UPnPDevice = UPnP,
-        WINGS_PLATINUM = WingsPlatinum
+        WINGS_PLATINUM = WingsPlatinum,
+        // The viewer's command dispatch names the Wings Platinum show control so.
+        EIBNET = WingsPlatinum
     }
 }

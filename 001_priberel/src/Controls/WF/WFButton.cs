@@ -37,16 +37,18 @@ namespace priberel.Controls.WF
                     if (this.isButtonDown)
                     {
                         Helper.EventLogger.Log("USER;OnMouseUp;" + this.props.Name);
+                        this.MouseStatusBeforeMouseDown = ObjectStatus.Normal;
                         // The flag is cleared after the commands run, so any command that reads
                         // the state during OnReleased still sees the button as down.
-                        this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnReleased });
+                        this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnReleased, CommandTrigger.OnButtonUp });
                         this.isButtonDown = false;
                         this.Status = ObjectStatus.Normal;
                     }
                     else
                     {
                         Helper.EventLogger.Log("USER;OnMouseDown;" + this.props.Name);
-                        this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnPressed });
+                        this.MouseStatusBeforeMouseDown = ObjectStatus.Down;
+                        this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnPressed, CommandTrigger.OnButtonDown });
                         this.Status = ObjectStatus.Down;
                         this.isButtonDown = true;
                     }
@@ -56,7 +58,7 @@ namespace priberel.Controls.WF
                     // Status is set before the commands run, so the pressed look is already in
                     // place if a command redraws.
                     this.Status = ObjectStatus.Down;
-                    this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnPressed });
+                    this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnPressed, CommandTrigger.OnButtonDown });
                     // The timer is turned off in OnMouseUp, so a release that never reaches this
                     // button leaves it repeating.
                     this.EnableRepeatTimer = true;
@@ -71,14 +73,14 @@ namespace priberel.Controls.WF
                 // OnClicked and the playlist actions run on every left release in both modes,
                 // before OnReleased.
                 Helper.EventLogger.Log("USER;OnClick;" + this.props.Name);
-                this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnClicked });
+                this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnClicked, CommandTrigger.OnClick });
                 this.ExecuteSpecialButtonEvents();
 
                 // Switch buttons keep their Down status after release; only momentary buttons fall
                 // back to hover or normal here.
                 if (ButtonMode != SharedLibrary.Code.Properties.ButtonMode.Switch)
                 {
-                    this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnReleased });
+                    this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnReleased, CommandTrigger.OnButtonUp });
                     // Going back to MouseOver rather than Normal keeps the hover look while the
                     // pointer is still on the button.
                     if (this.isMouseOver)

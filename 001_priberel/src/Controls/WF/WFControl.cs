@@ -57,7 +57,7 @@ namespace priberel.Controls.WF
                 }
             }
             // OnClicked runs last, after the status is reset and the keyboard has been started.
-            this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnClicked });
+            this.ExecuteEvents(new List<CommandTrigger>() { CommandTrigger.OnClicked, CommandTrigger.OnClick });
         }
 
         public virtual void OnMouseMove(System.Windows.Forms.MouseButtons button, System.Drawing.Point p) { }

@@ -12,7 +12,7 @@ namespace priberel.Controls.WF
         /// <summary>
         /// Both value triggers are kept in one list so they can be passed in a single call.
         /// </summary>
-        List<CommandTrigger> triggers = new List<CommandTrigger>() { CommandTrigger.OnValueChanged, CommandTrigger.OnValueChanging };
+        List<CommandTrigger> triggers = new List<CommandTrigger>() { CommandTrigger.OnValueChanged, CommandTrigger.OnValueChanging, CommandTrigger.OnChange };
 
         long lastMouseMove = 0;
         public bool IsBusy = false;

@@ -95,7 +95,7 @@ namespace priberel.Controls.WF
                 }
             }
             EventLogger.Log("CONTROL;OnClick;" + props.Name+";"+ret);
-            ExecuteEvents(CommandTrigger.CLICK);
+            ExecuteEvents(new System.Collections.Generic.List<CommandTrigger>() { CommandTrigger.CLICK, CommandTrigger.OnClick });
         }
     }
 
