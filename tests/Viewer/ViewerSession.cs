@@ -30,7 +30,6 @@ namespace Tests.Viewer
             Program.MySettings.HideTaskbar = false;
             Program.MySettings.HideCursor = false;
             Program.MySettings.AllowKeyboardInput = true;
-            Program.MySettings.EventLoggerActive = false;
         }
 
         public static string Save(ProjectProperties project)
