@@ -34,7 +34,6 @@ namespace SharedLibrary.Devices
         HDPlayerLite,
         ABBIPGateway,
         EIB,
-        EIBNET,
         EIBN148,
         KNX,
         KNXNET_IP,
@@ -92,6 +91,8 @@ namespace SharedLibrary.Devices
         KNXN_TWISTED = EIB,
         SiemensN148 = EIBN148,
         KNXN_281 = EIBN148,
-        EIB_Simple = EIBN148
+        EIB_Simple = EIBN148,
+        // The viewer's command dispatch names the Wings Platinum show control so.
+        EIBNET = WingsPlatinum
     }
 }
