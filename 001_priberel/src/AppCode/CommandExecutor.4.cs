@@ -299,6 +299,7 @@ namespace priberel.AppCode
                 switch (parentControl.Properties.ObjectType)
                 {
                     case ObjectType.Label:
+                    case ObjectType.Textfield:
                         parentControl.Text = (status_text);
                         break;
                     case ObjectType.Indicator:

@@ -5,6 +5,6 @@ namespace priberel.AppCode
     /// </summary>
     public static class EMailCommand
     {
-        public const byte EMAIL_SENT = 0x00;
+        public const byte EMAIL_SENT = 0x01;
     }
 }

@@ -22,7 +22,6 @@ namespace SharedLibrary.Code
         OnIndicatorOff,
         OnIfClauseTrue,
         OnTimer,
-        TimerTicked,
         FaderMouseUp,
         FaderValueSet,
         AfterMediaPlayback,
@@ -32,6 +31,9 @@ namespace SharedLibrary.Code
         Executed,
         Load,
         MacroFunctionTrigger,
-        START_IF_COMMAND
+
+        // Names the viewer runs commands under, for the trigger the designer gives them
+        TimerTicked = OnTimer,
+        START_IF_COMMAND = OnIfClauseTrue
     }
 }

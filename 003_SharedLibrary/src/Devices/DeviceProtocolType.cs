@@ -65,7 +65,6 @@ namespace SharedLibrary.Devices
         IEC,
         LCNPCK,
         LIGHTMASTER,
-        MAKRO,
         MODBUS,
         PFCLAN,
         PIONEER,
@@ -91,6 +90,7 @@ namespace SharedLibrary.Devices
         WEB_RESOURCE = WebResource,
         Web = WebResource,
         UPnPDevice = UPnP,
-        WINGS_PLATINUM = WingsPlatinum
+        WINGS_PLATINUM = WingsPlatinum,
+        MAKRO = Logic
     }
 }

@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using priberel.Controls;
+using SharedLibrary.Code;
+using SharedLibrary.Code.Properties;
+using Xunit;
+
+namespace Tests.Commands
+{
+    /// <summary>
+    /// Test peers on 127.0.0.1 and the running project they are wired into.
+    /// </summary>
+    public sealed class CommandsFixture : IDisposable
+    {
+        public readonly TcpListener Smtp = new TcpListener(IPAddress.Loopback, 0);
+        public readonly HttpListener Http = new HttpListener();
+        public readonly TcpListener Device = new TcpListener(IPAddress.Loopback, 0);
+        public readonly string RssUrl;
+        public readonly RunningProject Run;
+
+        public CommandsFixture()
+        {
+            Smtp.Start();
+            Device.Start();
+            int httpPort = FreePort();
+            RssUrl = "http://127.0.0.1:" + httpPort + "/feed/";
+            Http.Prefixes.Add(RssUrl);
+            Http.Start();
+            Run = new RunningProject(((IPEndPoint)Smtp.LocalEndpoint).Port, RssUrl, ((IPEndPoint)Device.LocalEndpoint).Port);
+        }
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            Run.Dispose();
+            Smtp.Stop();
+            Device.Stop();
+            Http.Close();
+        }
+    }
+
+    [CollectionDefinition("Running project", DisableParallelization = true)]
+    public class RunningProjectCollection : ICollectionFixture<CommandsFixture>
+    {
+    }
+
+    [Collection("Running project")]
+    public class CommandEngineTests
+    {
+        private readonly CommandsFixture fixture;
+        private readonly RunningProject run;
+
+        public CommandEngineTests(CommandsFixture fixture)
+        {
+            this.fixture = fixture;
+            this.run = fixture.Run;
+        }
+
+        [Fact]
+        public void OwnDeviceCommandsChangeTheControlsAndThePage()
+        {
+            IxvaraControl field = run.Find(RunningProject.FieldId);
+            IxvaraControl fader = run.Find(RunningProject.FaderId);
+            IxvaraControl label = run.Find(RunningProject.LabelId);
+            IxvaraControl lamp = run.Find(RunningProject.IndicatorId);
+            run.Click(
+                run.Code(RunningProject.Own, new byte[] { 151, 3 }, RunningProject.FieldId, "Hello", false),
+                run.Code(RunningProject.Own, new byte[] { 151, 2 }, RunningProject.FieldId, " world", true),
+                run.Code(RunningProject.Own, new byte[] { 151, 5 }, RunningProject.FaderId, 42),
+                run.Code(RunningProject.Own, new byte[] { 151, 0 }, RunningProject.IndicatorId, 20, 25),
+                run.Code(RunningProject.Own, new byte[] { 151, 1 }, RunningProject.IndicatorId, 120, 40),
+                run.Code(RunningProject.Own, new byte[] { 202, 0 }, RunningProject.FaderId),
+                run.Code(RunningProject.Own, new byte[] { 215, 0 }, RunningProject.LabelId),
+                run.Code(RunningProject.Own, new byte[] { 152, 0 }, 1));
+
+            RunningProject.WaitFor(() => run.Project.CurrentPage == run.Project.Pages[1], "page jump " + run.ErrorLog);
+            Assert.Equal("Hello world", field.Text);
+            Assert.Equal(42, fader.Value);
+            Assert.False(fader.Enabled);
+            Assert.False(label.Visible);
+            Assert.Equal(new Rectangle(20, 25, 120, 40), new Rectangle(lamp.Properties.RealLocation, lamp.Properties.RealSize));
+            Assert.Equal(1, run.Props.ActivePageIndex);
+        }
+
+        [Fact]
+        public void OwnDeviceCommandsLoadIntoControlsRunFilesAndSaveTheScreen()
+        {
+            string image = Path.Combine(run.DataPath, "red.png");
+            using (Bitmap bitmap = new Bitmap(8, 8))
+                bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+            string shot = Path.Combine(run.DataPath, "shot.png");
+            string script = Path.Combine(run.DataPath, "run.sh");
+            string touched = Path.Combine(run.DataPath, "ran.txt");
+            File.WriteAllText(script, "#!/bin/sh\necho ran > '" + touched + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x '" + script + "'").WaitForExit();
+
+            run.Click(
+                run.Code(RunningProject.Own, new byte[] { 255, 6 }, RunningProject.LabelId, "from a command"),
+                run.Code(RunningProject.Own, new byte[] { 255, 5 }, RunningProject.MediaId, image),
+                run.Code(RunningProject.Own, new byte[] { 255, 38 }, 0, 0, 50, 40, shot),
+                run.Command(RunningProject.Own, "RunLocalFile", script, 0, ""));
+
+            RunningProject.WaitFor(() => File.Exists(touched) && File.Exists(shot), "file run and screen saved " + run.ErrorLog);
+            Assert.Equal("from a command", run.Find(RunningProject.LabelId).Text);
+            using (Image saved = Image.FromFile(shot))
+                Assert.Equal(new Size(50, 40), saved.Size);
+            RunningProject.WaitFor(() => ((priberel.Controls.IMedia)run.Find(RunningProject.MediaId)).LastImageCreationTime == File.GetLastWriteTime(image), "image in media field " + run.ErrorLog);
+        }
+
+        [Fact]
+        public void SystemVariablesAreAssignedSavedLoadedAndShown()
+        {
+            IxvaraCommand show = run.Code(RunningProject.Own, new byte[] { 151, 3 }, RunningProject.OtherPageFieldId, "%Temp% C", false);
+            show.Trigger = CommandTrigger.Executed;
+            run.Variable("Temp").Commands.Add(show);
+            try
+            {
+                run.Click(
+                    run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Temp", "21", false),
+                    run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Temp", "4", true),
+                    run.Code(RunningProject.Own, new byte[] { 203, 1 }, "Temp", "one", true),
+                    run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Text", "abc", false),
+                    run.Code(RunningProject.Own, new byte[] { 203, 2 }, "all", true),
+                    run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Temp", "0", false),
+                    run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Text", "", false),
+                    run.Code(RunningProject.Own, new byte[] { 203, 3 }, "Temp", "one"),
+                    run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Flag", "loaded", false));
+                RunningProject.WaitFor(() => "" + run.Variable("Flag").Value == "loaded", "variable commands " + run.ErrorLog);
+                Assert.Equal("25", "" + run.Variable("Temp").Value);
+                Assert.Equal("", "" + run.Variable("Text").Value);
+                RunningProject.WaitFor(() => run.Find(RunningProject.OtherPageFieldId).Text == "25 C", "field showing the variable");
+
+                run.Click(run.Code(RunningProject.Own, new byte[] { 203, 4 }, "all"), run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Flag", "all", false));
+                RunningProject.WaitFor(() => "" + run.Variable("Flag").Value == "all", "load all");
+                Assert.Equal("abc", "" + run.Variable("Text").Value);
+            }
+            finally
+            {
+                run.Variable("Temp").Commands.Clear();
+            }
+        }
+
+        [Fact]
+        public void IfClauseRunsItsCommandsOnlyWhenTrue()
+        {
+            IxvaraCommand ifHot = run.Command(RunningProject.Logic, "IfClause", "%Temp%", ">", "30");
+            ifHot.MakroCommands.Add(Assign("Result", "hot", CommandTrigger.OnIfClauseTrue));
+            IxvaraCommand ifText = run.Command(RunningProject.Logic, "IfClause", "abc", "==", "abc");
+            ifText.MakroCommands.Add(Assign("Text", "same", CommandTrigger.OnIfClauseTrue));
+
+            run.Variable("Result").Value = "none";
+            run.Variable("Temp").Value = "25";
+            run.Click(ifHot, ifText);
+            RunningProject.WaitFor(() => "" + run.Variable("Text").Value == "same", "string comparison branch " + run.ErrorLog);
+            Thread.Sleep(200);
+            Assert.Equal("none", "" + run.Variable("Result").Value);
+
+            run.Variable("Temp").Value = "31.5";
+            run.Click(ifHot);
+            RunningProject.WaitFor(() => "" + run.Variable("Result").Value == "hot", "numeric branch " + run.ErrorLog);
+        }
+
+        [Fact]
+        public void MathWithBadInputLeavesTheOutputAndTheNextCommandsRun()
+        {
+            run.Variable("Temp").Value = "7";
+            run.Variable("Result").Value = "old";
+            MacroFunction macro = new MacroFunction();
+            macro.Name = "Calc";
+            macro.Commands.Add(Math("%Temp%", "*", "abc", "Result"));
+            macro.Commands.Add(Math("%Temp%", "/", "0", "Result"));
+            macro.Commands.Add(Math("%Temp%", "*", "1,5", "Count"));
+            macro.Commands.Add(Math("Temp", "+", "x", "Text"));
+            run.Props.MacroFunctions.Add(macro);
+            try
+            {
+                run.Click(run.Code(RunningProject.Own, new byte[] { 255, 4 }, run.Props.MacroFunctions.Count - 1));
+                RunningProject.WaitFor(() => "" + run.Variable("Text").Value == "7x", "macro run " + run.ErrorLog);
+                Assert.Equal("old", "" + run.Variable("Result").Value);
+                Assert.Equal("10.5", ("" + run.Variable("Count").Value).Replace(',', '.'));
+            }
+            finally
+            {
+                run.Props.MacroFunctions.Remove(macro);
+            }
+        }
+
+        [Fact]
+        public void TimerTicksWhileEnabledAndStopsWhenDisabled()
+        {
+            IxvaraTimer timer = run.Props.Timers[0];
+            run.Variable("Count").Value = 0;
+            run.Click(run.Code(RunningProject.Own, new byte[] { 196, 0 }, 0));
+            RunningProject.WaitFor(() => run.Variable("Count").Int >= 2, "two ticks " + run.ErrorLog);
+            run.Click(run.Code(RunningProject.Own, new byte[] { 197, 0 }, 0));
+            RunningProject.WaitFor(() => timer.Status == "Disabled", "timer disabled");
+            Thread.Sleep(150);
+            int count = run.Variable("Count").Int;
+            Thread.Sleep(300);
+            Assert.Equal(count, run.Variable("Count").Int);
+        }
+
+        [Fact]
+        public void ScheduledCommandsFireOnTheirDayAndMinuteOnce()
+        {
+            DateTime now = DateTime.Now;
+            ScheduledOperations due = Schedule(now, (int)now.DayOfWeek, "due");
+            ScheduledOperations otherDay = Schedule(now, ((int)now.DayOfWeek + 1) % 7, "other day");
+            ScheduledOperations otherMinute = Schedule(now.AddMinutes(2), (int)now.DayOfWeek, "other minute");
+            run.Props.ScheduledCommands.AddRange(new[] { due, otherDay, otherMinute });
+            System.Reflection.MethodInfo check = typeof(priberel.AppCode.ViewerProject).GetMethod("SchedulerCheckCommands", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            try
+            {
+                run.Variable("Text").Value = "";
+                check.Invoke(run.Project, null);
+                RunningProject.WaitFor(() => "" + run.Variable("Text").Value != "", "scheduled command " + run.ErrorLog);
+                Assert.True(due.Executed || DateTime.Now.Minute != now.Minute);
+                run.Variable("Text").Value = "";
+                check.Invoke(run.Project, null);
+                Thread.Sleep(300);
+                if (DateTime.Now.Minute == now.Minute)
+                    Assert.Equal("", "" + run.Variable("Text").Value);
+                Assert.False(otherDay.Executed || otherMinute.Executed);
+            }
+            finally
+            {
+                foreach (ScheduledOperations s in new[] { due, otherDay, otherMinute })
+                    run.Props.ScheduledCommands.Remove(s);
+            }
+        }
+
+        [Fact]
+        public void TriggersSelectTheCommandsThatRun()
+        {
+            IxvaraControl fader = run.Find(RunningProject.FaderId);
+            IxvaraCommand onClick = Assign("Text", "clicked", CommandTrigger.OnClicked);
+            IxvaraCommand onExit = Assign("Result", "exit", CommandTrigger.OnExit);
+            IxvaraCommand disabled = Assign("Flag", "disabled", CommandTrigger.OnClicked);
+            disabled.Enabled = false;
+            IxvaraCommand at50 = Assign("Count", "50", CommandTrigger.OnValueChanged);
+            at50.SpecialValueTrigger = 50;
+            run.Variable("Result").Value = "none";
+            run.Variable("Flag").Value = "none";
+            run.Variable("Count").Value = "none";
+            run.Variable("Text").Value = "";
+
+            List<IxvaraCommand> commands = new List<IxvaraCommand>() { at50, onClick, onExit, disabled };
+            run.OnUi(delegate { fader.Value = 40; });
+            new priberel.AppCode.CommandExecutor(commands, fader, new List<CommandTrigger>() { CommandTrigger.OnClicked, CommandTrigger.OnValueChanged }).Start(false);
+            Assert.Equal("clicked", "" + run.Variable("Text").Value);
+            Assert.Equal("none", "" + run.Variable("Result").Value);
+            Assert.Equal("none", "" + run.Variable("Flag").Value);
+            Assert.Equal("none", "" + run.Variable("Count").Value);
+
+            run.OnUi(delegate { fader.Value = 50; });
+            new priberel.AppCode.CommandExecutor(commands, fader, new List<CommandTrigger>() { CommandTrigger.OnExit }).Start(false);
+            Assert.Equal("exit", "" + run.Variable("Result").Value);
+            Assert.Equal("50", "" + run.Variable("Count").Value);
+        }
+
+        private IxvaraCommand Assign(string variable, string value, CommandTrigger trigger)
+        {
+            IxvaraCommand command = run.Code(RunningProject.Own, new byte[] { 203, 0 }, variable, value, false);
+            command.Trigger = trigger;
+            return command;
+        }
+
+        private IxvaraCommand Math(string input1, string op, string input2, string output)
+        {
+            IxvaraCommand command = run.Command(RunningProject.Logic, "PerformMathematicalOperation", input1, op, input2, output);
+            command.Trigger = CommandTrigger.Executed;
+            return command;
+        }
+
+        private ScheduledOperations Schedule(DateTime at, int weekday, string text)
+        {
+            ScheduledOperations schedule = new ScheduledOperations();
+            schedule.Name = text;
+            schedule.Hours = at.Hour;
+            schedule.Minutes = at.Minute;
+            schedule.Weekdays.Add("" + weekday);
+            schedule.Commands.Add(Assign("Text", text, CommandTrigger.OnTimer));
+            return schedule;
+        }
+    }
+}
