@@ -124,6 +124,7 @@ namespace Tests.Commands
         {
             control.Id = id;
             control.Name = name;
+            control.Text = "";
             return control;
         }
 

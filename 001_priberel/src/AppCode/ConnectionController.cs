@@ -120,10 +120,7 @@ namespace priberel.AppCode
             this.DeviceType = device.DeviceType;
             // The built-in device has no connection: the viewer carries out its commands itself.
             if (device is DeviceOwnDevice)
-            {
-                this.DeviceType = DeviceProtocolType.RAW;
                 this.SocketType = DeviceSocketType.INTERNAL;
-            }
             this.AwaitedResponses = new List<IxvaraCommand>();
             this.sendBuffer = new byte[SendBufferSize][];
             this.sendBufferEmpty = true;

@@ -72,7 +72,7 @@ namespace SharedLibrary.Devices
         RASPI_SOCKET,
         iServe,
 
-        RAW = Raw,
+        RAW = OwnDevice,
         ScMaster4 = SCMaster4,
         ScMaster16 = SCMaster16,
         ScMasterLite = SCMasterLite,
