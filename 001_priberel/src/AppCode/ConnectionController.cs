@@ -118,12 +118,9 @@ namespace priberel.AppCode
             this.Name = device.DisplayName;
             this.IsActive = device.IsActive;
             this.DeviceType = device.DeviceType;
-            // The project's own device is the viewer itself: its commands run here, over no socket.
+            // The built-in device has no connection: the viewer carries out its commands itself.
             if (device is DeviceOwnDevice)
-            {
-                this.DeviceType = DeviceProtocolType.RAW;
                 this.SocketType = DeviceSocketType.INTERNAL;
-            }
             this.AwaitedResponses = new List<IxvaraCommand>();
             this.sendBuffer = new byte[SendBufferSize][];
             this.sendBufferEmpty = true;

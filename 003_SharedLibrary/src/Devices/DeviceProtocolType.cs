@@ -58,7 +58,6 @@ namespace SharedLibrary.Devices
         IEC,
         LCNPCK,
         LIGHTMASTER,
-        MAKRO,
         MODBUS,
         PFCLAN,
         PIONEER,
@@ -66,7 +65,7 @@ namespace SharedLibrary.Devices
         RASPI_SOCKET,
         iServe,
 
-        RAW = Raw,
+        RAW = OwnDevice,
         ScMaster4 = SCMaster4,
         ScMaster16 = SCMaster16,
         ScMasterLite = SCMasterLite,
@@ -93,6 +92,7 @@ namespace SharedLibrary.Devices
         KNXN_281 = EIBN148,
         EIB_Simple = EIBN148,
         // The viewer's command dispatch names the Wings Platinum show control so.
-        EIBNET = WingsPlatinum
+        EIBNET = WingsPlatinum,
+        MAKRO = Logic
     }
 }
