@@ -143,7 +143,7 @@ namespace Tests.Signage
             DigitalSignageChecker checker = new DigitalSignageChecker();
             try
             {
-                SignageServers.SetField(checker, "currentAppointments", db.CurrentAppointments(display));
+                SignageServers.Set(checker, "currentAppointments", db.CurrentAppointments(display));
                 SignageServers.Call(checker, "StartAppointments");
                 SignageServers.Call(checker, "StartAppointments");
                 Pump(() => played.Count > 0);
