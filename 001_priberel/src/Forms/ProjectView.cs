@@ -243,9 +243,9 @@ namespace priberel.Forms
             }
 
             // The title is the last path segment. For "C:\P\Lobby" the index is 4, which gives
-            // Substring(5, 5) = "Lobby". A path with no backslash gives index -1, so the whole
+            // Substring(5, 5) = "Lobby". A path with no (back)slash gives index -1, so the whole
             // string is used.
-            int index = path.LastIndexOf('\\');
+            int index = path.LastIndexOfAny(new char[] { '\\', '/' });
             preview.Title = path.Substring(index + 1, path.Length - index - 1);
 
             if (System.IO.Directory.Exists(path))

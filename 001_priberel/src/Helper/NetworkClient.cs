@@ -755,8 +755,8 @@ namespace priberel.Helper
         {
             try
             {
-                string root = Path.GetFullPath(string.IsNullOrEmpty(folder) ? @"\" : folder).TrimEnd('\\', '/') + @"\";
-                string full = Path.GetFullPath(path);
+                string root = Path.GetFullPath(string.IsNullOrEmpty(folder) ? @"\" : folder).Replace('/', '\\').TrimEnd('\\') + @"\";
+                string full = Path.GetFullPath(path).Replace('/', '\\');
                 return (full.Length > root.Length) && full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception)

@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using priberel;
+using priberel.Helper;
+using SharedLibrary.Code.Properties;
+using SharedLibrary.Network;
+using Xunit;
+
+namespace Tests.MainWindow
+{
+    [CollectionDefinition("MainWindow", DisableParallelization = true)]
+    public class MainWindowCollection { }
+
+    /// <summary>
+    /// Shared set-up: Program's folders point at a temporary folder, settings are never written
+    /// to disk (each save is counted and cancelled), waits are bounded.
+    /// </summary>
+    static class Kit
+    {
+        public static int SettingsSaves;
+        static bool hooked;
+
+        public static string Init()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "priberel-mw-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(root, "Projects"));
+            Program.CommonAppDataPath = Program.PATH = root;
+            Program.MySettings.PathProjects = Program.PathProjects = Path.Combine(root, "Projects");
+            Program.PathUpdates = Path.Combine(root, "Updates");
+            Program.MySettings.StartupProject = "";
+            Program.MySettings.AdminPassword = "";
+            Program.MySettings.AdminPasswordEntered = false;
+            Program.MySettings.ScreenFullscreen = false;
+            Program.MySettings.UseDongle = false;
+            Program.MySettings.EventLoggerActive = false;
+            if (Program.ValueProcessor == null)
+                Program.ValueProcessor = new ValueProcessor();
+            if (!hooked)
+            {
+                hooked = true;
+                Program.MySettings.SettingsSaving += delegate(object s, System.ComponentModel.CancelEventArgs e)
+                {
+                    Interlocked.Increment(ref SettingsSaves);
+                    e.Cancel = true;
+                };
+            }
+            return root;
+        }
+
+        public static void Cleanup(string root)
+        {
+            try { Directory.Delete(root, true); } catch { }
+        }
+
+        /// <summary>Writes PathProjects\name\name.ixvara with one page and returns its path.</summary>
+        public static string WriteProject(string name, Action<ProjectProperties> fill = null)
+        {
+            ProjectProperties project = new ProjectProperties();
+            project.Name = name;
+            project.Resolution = new Size(400, 300);
+            project.Pages.Add(new PageProperties("Start", new Size(400, 300), 1));
+            if (fill != null)
+                fill(project);
+            string folder = Path.Combine(Program.PathProjects, name);
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, name + ".ixvara");
+            Assert.True(project.Serialize(file));
+            return file;
+        }
+
+        /// <summary>Waits up to ms for the condition, pumping this thread's messages meanwhile.</summary>
+        public static bool WaitFor(Func<bool> condition, int ms = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                if (condition())
+                    return true;
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        /// <summary>Runs the body on an STA thread (as the program's UI thread) and rethrows its failure.</summary>
+        public static void OnSta(Action body)
+        {
+            Exception failure = null;
+            Thread ui = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { failure = ex; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(45000), "UI thread did not end");
+            if (failure != null)
+                throw new Exception("UI thread failed", failure);
+        }
+
+        /// <summary>The running project screen ended, then all project state cleared.</summary>
+        public static void EndProject()
+        {
+            if (priberel.AppCode.ProjectExecutor.IsRunning)
+            {
+                priberel.AppCode.ProjectExecutor.Close();
+                WaitFor(() => !priberel.AppCode.ProjectExecutor.IsRunning, 10000);
+            }
+        }
+
+        public static T FindForm<T>() where T : Form
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f is T)
+                    return (T)f;
+            return null;
+        }
+
+        public static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T t = c as T;
+                if (t != null && (match == null || match(t)))
+                    return t;
+                T inner = Find<T>(c, match);
+                if (inner != null)
+                    return inner;
+            }
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// The management server as the test plays it: one connection on 127.0.0.1, whatever the
+    /// panel sends is kept as text.
+    /// </summary>
+    sealed class FakeManager : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        Socket peer;
+        readonly StringBuilder received = new StringBuilder();
+        Thread reader;
+
+        public FakeManager()
+        {
+            listener.Start();
+        }
+
+        public int Port
+        {
+            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+        }
+
+        public void Accept()
+        {
+            IAsyncResult ar = listener.BeginAcceptSocket(null, null);
+            Assert.True(ar.AsyncWaitHandle.WaitOne(10000), "panel did not connect");
+            peer = listener.EndAcceptSocket(ar);
+            reader = new Thread(Read);
+            reader.IsBackground = true;
+            reader.Start();
+        }
+
+        void Read()
+        {
+            byte[] buffer = new byte[65536];
+            try
+            {
+                int n;
+                while ((n = peer.Receive(buffer)) > 0)
+                    lock (received)
+                        received.Append(Encoding.UTF8.GetString(buffer, 0, n));
+            }
+            catch { }
+        }
+
+        public List<NetworkMessage> Messages()
+        {
+            string text;
+            lock (received)
+                text = received.ToString();
+            List<NetworkMessage> result = new List<NetworkMessage>();
+            int start = text.IndexOf(NetworkMessage.Start);
+            while (start > -1)
+            {
+                int end = text.IndexOf(NetworkMessage.End, start);
+                if (end < 0)
+                    break;
+                result.Add(new NetworkMessage(text.Substring(start, end + NetworkMessage.End.Length - start)));
+                start = text.IndexOf(NetworkMessage.Start, end);
+            }
+            return result;
+        }
+
+        public NetworkMessage WaitFor(Func<NetworkMessage, bool> match, int ms = 10000)
+        {
+            NetworkMessage found = null;
+            Kit.WaitFor(() => (found = Messages().Find(m => match(m))) != null, ms);
+            Assert.True(found != null, "panel did not send the expected message");
+            return found;
+        }
+
+        public int Count(NetworkMessageFlag type)
+        {
+            return Messages().FindAll(m => m.Type == type).Count;
+        }
+
+        public void Send(string text)
+        {
+            Send(Encoding.UTF8.GetBytes(text));
+        }
+
+        public void Send(NetworkMessageFlag type, params string[] body)
+        {
+            Send(new NetworkMessage(new List<string>(body), type).GetBytes());
+        }
+
+        public void Send(byte[] bytes)
+        {
+            peer.Send(bytes);
+        }
+
+        public void Dispose()
+        {
+            try { if (peer != null) peer.Close(); } catch { }
+            listener.Stop();
+        }
+    }
+}
