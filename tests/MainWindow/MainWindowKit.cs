@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -40,6 +41,13 @@ namespace Tests.MainWindow
             Program.MySettings.ScreenFullscreen = false;
             Program.MySettings.UseDongle = false;
             Program.MySettings.EventLoggerActive = false;
+            Program.WirelessAdapterCount = -1;
+            Program.License = Program.LicenseJukebox = null;
+            Program.InDebugMode = false;
+            Program.PropertiesView = null;
+            Program.ConnectionView = null;
+            Program.InformationView = null;
+            DialogFailure = null;
             if (Program.ValueProcessor == null)
                 Program.ValueProcessor = new ValueProcessor();
             if (!hooked)
@@ -113,6 +121,69 @@ namespace Tests.MainWindow
                 priberel.AppCode.ProjectExecutor.Close();
                 WaitFor(() => !priberel.AppCode.ProjectExecutor.IsRunning, 10000);
             }
+        }
+
+        public static Exception DialogFailure;
+
+        /// <summary>
+        /// Answers the next window that matches (a modal dialog or message box): a timer on this
+        /// thread looks for it while the dialog's own message loop runs.
+        /// </summary>
+        public static void WhenShown(Func<Form, bool> match, Action<Form> answer)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            DateTime end = DateTime.Now.AddSeconds(10);
+            timer.Tick += delegate
+            {
+                List<Form> open = new List<Form>();
+                foreach (Form f in Application.OpenForms)
+                    open.Add(f);
+                foreach (Form f in open)
+                {
+                    if (f.Visible && match(f))
+                    {
+                        timer.Stop();
+                        timer.Dispose();
+                        try { answer(f); }
+                        catch (Exception ex) { DialogFailure = ex; }
+                        return;
+                    }
+                }
+                if (DateTime.Now > end)
+                    timer.Stop();
+            };
+            timer.Start();
+        }
+
+        public static bool IsMessageBox(Form f)
+        {
+            return f.GetType().Name == "MessageBoxForm";
+        }
+
+        /// <summary>Presses the message box button with the given text (Yes, No, OK).</summary>
+        public static void Press(Form messageBox, string text)
+        {
+            Button button = Find<Button>(messageBox, b => b.Text.Replace("&", "") == text);
+            Assert.NotNull(button);
+            Click(button);
+        }
+
+        /// <summary>Clicks the control as a user would (its Click handlers run; also when it is not on screen).</summary>
+        public static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static void Call(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
 
         public static T FindForm<T>() where T : Form

@@ -101,8 +101,7 @@ namespace priberel.Forms
 			labelMACAddress.Text = Program.LocalMACAddress;
 			labelConnected.Text = Program.LANStatusText;
 			labelDeviceName.Text = Program.MySettings.DeviceName;
-			priberel.Helper.ComputerOperations.GlobalMemoryStatus(out memstat);
-			labelRAMUsage.Text = ((int)memstat.MemoryLoad) + "%";
+			labelRAMUsage.Text = MemoryLoadText();
 
 			txtHardwareID.Text = Program.MySettings.DeviceID;
 
@@ -114,6 +113,26 @@ namespace priberel.Forms
 
 			Program.HelpProvider.SetHelpKeyword(this, "100037");
 			Program.HelpProvider.SetHelpNavigator(this, HelpNavigator.TopicId);
+		}
+
+		/// <summary>
+		/// Memory load in percent; "-" where the system cannot be asked (no kernel32).
+		/// </summary>
+		private string MemoryLoadText()
+		{
+			try
+			{
+				priberel.Helper.ComputerOperations.GlobalMemoryStatus(out memstat);
+				return ((int)memstat.MemoryLoad) + "%";
+			}
+			catch (EntryPointNotFoundException)
+			{
+				return "-";
+			}
+			catch (DllNotFoundException)
+			{
+				return "-";
+			}
 		}
 
 		public void SetHardwareButtonCode(int code)
@@ -326,8 +345,7 @@ namespace priberel.Forms
 		{
 			if (!txtUnlockCode.Focused && !txtUnlockCodeJukebox.Focused && !txtUnlockDongleCode.Focused && !txtUnlockDongleCodeJukebox.Focused)
 			{
-				priberel.Helper.ComputerOperations.GlobalMemoryStatus(out memstat);
-				labelRAMUsage.Text = ((int)memstat.MemoryLoad) + "%";
+				labelRAMUsage.Text = MemoryLoadText();
 				
 				if (Program.MySettings.UseDongle)
 				{
