@@ -11,7 +11,7 @@ using priberel.Helper;
 using SharedLibrary.Code.Properties;
 using Xunit;
 
-namespace Tests.Start
+namespace Tests.Startup
 {
     public class ProjectViewStartTest
     {
