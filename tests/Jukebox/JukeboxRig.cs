@@ -167,9 +167,7 @@ namespace Tests.Jukebox
             wings.IPAddress = "127.0.0.1";
             wings.SendPort = Peer != null ? Peer.Port : 1;
             props.Devices.Add(wings);
-            DeviceOwnApplication control = new DeviceOwnApplication("Control", null, 0);
-            control.Protocol = DeviceSocketType.INTERNAL;
-            props.Devices.Add(control);
+            props.Devices.Add(new DeviceOwnDevice("Control", null, 0));
             props.WingsPlatinumConnectionIndex = 0;
 
             Project = new WFProject(props);
