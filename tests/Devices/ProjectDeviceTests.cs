@@ -165,5 +165,31 @@ namespace Tests.Devices
                 Assert.Equal(0x00, lan.ReturnValues[2]);
             }
         }
+
+        [Fact]
+        public void Mix16x4ReadsItsZonesOnConnectAndFramesCommandsWithChecksum()
+        {
+            using (TcpPeer mixer = new TcpPeer())
+            {
+                ProjectProperties props = Props();
+                props.Devices.Add(Kit.Net(new DeviceMIX16x4("Mixer", null, 0), DeviceSocketType.TCP, mixer.Port));
+                // Zone 0 uses channel 3: on connect the zone (16) and the channel parameters are asked for.
+                props.MIX16x4ZonChas = new System.Collections.Generic.List<System.Collections.Generic.List<int>> { new System.Collections.Generic.List<int> { 3 } };
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                mixer.Accept();
+                Assert.Equal("02-01-00-10-08-00-1B", Kit.Hex(mixer.Read(7)));
+                Assert.Equal("02-01-00-03-08-00-0E", Kit.Hex(mixer.Read(7)));
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // A fader's command (zone 1, channel 5, fader, value 64): STX, device, command, sum.
+                c.Send(new byte[] { 0x01, 0x05, 0x02, 0x40 });
+                Assert.Equal("02-01-01-05-02-40-4B", Kit.Hex(mixer.Read(7)));
+                // Other lengths are not the mixer's commands and pass unchanged.
+                c.Send(new byte[] { 0x09, 0x09 });
+                Assert.Equal("09-09", Kit.Hex(mixer.Read(2)));
+            }
+        }
     }
 }
