@@ -71,13 +71,10 @@ namespace Tests.Devices
             return condition();
         }
 
-        /// <summary>Runs one of CommandExecutor's KNX steps (e.g. GroupAddressWrite) as a control's command does.</summary>
-        public static void Knx(string step, object protocol, SystemVariable target, params object[] args)
+        /// <summary>Runs one of CommandExecutor's steps (e.g. GroupAddressWrite) as a command of a variable does.</summary>
+        public static void Step(string step, SystemVariable target, params object[] all)
         {
             CommandExecutor executor = new CommandExecutor(new List<IxvaraCommand>(), target, new List<CommandTrigger>());
-            object[] all = new object[args.Length + 1];
-            all[0] = protocol;
-            args.CopyTo(all, 1);
             Type[] types = new Type[all.Length];
             for (int i = 0; i < all.Length; i++)
                 types[i] = all[i].GetType();
@@ -213,5 +210,54 @@ namespace Tests.Devices
         }
 
         public void Dispose() { Socket.Close(); }
+    }
+
+    /// <summary>A web server on 127.0.0.1 answering every request with one body; it records request lines.</summary>
+    sealed class HttpPeer : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public readonly List<string> Requests = new List<string>();
+        public string Body = "";
+        public string ContentType = "text/plain";
+
+        public HttpPeer()
+        {
+            listener.Start();
+            Thread t = new Thread(Serve);
+            t.IsBackground = true;
+            t.Start();
+        }
+
+        public string Url(string path) { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + path; }
+
+        void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    using (Socket s = listener.AcceptSocket())
+                    {
+                        s.ReceiveTimeout = 3000;
+                        string head = "";
+                        byte[] b = new byte[4096];
+                        while (!head.Contains("\r\n\r\n"))
+                        {
+                            int n = s.Receive(b);
+                            if (n == 0) break;
+                            head += System.Text.Encoding.ASCII.GetString(b, 0, n);
+                        }
+                        lock (Requests) Requests.Add(head.Split('\r')[0]);
+                        byte[] body = System.Text.Encoding.UTF8.GetBytes(Body);
+                        s.Send(System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: " + ContentType + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+                        s.Send(body);
+                        s.Shutdown(SocketShutdown.Both);
+                    }
+                }
+            }
+            catch { }
+        }
+
+        public void Dispose() { listener.Stop(); }
     }
 }

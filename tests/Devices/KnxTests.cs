@@ -36,7 +36,7 @@ namespace Tests.Devices
 
                 // A switch's command writes 1 to 1/2/3: tunnelling request on channel 0x15, sequence 0.
                 SystemVariable status = new SystemVariable();
-                Kit.Knx("GroupAddressWrite", knx, status, "1/2/3", "1 Bit", "1");
+                Kit.Step("GroupAddressWrite", status, knx, "1/2/3", "1 Bit", "1");
                 byte[] write = gateway.Receive();
                 Assert.Equal("06-10-04-20-00-15-04-15-00-00-11-00-BC-E0-11-05-0A-03-01-00-81", Kit.Hex(write));
                 gateway.Reply(Kit.Bytes("06 10 04 21 00 0A 04 15 00 00"));
@@ -48,7 +48,7 @@ namespace Tests.Devices
                 Assert.Equal("06-10-04-21-00-0A-04-15-07-00", Kit.Hex(ack));
                 Assert.True(Kit.Until(() =>
                 {
-                    Kit.Knx("GroupAddressRead", knx, status, "1/2/3", false);
+                    Kit.Step("GroupAddressRead", status, knx, "1/2/3", false);
                     return status.Value != null && status.Value.ToString().Trim() == "42";
                 }), "cache value: " + status.Value);
 
@@ -76,10 +76,10 @@ namespace Tests.Devices
 
             // A slider's command writes 21.5 as a 2-byte float to 2/0/1: a routing indication.
             SystemVariable status = new SystemVariable();
-            Kit.Knx("GroupAddressWrite", knx, status, "2/0/1", "2 Byte", "21.5");
+            Kit.Step("GroupAddressWrite", status, knx, "2/0/1", "2 Byte", "21.5");
             Assert.Equal("06-10-05-30-00-13-29-00-BC-E0-11-07-10-01-03-00-80-0C-33", Kit.Hex(router.Receive()));
             // A status read of an address not yet cached asks the bus.
-            Kit.Knx("GroupAddressRead", knx, status, "2/0/1", true);
+            Kit.Step("GroupAddressRead", status, knx, "2/0/1", true);
             Assert.Equal("06-10-05-30-00-11-29-00-BC-E0-11-07-10-01-01-00-00", Kit.Hex(router.Receive()));
             router.Dispose();
 
@@ -96,7 +96,7 @@ namespace Tests.Devices
             }
             Assert.True(Kit.Until(() =>
             {
-                Kit.Knx("GroupAddressRead", knx, status, "2/0/1", false);
+                Kit.Step("GroupAddressRead", status, knx, "2/0/1", false);
                 return status.Value != null && status.Value.ToString().Trim().StartsWith("21.5");
             }), "cache value: " + status.Value);
             Assert.True(c.Connected);

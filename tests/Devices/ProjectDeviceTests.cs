@@ -191,5 +191,58 @@ namespace Tests.Devices
                 Assert.Equal("09-09", Kit.Hex(mixer.Read(2)));
             }
         }
+
+        [Fact]
+        public void RssFeedIsReadAndItsHeadlinesReachVariables()
+        {
+            using (HttpPeer web = new HttpPeer())
+            {
+                web.ContentType = "application/rss+xml";
+                web.Body = "<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>News</title>"
+                    + "<item><title>First</title><description>One</description></item>"
+                    + "<item><title>Second</title><description>Two</description></item></channel></rss>";
+                ProjectProperties props = Props();
+                DeviceRSSFeed feed = new DeviceRSSFeed("News", null, 0);
+                feed.WebAddress = web.Url("/feed.xml");
+                props.Devices.Add(feed);
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                Assert.True(Kit.Until(() => c.Connected), "feed not read: " + c.ErrorMessage);
+
+                SystemVariable ticker = new SystemVariable();
+                ticker.Value = "";
+                Kit.Step("GetAllRSSHeadlines", ticker, 0, 5, " | ", false);
+                Assert.Equal("First | Second", ticker.Value);
+                Kit.Step("GetNextRSSItemText", ticker, 0, 1);
+                Assert.Equal("Two", ticker.Value);
+            }
+        }
+
+        [Fact]
+        public void WebResourceFetchesTextIntoVariablesAndSendsRequests()
+        {
+            using (HttpPeer web = new HttpPeer())
+            {
+                web.Body = "21.5 C";
+                ProjectProperties props = Props();
+                props.Devices.Add(new DeviceWebResource("Weather", null, 0));
+                Open(props);
+                IntPtr handle = project.Screen.Handle;
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                Assert.True(Kit.Until(() => c.Connected));
+                DeviceProtocolWebResource protocol = (DeviceProtocolWebResource)c.Connection.DeviceProtocol;
+
+                // The GetText command fills its variable with the page's text (handed over on the screen's thread).
+                SystemVariable outside = new SystemVariable();
+                protocol.GetText(web.Url("/temp"), null, outside, "n/a");
+                Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return "21.5 C".Equals(outside.Value); }), "variable: " + outside.Value);
+
+                // A command's SendHTTPRequest text calls the address it names.
+                c.Send(System.Text.Encoding.ASCII.GetBytes("SendHTTPRequest " + web.Url("/relay?on=1")));
+                Assert.True(Kit.Until(() => { lock (web.Requests) return web.Requests.Exists(r => r.StartsWith("GET /relay?on=1 ")); }), string.Join(";", web.Requests));
+            }
+        }
     }
 }
