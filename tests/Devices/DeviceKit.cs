@@ -146,6 +146,24 @@ namespace Tests.Devices
             return buffer;
         }
 
+        /// <summary>Reads frames ending with stop until one's hex equals wanted (others, e.g. polls, are skipped).</summary>
+        public bool Expect(string wanted, byte stop = 0xFE)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 3000)
+            {
+                List<byte> frame = new List<byte>();
+                byte[] one = new byte[1];
+                while (Client.Receive(one) == 1)
+                {
+                    frame.Add(one[0]);
+                    if (one[0] == stop) break;
+                }
+                if (Kit.Hex(frame.ToArray()) == wanted) return true;
+            }
+            return false;
+        }
+
         public void Send(byte[] data) { Client.Send(data); }
 
         public void Drop()

@@ -1,6 +1,8 @@
 using System;
 using System.Text;
+using System.Threading;
 using priberel.AppCode;
+using priberel.DeviceProtocols;
 using SharedLibrary.Code;
 using SharedLibrary.Devices;
 using Xunit;
@@ -119,6 +121,40 @@ namespace Tests.Devices
                 Assert.True(Kit.Until(() => c.Connected));
                 c.Send(new byte[] { 0x31 });
                 Assert.Equal("31", Kit.Hex(peer.Read(1)));
+            }
+        }
+
+        [Fact]
+        public void WingsPlatinumPollsAndParsesSplitEscapedAndBadFrames()
+        {
+            using (TcpPeer wings = new TcpPeer())
+            {
+                ConnectionController c = Kit.Start(Kit.Net(new DeviceWingsPlatinum("Wings", null, 0), DeviceSocketType.TCP, wings.Port));
+                wings.Accept();
+                DeviceProtocolWingsPlatinum protocol = (DeviceProtocolWingsPlatinum)c.Connection.DeviceProtocol;
+                Assert.True(wings.Expect("FF-02-28-00-FE"));
+                // Once Wings answers alive, the viewer asks for its version.
+                wings.Send(Kit.Bytes("FF 02 28 00 FE"));
+                Assert.True(wings.Expect("FF-02-56-00-FE"));
+
+                // The version answer comes in two pieces.
+                wings.Send(Kit.Bytes("FF 06 56 00 F4"));
+                Thread.Sleep(50);
+                wings.Send(Kit.Bytes("01 52 32 FE"));
+                Assert.True(Kit.Until(() => protocol.Version == 5.0 && protocol.RevisionString == "R2"));
+
+                // A frame whose length does not match is dropped; the next one counts.
+                wings.Send(Kit.Bytes("FF 09 4C 00 01 FE FF 03 4C 00 01 FE"));
+                Assert.True(Kit.Until(() => protocol.ApplicationStatus == 1));
+                // A timeline whose duration holds a frame byte comes escaped (FD 7E = FE).
+                wings.Send(Kit.Bytes("FF 10 51 00 03 FD 7E 01 00 00 00 00 00 00 49 6E 74 72 6F FE"));
+                Assert.True(Kit.Until(() => protocol.Timelines.Count == 1));
+                Assert.Equal("Intro", protocol.Timelines[0].Name);
+                Assert.Equal(0.51, protocol.Timelines[0].Duration, 3);
+
+                // A timeline's go command goes out framed.
+                c.Send(new byte[] { 0x19, 0x00, 0x03, 0x01, 0x00 });
+                Assert.True(wings.Expect("FF-05-19-00-03-01-00-FE"));
             }
         }
 
