@@ -40,6 +40,13 @@ namespace Tests.Devices
             return device;
         }
 
+        /// <summary>A device as a project file may carry it with a type no editor device class sets.</summary>
+        public static T Typed<T>(T device, DeviceProtocolType type) where T : IxvaraDevice
+        {
+            typeof(IxvaraDevice).GetField("deviceType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, type);
+            return device;
+        }
+
         /// <summary>Builds the controller the way ViewerProject does and starts it behind the licence.</summary>
         public static ConnectionController Start(IxvaraDevice device, ProjectProperties props = null)
         {

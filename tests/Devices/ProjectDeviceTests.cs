@@ -244,5 +244,64 @@ namespace Tests.Devices
                 Assert.True(Kit.Until(() => { lock (web.Requests) return web.Requests.Exists(r => r.StartsWith("GET /relay?on=1 ")); }), string.Join(";", web.Requests));
             }
         }
+
+        static IxvaraCommand SendTo(int connection, string text, CommandTrigger trigger)
+        {
+            IxvaraCommand command = new IxvaraCommand();
+            command.ConnectionIndex = connection;
+            command.Trigger = trigger;
+            command.Values.AddRange(System.Text.Encoding.ASCII.GetBytes(text));
+            return command;
+        }
+
+        [Fact]
+        public void PeerPanelClicksButtonsAndRunsMacrosRemotely()
+        {
+            using (UdpPeer panel = new UdpPeer())
+            using (TcpPeer player = new TcpPeer())
+            {
+                ProjectProperties props = Props();
+                // A project file's device of type Ixvara (no device class of the editor carries it).
+                DeviceOwnApplication peer = Kit.Net(new DeviceOwnApplication("Panel", null, 0), DeviceSocketType.UDP, panel.Port);
+                peer.UseLocalEndPoint = true;
+                Kit.Typed(peer, DeviceProtocolType.Ixvara);
+                props.Devices.Add(peer);
+                props.Devices.Add(Kit.Net(new DeviceMasterLite("Player", null, 0), DeviceSocketType.TCP, player.Port));
+                ControlPropertiesLabel button = new ControlPropertiesLabel(80, 30, 10, 10);
+                button.Id = 3;
+                button.RemoteIndex = 7;
+                button.Commands.Add(SendTo(1, "PLAY", CommandTrigger.ButtonClickObjectIndex));
+                props.Pages[0].Controls.Add(button);
+                MacroFunction macro = new MacroFunction();
+                macro.Name = "Stop";
+                macro.RemoteIndex = 4;
+                macro.Commands.Add(SendTo(1, "STOP", CommandTrigger.Executed));
+                props.MacroFunctions.Add(macro);
+                Open(props);
+                IntPtr handle = project.Screen.Handle;
+                project.Controllers[1].Start();
+                player.Accept();
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+
+                // The panels exchange alive messages; the link is up while the other answers.
+                Assert.Equal("FF-02-28-00-FE", Kit.Hex(panel.Receive()));
+                panel.Reply(Kit.Bytes("FF 02 28 00 FE"));
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // A bad datagram is ignored; a remote click presses control 7, a remote macro runs macro 4.
+                panel.Reply(Kit.Bytes("FF FE"));
+                panel.Reply(Kit.Bytes("FF 03 51 00 07 FE"));
+                Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return player.Client.Available >= 4; }));
+                Assert.Equal("PLAY", System.Text.Encoding.ASCII.GetString(player.Read(4)));
+                panel.Reply(Kit.Bytes("FF 03 2E 00 04 FE"));
+                Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return player.Client.Available >= 4; }));
+                Assert.Equal("STOP", System.Text.Encoding.ASCII.GetString(player.Read(4)));
+
+                // A command to the peer panel goes out framed.
+                c.Send(new byte[] { 0x51, 0x00, 0xFF });
+                Assert.Equal("FF-03-51-00-FD-7F-FE", Kit.Hex(panel.Receive(b => b.Length != 5)));
+            }
+        }
     }
 }
