@@ -101,5 +101,38 @@ namespace Tests.Devices
             }), "cache value: " + status.Value);
             Assert.True(c.Connected);
         }
+
+        [Fact]
+        public void AbbGatewayWritesAndCachesBusTelegrams()
+        {
+            UdpPeer gateway = new UdpPeer();
+            int port = gateway.Port;
+            DeviceABBIPGateway device = Kit.Net(new DeviceABBIPGateway("ABB", null, 0), DeviceSocketType.UDP, port);
+            device.PhysicalAddress = "1.1.9";
+            ConnectionController c = Kit.Start(device);
+            Assert.True(Kit.Until(() => c.Connected));
+            DeviceProtocolABB abb = (DeviceProtocolABB)c.Connection.DeviceProtocol;
+
+            // A dimmer's command writes 50 as one byte to 4/2/10: a plain cEMI frame.
+            SystemVariable status = new SystemVariable();
+            Kit.Step("GroupAddressWrite", status, abb, "4/2/10", "1 Byte", "50");
+            Assert.Equal("29-00-BC-E0-11-09-22-0A-02-00-80-32", Kit.Hex(gateway.Receive()));
+            gateway.Dispose();
+
+            // From the bus: a cut-off frame is dropped, a whole one fills the cache.
+            using (System.Net.Sockets.UdpClient bus = new System.Net.Sockets.UdpClient())
+            {
+                foreach (string telegram in new[] { "29 00 BC E0 11 01", "29 00 BC E0 11 01 22 0A 02 00 80 4B" })
+                {
+                    byte[] b = Kit.Bytes(telegram);
+                    bus.Send(b, b.Length, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, port));
+                }
+            }
+            Assert.True(Kit.Until(() =>
+            {
+                Kit.Step("GroupAddressRead", status, abb, "4/2/10", false);
+                return status.Value != null && status.Value.ToString().Trim() == "75";
+            }), "cache value: " + status.Value);
+        }
     }
 }

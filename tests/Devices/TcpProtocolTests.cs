@@ -159,6 +159,30 @@ namespace Tests.Devices
             }
         }
 
+        [Fact]
+        public void TcpServerLinkTakesTheDevicesConnectionAndAnswersAlive()
+        {
+            int port = Kit.FreePort();
+            // A gateway set to TCP waits for its device to connect.
+            ConnectionController c = Kit.Start(Kit.Net(new DeviceSiemensN146("Gateway", null, 0), DeviceSocketType.TCP, port));
+            using (System.Net.Sockets.TcpClient device = new System.Net.Sockets.TcpClient())
+            {
+                Assert.True(Kit.Until(() => { try { device.Connect(System.Net.IPAddress.Loopback, port); return true; } catch { return false; } }));
+                System.Net.Sockets.Socket s = device.Client;
+                s.ReceiveTimeout = 3000;
+                Assert.True(Kit.Until(() => c.Connected));
+                s.Send(Encoding.ASCII.GetBytes("hello"));
+                Assert.True(Kit.Until(() => c.LastReceivedString == "hello"));
+                byte[] alive = new byte[2];
+                Assert.Equal(2, s.Receive(alive));
+                Assert.Equal("28-00", Kit.Hex(alive));
+                c.Send(new byte[] { 0x07 });
+                byte[] one = new byte[1];
+                Assert.Equal(1, s.Receive(one));
+                Assert.Equal(0x07, one[0]);
+            }
+        }
+
         static byte[] Concat(byte[] a, byte[] b)
         {
             byte[] r = new byte[a.Length + b.Length];
