@@ -48,10 +48,12 @@ namespace Tests.Devices
         }
 
         /// <summary>Builds the controller the way ViewerProject does and starts it behind the licence.</summary>
-        public static ConnectionController Start(IxvaraDevice device, ProjectProperties props = null)
+        public static ConnectionController Start(IxvaraDevice device, ProjectProperties props = null, Action<ConnectionController> beforeStart = null)
         {
             Licensed();
             ConnectionController controller = new ConnectionController(device, props ?? new ProjectProperties());
+            if (beforeStart != null)
+                beforeStart(controller);
             controller.Start();
             lock (Started) Started.Add(controller);
             return controller;
@@ -128,6 +130,8 @@ namespace Tests.Devices
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
         }
+
+        public bool Pending(int waitMs) { return listener.Server.Poll(waitMs * 1000, SelectMode.SelectRead); }
 
         public Socket Accept(int timeoutMs = 3000)
         {
@@ -217,7 +221,7 @@ namespace Tests.Devices
         public byte[] Receive(Func<byte[], bool> wanted)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < 3000)
+            while (watch.ElapsedMilliseconds < Socket.ReceiveTimeout)
             {
                 byte[] b = Receive();
                 if (wanted(b)) return b;

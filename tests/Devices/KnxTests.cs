@@ -52,13 +52,22 @@ namespace Tests.Devices
                     return status.Value != null && status.Value.ToString().Trim() == "42";
                 }), "cache value: " + status.Value);
 
-                // Without an ack for a sent telegram the connection fails after 2 s; with it, it stays.
+                // The sent telegram was acked, so the connection stays.
                 Assert.True(c.Connected);
 
-                // Stopping sends the disconnect request for the channel.
+                // The gateway closes the channel: the viewer confirms and connects anew.
+                gateway.Reply(Kit.Bytes("06 10 02 09 00 10 15 00 08 01 7F 00 00 01 0E 57"));
+                Assert.Equal("06-10-02-0A-00-08-15-00", Kit.Hex(gateway.Receive(b => b[2] == 0x02 && b[3] == 0x0A)));
+                Assert.True(Kit.Until(() => !c.Connected));
+                gateway.Socket.ReceiveTimeout = 9000;
+                gateway.Receive(b => b[2] == 0x02 && b[3] == 0x05);
+                gateway.Reply(Kit.Bytes("06 10 02 06 00 14 16 00 08 01 7F 00 00 01 0E 57 04 04 11 FF"));
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // Stopping sends the disconnect request for the new channel.
                 c.Stop();
                 byte[] disconnect = gateway.Receive(b => b[2] == 0x02 && b[3] == 0x09);
-                Assert.Equal("15-00", Kit.Hex(disconnect).Substring(18, 5));
+                Assert.Equal("16-00", Kit.Hex(disconnect).Substring(18, 5));
             }
         }
 

@@ -1,7 +1,10 @@
 using System;
 using System.Text;
 using System.Threading;
+using priberel;
 using priberel.AppCode;
+using SharedLibrary.Code.Properties;
+using SharedLibrary.Components;
 using priberel.DeviceProtocols;
 using SharedLibrary.Code;
 using SharedLibrary.Devices;
@@ -112,9 +115,14 @@ namespace Tests.Devices
         {
             using (TcpPeer peer = new TcpPeer())
             {
-                ConnectionController c = Kit.Start(Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.TCP, peer.Port));
+                System.Collections.Generic.List<string> states = new System.Collections.Generic.List<string>();
+                ConnectionController c = Kit.Start(Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.TCP, peer.Port), null,
+                    controller => controller.ConnectionStateChangedEvent += (name, state) => { lock (states) states.Add(name + ":" + state); });
                 peer.Accept();
                 Assert.True(Kit.Until(() => c.Connected));
+                string up = "Amp:" + RM.GetString("ACTIVE") + "/" + RM.GetString("CONNECTED");
+                string down = "Amp:" + RM.GetString("ACTIVE") + "/" + RM.GetString("DISCONNECTED");
+                Assert.True(Kit.Until(() => { lock (states) return states.Contains(up); }));
                 peer.Drop();
                 Assert.True(Kit.Until(() => !c.Connected));
                 // The controller waits 5.5 s before it restarts the connection.
@@ -122,6 +130,12 @@ namespace Tests.Devices
                 Assert.True(Kit.Until(() => c.Connected));
                 c.Send(new byte[] { 0x31 });
                 Assert.Equal("31", Kit.Hex(peer.Read(1)));
+                // The state was reported on the way: up, down, up again.
+                lock (states)
+                {
+                    int first = states.IndexOf(up), lost = states.IndexOf(down, first + 1);
+                    Assert.True(first >= 0 && lost > first && states.LastIndexOf(up) > lost, string.Join(", ", states));
+                }
             }
         }
 
@@ -180,6 +194,21 @@ namespace Tests.Devices
                 byte[] one = new byte[1];
                 Assert.Equal(1, s.Receive(one));
                 Assert.Equal(0x07, one[0]);
+            }
+        }
+
+        [Fact]
+        public void WithoutLicenceNoConnectionOpens()
+        {
+            using (TcpPeer peer = new TcpPeer())
+            {
+                Kit.Licensed();
+                Program.License = null;
+                ConnectionController c = new ConnectionController(Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.TCP, peer.Port), new ProjectProperties());
+                c.Start();
+                Assert.False(c.Alive);
+                Assert.Null(c.Connection);
+                Assert.False(peer.Pending(300));
             }
         }
 
