@@ -212,6 +212,30 @@ namespace Tests.Devices
             }
         }
 
+        [Fact]
+        public void CommandsWithinTheSendIntervalAreQueuedAndSpaced()
+        {
+            using (TcpPeer peer = new TcpPeer())
+            {
+                DeviceUserDevice device = Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.TCP, peer.Port);
+                device.SendInterval = 150;
+                ConnectionController c = Kit.Start(device);
+                peer.Accept();
+                Assert.True(Kit.Until(() => c.Connected));
+                c.Send(new byte[] { 0x01 });
+                c.Send(new byte[] { 0x02 });
+                c.Send(new byte[] { 0x03 });
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+                Assert.Equal("01", Kit.Hex(peer.Read(1)));
+                long first = watch.ElapsedMilliseconds;
+                Assert.Equal("02", Kit.Hex(peer.Read(1)));
+                long second = watch.ElapsedMilliseconds;
+                Assert.Equal("03", Kit.Hex(peer.Read(1)));
+                long third = watch.ElapsedMilliseconds;
+                Assert.True(second - first >= 100 && third - second >= 100, first + "/" + second + "/" + third);
+            }
+        }
+
         static byte[] Concat(byte[] a, byte[] b)
         {
             byte[] r = new byte[a.Length + b.Length];
