@@ -40,11 +40,20 @@ namespace Tests.Devices
             return device;
         }
 
+        /// <summary>A device as a project file may carry it with a type no editor device class sets.</summary>
+        public static T Typed<T>(T device, DeviceProtocolType type) where T : IxvaraDevice
+        {
+            typeof(IxvaraDevice).GetField("deviceType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, type);
+            return device;
+        }
+
         /// <summary>Builds the controller the way ViewerProject does and starts it behind the licence.</summary>
-        public static ConnectionController Start(IxvaraDevice device, ProjectProperties props = null)
+        public static ConnectionController Start(IxvaraDevice device, ProjectProperties props = null, Action<ConnectionController> beforeStart = null)
         {
             Licensed();
             ConnectionController controller = new ConnectionController(device, props ?? new ProjectProperties());
+            if (beforeStart != null)
+                beforeStart(controller);
             controller.Start();
             lock (Started) Started.Add(controller);
             return controller;
@@ -71,13 +80,10 @@ namespace Tests.Devices
             return condition();
         }
 
-        /// <summary>Runs one of CommandExecutor's KNX steps (e.g. GroupAddressWrite) as a control's command does.</summary>
-        public static void Knx(string step, object protocol, SystemVariable target, params object[] args)
+        /// <summary>Runs one of CommandExecutor's steps (e.g. GroupAddressWrite) as a command of a variable does.</summary>
+        public static void Step(string step, SystemVariable target, params object[] all)
         {
             CommandExecutor executor = new CommandExecutor(new List<IxvaraCommand>(), target, new List<CommandTrigger>());
-            object[] all = new object[args.Length + 1];
-            all[0] = protocol;
-            args.CopyTo(all, 1);
             Type[] types = new Type[all.Length];
             for (int i = 0; i < all.Length; i++)
                 types[i] = all[i].GetType();
@@ -125,6 +131,8 @@ namespace Tests.Devices
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
         }
 
+        public bool Pending(int waitMs) { return listener.Server.Poll(waitMs * 1000, SelectMode.SelectRead); }
+
         public Socket Accept(int timeoutMs = 3000)
         {
             Assert.True(listener.Server.Poll(timeoutMs * 1000, SelectMode.SelectRead), "no connection to the peer");
@@ -147,6 +155,24 @@ namespace Tests.Devices
             }
             Array.Resize(ref buffer, got);
             return buffer;
+        }
+
+        /// <summary>Reads frames ending with stop until one's hex equals wanted (others, e.g. polls, are skipped).</summary>
+        public bool Expect(string wanted, byte stop = 0xFE)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 3000)
+            {
+                List<byte> frame = new List<byte>();
+                byte[] one = new byte[1];
+                while (Client.Receive(one) == 1)
+                {
+                    frame.Add(one[0]);
+                    if (one[0] == stop) break;
+                }
+                if (Kit.Hex(frame.ToArray()) == wanted) return true;
+            }
+            return false;
         }
 
         public void Send(byte[] data) { Client.Send(data); }
@@ -195,7 +221,7 @@ namespace Tests.Devices
         public byte[] Receive(Func<byte[], bool> wanted)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < 3000)
+            while (watch.ElapsedMilliseconds < Socket.ReceiveTimeout)
             {
                 byte[] b = Receive();
                 if (wanted(b)) return b;
@@ -213,5 +239,54 @@ namespace Tests.Devices
         }
 
         public void Dispose() { Socket.Close(); }
+    }
+
+    /// <summary>A web server on 127.0.0.1 answering every request with one body; it records request lines.</summary>
+    sealed class HttpPeer : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public readonly List<string> Requests = new List<string>();
+        public string Body = "";
+        public string ContentType = "text/plain";
+
+        public HttpPeer()
+        {
+            listener.Start();
+            Thread t = new Thread(Serve);
+            t.IsBackground = true;
+            t.Start();
+        }
+
+        public string Url(string path) { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + path; }
+
+        void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    using (Socket s = listener.AcceptSocket())
+                    {
+                        s.ReceiveTimeout = 3000;
+                        string head = "";
+                        byte[] b = new byte[4096];
+                        while (!head.Contains("\r\n\r\n"))
+                        {
+                            int n = s.Receive(b);
+                            if (n == 0) break;
+                            head += System.Text.Encoding.ASCII.GetString(b, 0, n);
+                        }
+                        lock (Requests) Requests.Add(head.Split('\r')[0]);
+                        byte[] body = System.Text.Encoding.UTF8.GetBytes(Body);
+                        s.Send(System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: " + ContentType + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+                        s.Send(body);
+                        s.Shutdown(SocketShutdown.Both);
+                    }
+                }
+            }
+            catch { }
+        }
+
+        public void Dispose() { listener.Stop(); }
     }
 }

@@ -36,7 +36,7 @@ namespace Tests.Devices
 
                 // A switch's command writes 1 to 1/2/3: tunnelling request on channel 0x15, sequence 0.
                 SystemVariable status = new SystemVariable();
-                Kit.Knx("GroupAddressWrite", knx, status, "1/2/3", "1 Bit", "1");
+                Kit.Step("GroupAddressWrite", status, knx, "1/2/3", "1 Bit", "1");
                 byte[] write = gateway.Receive();
                 Assert.Equal("06-10-04-20-00-15-04-15-00-00-11-00-BC-E0-11-05-0A-03-01-00-81", Kit.Hex(write));
                 gateway.Reply(Kit.Bytes("06 10 04 21 00 0A 04 15 00 00"));
@@ -48,17 +48,26 @@ namespace Tests.Devices
                 Assert.Equal("06-10-04-21-00-0A-04-15-07-00", Kit.Hex(ack));
                 Assert.True(Kit.Until(() =>
                 {
-                    Kit.Knx("GroupAddressRead", knx, status, "1/2/3", false);
+                    Kit.Step("GroupAddressRead", status, knx, "1/2/3", false);
                     return status.Value != null && status.Value.ToString().Trim() == "42";
                 }), "cache value: " + status.Value);
 
-                // Without an ack for a sent telegram the connection fails after 2 s; with it, it stays.
+                // The sent telegram was acked, so the connection stays.
                 Assert.True(c.Connected);
 
-                // Stopping sends the disconnect request for the channel.
+                // The gateway closes the channel: the viewer confirms and connects anew.
+                gateway.Reply(Kit.Bytes("06 10 02 09 00 10 15 00 08 01 7F 00 00 01 0E 57"));
+                Assert.Equal("06-10-02-0A-00-08-15-00", Kit.Hex(gateway.Receive(b => b[2] == 0x02 && b[3] == 0x0A)));
+                Assert.True(Kit.Until(() => !c.Connected));
+                gateway.Socket.ReceiveTimeout = 9000;
+                gateway.Receive(b => b[2] == 0x02 && b[3] == 0x05);
+                gateway.Reply(Kit.Bytes("06 10 02 06 00 14 16 00 08 01 7F 00 00 01 0E 57 04 04 11 FF"));
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // Stopping sends the disconnect request for the new channel.
                 c.Stop();
                 byte[] disconnect = gateway.Receive(b => b[2] == 0x02 && b[3] == 0x09);
-                Assert.Equal("15-00", Kit.Hex(disconnect).Substring(18, 5));
+                Assert.Equal("16-00", Kit.Hex(disconnect).Substring(18, 5));
             }
         }
 
@@ -76,10 +85,10 @@ namespace Tests.Devices
 
             // A slider's command writes 21.5 as a 2-byte float to 2/0/1: a routing indication.
             SystemVariable status = new SystemVariable();
-            Kit.Knx("GroupAddressWrite", knx, status, "2/0/1", "2 Byte", "21.5");
+            Kit.Step("GroupAddressWrite", status, knx, "2/0/1", "2 Byte", "21.5");
             Assert.Equal("06-10-05-30-00-13-29-00-BC-E0-11-07-10-01-03-00-80-0C-33", Kit.Hex(router.Receive()));
             // A status read of an address not yet cached asks the bus.
-            Kit.Knx("GroupAddressRead", knx, status, "2/0/1", true);
+            Kit.Step("GroupAddressRead", status, knx, "2/0/1", true);
             Assert.Equal("06-10-05-30-00-11-29-00-BC-E0-11-07-10-01-01-00-00", Kit.Hex(router.Receive()));
             router.Dispose();
 
@@ -96,10 +105,43 @@ namespace Tests.Devices
             }
             Assert.True(Kit.Until(() =>
             {
-                Kit.Knx("GroupAddressRead", knx, status, "2/0/1", false);
+                Kit.Step("GroupAddressRead", status, knx, "2/0/1", false);
                 return status.Value != null && status.Value.ToString().Trim().StartsWith("21.5");
             }), "cache value: " + status.Value);
             Assert.True(c.Connected);
+        }
+
+        [Fact]
+        public void AbbGatewayWritesAndCachesBusTelegrams()
+        {
+            UdpPeer gateway = new UdpPeer();
+            int port = gateway.Port;
+            DeviceABBIPGateway device = Kit.Net(new DeviceABBIPGateway("ABB", null, 0), DeviceSocketType.UDP, port);
+            device.PhysicalAddress = "1.1.9";
+            ConnectionController c = Kit.Start(device);
+            Assert.True(Kit.Until(() => c.Connected));
+            DeviceProtocolABB abb = (DeviceProtocolABB)c.Connection.DeviceProtocol;
+
+            // A dimmer's command writes 50 as one byte to 4/2/10: a plain cEMI frame.
+            SystemVariable status = new SystemVariable();
+            Kit.Step("GroupAddressWrite", status, abb, "4/2/10", "1 Byte", "50");
+            Assert.Equal("29-00-BC-E0-11-09-22-0A-02-00-80-32", Kit.Hex(gateway.Receive()));
+            gateway.Dispose();
+
+            // From the bus: a cut-off frame is dropped, a whole one fills the cache.
+            using (System.Net.Sockets.UdpClient bus = new System.Net.Sockets.UdpClient())
+            {
+                foreach (string telegram in new[] { "29 00 BC E0 11 01", "29 00 BC E0 11 01 22 0A 02 00 80 4B" })
+                {
+                    byte[] b = Kit.Bytes(telegram);
+                    bus.Send(b, b.Length, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, port));
+                }
+            }
+            Assert.True(Kit.Until(() =>
+            {
+                Kit.Step("GroupAddressRead", status, abb, "4/2/10", false);
+                return status.Value != null && status.Value.ToString().Trim() == "75";
+            }), "cache value: " + status.Value);
         }
     }
 }

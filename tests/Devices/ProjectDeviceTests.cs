@@ -165,5 +165,143 @@ namespace Tests.Devices
                 Assert.Equal(0x00, lan.ReturnValues[2]);
             }
         }
+
+        [Fact]
+        public void Mix16x4ReadsItsZonesOnConnectAndFramesCommandsWithChecksum()
+        {
+            using (TcpPeer mixer = new TcpPeer())
+            {
+                ProjectProperties props = Props();
+                props.Devices.Add(Kit.Net(new DeviceMIX16x4("Mixer", null, 0), DeviceSocketType.TCP, mixer.Port));
+                // Zone 0 uses channel 3: on connect the zone (16) and the channel parameters are asked for.
+                props.MIX16x4ZonChas = new System.Collections.Generic.List<System.Collections.Generic.List<int>> { new System.Collections.Generic.List<int> { 3 } };
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                mixer.Accept();
+                Assert.Equal("02-01-00-10-08-00-1B", Kit.Hex(mixer.Read(7)));
+                Assert.Equal("02-01-00-03-08-00-0E", Kit.Hex(mixer.Read(7)));
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // A fader's command (zone 1, channel 5, fader, value 64): STX, device, command, sum.
+                c.Send(new byte[] { 0x01, 0x05, 0x02, 0x40 });
+                Assert.Equal("02-01-01-05-02-40-4B", Kit.Hex(mixer.Read(7)));
+                // Other lengths are not the mixer's commands and pass unchanged.
+                c.Send(new byte[] { 0x09, 0x09 });
+                Assert.Equal("09-09", Kit.Hex(mixer.Read(2)));
+            }
+        }
+
+        [Fact]
+        public void RssFeedIsReadAndItsHeadlinesReachVariables()
+        {
+            using (HttpPeer web = new HttpPeer())
+            {
+                web.ContentType = "application/rss+xml";
+                web.Body = "<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>News</title>"
+                    + "<item><title>First</title><description>One</description></item>"
+                    + "<item><title>Second</title><description>Two</description></item></channel></rss>";
+                ProjectProperties props = Props();
+                DeviceRSSFeed feed = new DeviceRSSFeed("News", null, 0);
+                feed.WebAddress = web.Url("/feed.xml");
+                props.Devices.Add(feed);
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                Assert.True(Kit.Until(() => c.Connected), "feed not read: " + c.ErrorMessage);
+
+                SystemVariable ticker = new SystemVariable();
+                ticker.Value = "";
+                Kit.Step("GetAllRSSHeadlines", ticker, 0, 5, " | ", false);
+                Assert.Equal("First | Second", ticker.Value);
+                Kit.Step("GetNextRSSItemText", ticker, 0, 1);
+                Assert.Equal("Two", ticker.Value);
+            }
+        }
+
+        [Fact]
+        public void WebResourceFetchesTextIntoVariablesAndSendsRequests()
+        {
+            using (HttpPeer web = new HttpPeer())
+            {
+                web.Body = "21.5 C";
+                ProjectProperties props = Props();
+                props.Devices.Add(new DeviceWebResource("Weather", null, 0));
+                Open(props);
+                IntPtr handle = project.Screen.Handle;
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                Assert.True(Kit.Until(() => c.Connected));
+                DeviceProtocolWebResource protocol = (DeviceProtocolWebResource)c.Connection.DeviceProtocol;
+
+                // The GetText command fills its variable with the page's text (handed over on the screen's thread).
+                SystemVariable outside = new SystemVariable();
+                protocol.GetText(web.Url("/temp"), null, outside, "n/a");
+                Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return "21.5 C".Equals(outside.Value); }), "variable: " + outside.Value);
+
+                // A command's SendHTTPRequest text calls the address it names.
+                c.Send(System.Text.Encoding.ASCII.GetBytes("SendHTTPRequest " + web.Url("/relay?on=1")));
+                Assert.True(Kit.Until(() => { lock (web.Requests) return web.Requests.Exists(r => r.StartsWith("GET /relay?on=1 ")); }), string.Join(";", web.Requests));
+            }
+        }
+
+        static IxvaraCommand SendTo(int connection, string text, CommandTrigger trigger)
+        {
+            IxvaraCommand command = new IxvaraCommand();
+            command.ConnectionIndex = connection;
+            command.Trigger = trigger;
+            command.Values.AddRange(System.Text.Encoding.ASCII.GetBytes(text));
+            return command;
+        }
+
+        [Fact]
+        public void PeerPanelClicksButtonsAndRunsMacrosRemotely()
+        {
+            using (UdpPeer panel = new UdpPeer())
+            using (TcpPeer player = new TcpPeer())
+            {
+                ProjectProperties props = Props();
+                // A project file's device of type Ixvara (no device class of the editor carries it).
+                DeviceOwnApplication peer = Kit.Net(new DeviceOwnApplication("Panel", null, 0), DeviceSocketType.UDP, panel.Port);
+                peer.UseLocalEndPoint = true;
+                Kit.Typed(peer, DeviceProtocolType.Ixvara);
+                props.Devices.Add(peer);
+                props.Devices.Add(Kit.Net(new DeviceMasterLite("Player", null, 0), DeviceSocketType.TCP, player.Port));
+                ControlPropertiesLabel button = new ControlPropertiesLabel(80, 30, 10, 10);
+                button.Id = 3;
+                button.RemoteIndex = 7;
+                button.Commands.Add(SendTo(1, "PLAY", CommandTrigger.ButtonClickObjectIndex));
+                props.Pages[0].Controls.Add(button);
+                MacroFunction macro = new MacroFunction();
+                macro.Name = "Stop";
+                macro.RemoteIndex = 4;
+                macro.Commands.Add(SendTo(1, "STOP", CommandTrigger.Executed));
+                props.MacroFunctions.Add(macro);
+                Open(props);
+                IntPtr handle = project.Screen.Handle;
+                project.Controllers[1].Start();
+                player.Accept();
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+
+                // The panels exchange alive messages; the link is up while the other answers.
+                Assert.Equal("FF-02-28-00-FE", Kit.Hex(panel.Receive()));
+                panel.Reply(Kit.Bytes("FF 02 28 00 FE"));
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // A bad datagram is ignored; a remote click presses control 7, a remote macro runs macro 4.
+                panel.Reply(Kit.Bytes("FF FE"));
+                panel.Reply(Kit.Bytes("FF 03 51 00 07 FE"));
+                Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return player.Client.Available >= 4; }));
+                Assert.Equal("PLAY", System.Text.Encoding.ASCII.GetString(player.Read(4)));
+                panel.Reply(Kit.Bytes("FF 03 2E 00 04 FE"));
+                Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return player.Client.Available >= 4; }));
+                Assert.Equal("STOP", System.Text.Encoding.ASCII.GetString(player.Read(4)));
+
+                // A command to the peer panel goes out framed.
+                c.Send(new byte[] { 0x51, 0x00, 0xFF });
+                Assert.Equal("FF-03-51-00-FD-7F-FE", Kit.Hex(panel.Receive(b => b.Length != 5)));
+            }
+        }
     }
 }
