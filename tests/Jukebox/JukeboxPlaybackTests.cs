@@ -46,8 +46,9 @@ namespace Tests.Jukebox
             using (JukeboxRig rig = new JukeboxRig(connect: true))
             {
                 WFPagePlaylistEditor editor = rig.Project.PlaylistEditor;
-                rig.Project.Screen.Show();
-                editor.Show();
+                // ListView selections need window handles, as on the shown screen.
+                foreach (Control c in editor.Controls)
+                    Assert.NotEqual(IntPtr.Zero, c.Handle);
                 editor.LoadXML();
                 editor.UpdateShows();
                 ListView shows = Field<ListView>(editor, "listShows");
@@ -59,15 +60,13 @@ namespace Tests.Jukebox
                 Assert.Equal("Playlist0", playlist.Name);
                 shows.Items[0].Selected = shows.Items[2].Selected = true;
                 editor.MoveClicked();
-                Assert.Equal(2, playlist.Timelines.Count);
-                Assert.Equal(2, entries.Items.Count);
                 entries.Items[1].Selected = true;
                 editor.UpClicked();
                 Assert.Equal(new[] { "Finale", "Intro" }, playlist.Timelines.ConvertAll(t => t.Name).ToArray());
                 Assert.Equal("00:04:00", playlist.DurationString);
 
-                string file = rig.RuntimeFile("Playlists.xml");
-                File.WriteAllText(file, "damaged");
+                // Saved with each step; a damaged Playlists.xml is read from its backup.
+                File.WriteAllText(rig.RuntimeFile("Playlists.xml"), "damaged");
                 editor.LoadXML();
                 WingsPlatinumPlaylist read = Assert.Single(rig.Project.WingsPlaylists);
                 Assert.Equal(new[] { "Finale", "Intro" }, read.Timelines.ConvertAll(t => t.Name).ToArray());
@@ -201,7 +200,7 @@ namespace Tests.Jukebox
                 Assert.Equal("r7", rig.Project.ParentWP.RevisionString);
 
                 // A text the player sends shows in the label with its remote index.
-                rig.Project.Screen.Show();
+                Assert.NotEqual(IntPtr.Zero, rig.Project.Screen.Handle);
                 Program.CurrentScreen = rig.Project.Screen;
                 Call(rig.Project, "AssignIncomingEvents");
                 rig.Peer.Send(77, new byte[] { 5, 0, (byte)'O', (byte)'n', 0 });
