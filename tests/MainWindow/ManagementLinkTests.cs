@@ -123,6 +123,8 @@ namespace Tests.MainWindow
 
             manager.Send(NetworkMessageFlag.ProjectRun, "Hall");
             Assert.True(Kit.WaitFor(() => Program.CurrentScreen != null && Program.CurrentScreen.IsHandleCreated), Diag());
+            manager.WaitFor(m => m.Type == NetworkMessageFlag.IdentTransmission && m.Body[3] == "Running");
+            manager.Send(NetworkMessageFlag.RequestIdent);
             manager.WaitFor(m => m.Type == NetworkMessageFlag.IdentTransmission && m.Body[3] == "Running" && m.Body[6] == "Hall");
 
             manager.Send(NetworkMessageFlag.ProjectEnd);
