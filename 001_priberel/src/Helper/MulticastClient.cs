@@ -14,6 +14,10 @@ namespace priberel.Helper
 		public MulticastClient(string ip, int port)
 			: base (ip, port, false)
 		{
+			// The group is joined on the interface of the address the alive message announces.
+			System.Net.IPAddress address;
+			if (System.Net.IPAddress.TryParse(Program.LocalIPAddress, out address))
+				this.localAddress = address;
 		}
 
 		protected override void RegenerateAliveMessage()

@@ -18,6 +18,11 @@ namespace SharedLibrary.Network
         protected bool loopback;
 
         /// <summary>
+        /// address of the interface the group is joined and sent on; Any lets the system choose
+        /// </summary>
+        protected IPAddress localAddress = IPAddress.Any;
+
+        /// <summary>
         /// the encoded alive message; RegenerateAliveMessage fills it
         /// </summary>
         protected byte[] aliveMessageBytes;
@@ -76,7 +81,9 @@ namespace SharedLibrary.Network
                 UdpClient udp = new UdpClient();
                 udp.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 udp.Client.Bind(new IPEndPoint(IPAddress.Any, port));
-                udp.JoinMulticastGroup(group);
+                udp.JoinMulticastGroup(group, localAddress);
+                if (!localAddress.Equals(IPAddress.Any))
+                    udp.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, localAddress.GetAddressBytes());
                 udp.MulticastLoopback = loopback;
                 lock (sync)
                 {
