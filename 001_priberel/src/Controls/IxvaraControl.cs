@@ -92,6 +92,7 @@ namespace priberel.Controls
                 {
                     this.props.Value = value;
                     this.Invalidate();
+                    this.PublishToZalneria();
                 }
             }
         }
@@ -108,6 +109,7 @@ namespace priberel.Controls
                 {
                     this.props.Text = value;
                     this.Invalidate();
+                    this.PublishToZalneria();
                 }
             }
         }
@@ -322,12 +324,23 @@ namespace priberel.Controls
         #region Remote publishing and visibility conditions
 
         /// <summary>
-        /// The node value this control is published under; it reads the control through its
-        /// properties.
+        /// The node value this control is published under; the control writes its value into it.
         /// </summary>
         public void setZalneriaChannel(ref zalneria.c_localNodeValueIxvaraControl channel)
         {
             this.zalneriaChannel = channel;
+            this.PublishToZalneria();
+        }
+
+        /// <summary>
+        /// Writes the control's value (a text field's text) into its node value.
+        /// </summary>
+        private void PublishToZalneria()
+        {
+            if (this.zalneriaChannel != null)
+            {
+                this.zalneriaChannel.setValue(this.props.ObjectType == ObjectType.TextField ? (object)this.props.Text : this.props.Value);
+            }
         }
 
         /// <summary>

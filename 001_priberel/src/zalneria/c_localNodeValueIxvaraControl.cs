@@ -2,7 +2,7 @@ using priberel.Controls;
 
 namespace zalneria {
     /// <summary>
-    /// Exposes a panel control or a system variable as a read-only node value; mType records which
+    /// Exposes a panel control or a system variable as a node value; mType records which
     /// of the two sources is set, and the other field stays null.
     /// </summary>
     public class c_localNodeValueIxvaraControl : c_localNodeValueString {
@@ -44,6 +44,17 @@ namespace zalneria {
         }
         public override string ValueString {
             get { return mValueStr;}
+        }
+        // A value written through the port reaches the control (a text field takes the text);
+        // the control's own writes find it equal and stop there.
+        public override void setValue(object value) {
+            base.setValue(value);
+            if (mIxvaraControl != null && value != null) {
+                if (mIxvaraControl.Properties.ObjectType == SharedLibrary.Code.Properties.ObjectType.TextField)
+                    mIxvaraControl.Text = mValueStr;
+                else if (!value.Equals(mIxvaraControl.Value))
+                    mIxvaraControl.Value = mValue;
+            }
         }
     }
 }

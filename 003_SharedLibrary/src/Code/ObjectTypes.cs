@@ -8,6 +8,6 @@ namespace SharedLibrary.Code
     public static class ObjectTypes
     {
         public const ObjectType OUT_BUTTON = ObjectType.Button;
-        public const ObjectType OUT_LEVER = ObjectType.Fader;
+        public const ObjectType OUT_LEVER = ObjectType.SWITCH;
     }
 }
