@@ -64,6 +64,7 @@ namespace Tests.MainWindow
                 note.Id = 2;
                 note.Name = "Note";
                 note.Text = "hello";
+                note.TickerMode = TickMode.Off;
                 p.Pages[0].Controls.Add(fader);
                 p.Pages[0].Controls.Add(note);
                 SystemVariable temp = new SystemVariable();
