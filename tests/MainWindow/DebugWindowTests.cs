@@ -25,7 +25,6 @@ namespace Tests.MainWindow
         public void Dispose()
         {
             Kit.EndProject();
-            Program.InDebugMode = false;
             Program.DebugWindow = null;
             Kit.Cleanup(root);
         }

@@ -21,15 +21,30 @@ namespace Tests.MainWindow
 
     /// <summary>
     /// Shared set-up: Program's folders point at a temporary folder, settings are never written
-    /// to disk (each save is counted and cancelled), waits are bounded.
+    /// to disk (each save is counted and cancelled), waits are bounded; Cleanup puts back the
+    /// settings and Program fields the tests change.
     /// </summary>
     static class Kit
     {
         public static int SettingsSaves;
         static bool hooked;
+        static bool active;
+
+        static readonly string[] SettingNames = { "PathProjects", "StartupProject", "AdminPassword", "AdminPasswordEntered",
+            "ScreenFullscreen", "UseDongle", "EventLoggerActive", "ServerIP", "ServerPort", "DeviceName", "DeviceID",
+            "MulticastEnabled", "UnlockKey", "UnlockKeyJukebox", "DSSyncTime", "DSAutoDeleteInDays" };
+        static readonly string[] ProgramFields = { "CommonAppDataPath", "PATH", "PathProjects", "PathUpdates", "WirelessAdapterCount",
+            "License", "LicenseJukebox", "LicenseInfo", "InDebugMode", "LocalIPAddress", "LocalMACAddress" };
+        static readonly Dictionary<string, object> saved = new Dictionary<string, object>();
 
         public static string Init()
         {
+            saved.Clear();
+            foreach (string name in SettingNames)
+                saved["S:" + name] = Program.MySettings[name];
+            foreach (string name in ProgramFields)
+                saved["P:" + name] = typeof(Program).GetField(name).GetValue(null);
+
             string root = Path.Combine(Path.GetTempPath(), "priberel-mw-" + Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(root, "Projects"));
             Program.CommonAppDataPath = Program.PATH = root;
@@ -55,15 +70,23 @@ namespace Tests.MainWindow
                 hooked = true;
                 Program.MySettings.SettingsSaving += delegate(object s, System.ComponentModel.CancelEventArgs e)
                 {
+                    if (!active)
+                        return;
                     Interlocked.Increment(ref SettingsSaves);
                     e.Cancel = true;
                 };
             }
+            active = true;
             return root;
         }
 
         public static void Cleanup(string root)
         {
+            active = false;
+            foreach (string name in SettingNames)
+                Program.MySettings[name] = saved["S:" + name];
+            foreach (string name in ProgramFields)
+                typeof(Program).GetField(name).SetValue(null, saved["P:" + name]);
             try { Directory.Delete(root, true); } catch { }
         }
 

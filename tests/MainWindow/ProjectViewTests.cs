@@ -32,7 +32,6 @@ namespace Tests.MainWindow
             Program.PropertiesView = null;
             Program.ConnectionView = null;
             Program.InformationView = null;
-            Program.License = null;
             Kit.Cleanup(root);
         }
 

@@ -25,7 +25,6 @@ namespace Tests.MainWindow
         public void Dispose()
         {
             Kit.EndProject();
-            Program.License = null;
             Program.UPnPAdmin = null;
             Kit.Cleanup(root);
         }
