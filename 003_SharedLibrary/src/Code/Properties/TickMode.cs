@@ -5,6 +5,7 @@ namespace SharedLibrary.Code.Properties
         None,
         Horizontal,
         Vertical,
-        Off
+        // the pages name "no ticker" None, the text field Off
+        Off = None
     }
 }
