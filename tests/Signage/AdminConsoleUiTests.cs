@@ -1,0 +1,250 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using priberel;
+using priberel.DigitalSignage;
+using priberel.DigitalSignage.Controls;
+using priberel.DigitalSignage.Database;
+using priberel.DigitalSignage.Forms;
+using SharedLibrary.Code.Properties;
+using Xunit;
+
+namespace Tests.Signage
+{
+    /// <summary>
+    /// The admin console as the program joins it: opened by the signage-admin command, the operator's
+    /// log-in and each tab filled from the MariaDB database.
+    /// </summary>
+    [Collection("Signage")]
+    public class AdminConsoleUiTests
+    {
+        static string[] Texts(TreeNodeCollection nodes)
+        {
+            List<string> texts = new List<string>();
+            foreach (TreeNode node in nodes)
+            {
+                texts.Add(node.Text);
+                texts.AddRange(Texts(node.Nodes).Select(t => node.Text + "/" + t));
+            }
+            return texts.ToArray();
+        }
+
+        static string[] Texts(ListView list)
+        {
+            return list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        }
+
+        /// <summary>Group "Lobby" showing project "Welcome" (pages Start, News) on display "Entrance".</summary>
+        static uint LobbyWithProject(AdminConsoleUi ui)
+        {
+            ProjectProperties project = new ProjectProperties();
+            project.Name = "Welcome";
+            project.Pages.Add(new PageProperties("Start", new Size(320, 240), 1));
+            project.Pages.Add(new PageProperties("News", new Size(320, 240), 2));
+            Assert.True(project.Serialize(Path.Combine(ui.Share, "Welcome.tcpd")));
+            uint lobby = ui.Db.InsertSlaveGroup("Lobby", 0);
+            Assert.True(ui.Db.UpdateSlaveGroupProject(lobby, "Welcome"));
+            return ui.Db.InsertDisplay("Entrance", lobby);
+        }
+
+        [Fact]
+        public void SignageAdminCommandOpensTheConsoleAndTheGroupDecidesTheTabs()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                // Display rights only: no operator or system rights.
+                uint editors = ui.Db.InsertOperatorGroup("Editors", true, true, true, true, true, true, false, false, true, true, true, true);
+                ui.Db.InsertOperator("bert", "pw", "Bert", "Roth", editors, "");
+
+                DSAdmin admin = ui.Open(false);
+                Assert.Null(admin.CurrentUser);
+                ui.LogIn("bert", "pw");
+
+                Assert.Same(admin, Program.CurrentScreen.DSAdmin);
+                Assert.Equal("bert", admin.CurrentUser.Username);
+                TabControl tabs = (TabControl)SignageServers.Get(admin, "tabControl");
+                Assert.Equal(new[] { "Media", "Schedule", "Displays", "Monitoring" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void MediaTabListsTheLibrary()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                uint pictures = ui.Db.InsertFolder("Pictures", 0);
+                Directory.CreateDirectory(Path.Combine(ui.Share, "Pictures"));
+                DSMediaobject media = new DSMediaobject(0);
+                media.MediaName = media.FullName = "Welcome";
+                media.CreationDate = DateTime.Now;
+                media.Type = DSMediaType.Text;
+                media.TextobjectText = "Welcome to the lobby";
+                media.FatherFolderId = 0;
+                media.OperatorId = 1;
+                Assert.True(ui.Db.InsertMediaObject(media));
+                ui.LogIn("anna", "secret");
+
+                DSTabMediaContent tab = ui.Tab<DSTabMediaContent>("Media");
+
+                Assert.True(tab.Initialized && tab.Enabled);
+                TreeView tree = AdminConsoleUi.Field<TreeView>(tab, "treeViewFolders");
+                ListView files = AdminConsoleUi.Field<ListView>(tab, "listViewFiles");
+                Assert.Equal(new[] { "Media folders", "Media folders/Pictures" }, Texts(tree.Nodes));
+                Assert.Equal(new[] { "Pictures", "Welcome" }, Texts(files));
+                Assert.Equal(Color.Black, files.Items[0].ForeColor);
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void DisplaysTabListsGroupsAndDisplays()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                LobbyWithProject(ui);
+                ui.LogIn("anna", "secret");
+
+                DSTabSlaveAdmin tab = ui.Tab<DSTabSlaveAdmin>("Displays");
+
+                TreeView tree = AdminConsoleUi.Field<TreeView>(tab, "treeViewSlaveGroups");
+                ComboBox projects = AdminConsoleUi.Field<ComboBox>(tab, "comboProjects");
+                Assert.Equal(new[] { "Lobby", "Lobby/Entrance" }, Texts(tree.Nodes));
+                Assert.Equal(new object[] { "Welcome" }, projects.Items.Cast<object>().ToArray());
+                Assert.Equal("Welcome", projects.SelectedItem);
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void ScheduleTabShowsTheDaysAppointment()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                DateTime today = DateTime.Today;
+                uint app = ui.Db.InsertAppointment(today.AddHours(10), today.AddHours(11), false, Color.Blue, Color.Black, false, today, DateTime.Now, "Morning news", 1, 0, "");
+                ui.LogIn("anna", "secret");
+
+                DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
+                CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
+                view.Refresh();
+
+                IList drawn = AdminConsoleUi.Field<IList>(view, "drawnAppointments");
+                Assert.Equal(app, ((DSAppointment)AdminConsoleUi.Field<object>(drawn.Cast<object>().Single(), "Appointment")).ID);
+                Assert.True(view.StartDate <= today && today < view.StartDate.AddDays(view.DaysToShow));
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void OperatorsTabListsOperators()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                uint editors = ui.Db.InsertOperatorGroup("Editors", true, true, true, true, true, true, true, false, false, true, true, true);
+                ui.Db.InsertOperator("bert", "pw", "Bert", "Roth", editors, "");
+                ui.LogIn("anna", "secret");
+
+                DSTabOperatorAdmin tab = ui.Tab<DSTabOperatorAdmin>("Operators");
+
+                TreeView tree = AdminConsoleUi.Field<TreeView>(tab, "treeViewOperators");
+                Assert.Equal(new[] { "Administrators", "Administrators/anna", "Editors", "Editors/bert" }, Texts(tree.Nodes));
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void MonitoringTabListsATransfer()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                uint display = LobbyWithProject(ui);
+                SignageServers.Call(Program.DigitalSignageDBDisplay, "BeginTransfer", DSMode.Display, "clip.mp4", display);
+                ui.LogIn("anna", "secret");
+
+                DSTabMonitoring tab = ui.Tab<DSTabMonitoring>("Monitoring");
+                ListView list = AdminConsoleUi.Field<ListView>(tab, "listViewTransfer");
+                AdminConsoleUi.WaitFor(() => list.Items.Count > 0, "the transfer row", 5000);
+
+                Assert.Equal(new[] { "Entrance", "clip.mp4" }, list.Items.Cast<ListViewItem>().Single().SubItems.Cast<ListViewItem.ListViewSubItem>().Take(2).Select(s => s.Text).ToArray());
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void SystemTabShowsTheSettingsAndItsButtonsRunThroughTheBackend()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                LobbyWithProject(ui);
+                ui.LogIn("anna", "secret");
+
+                DSTabSystem tab = ui.Tab<DSTabSystem>("System");
+                Assert.True(AdminConsoleUi.Field<RadioButton>(tab, "radioSharedFolder").Checked);
+                Assert.False(AdminConsoleUi.Field<RadioButton>(tab, "radioFTP").Checked);
+                Assert.Equal(ui.Db.Settings.PathSharedFolder, AdminConsoleUi.Field<TextBox>(tab, "txtSharedFolderPath").Text);
+                Assert.Equal(10m, AdminConsoleUi.Field<NumericUpDown>(tab, "numPageDurationInSeconds").Value);
+
+                // MySQL leaves backups to its own tools and says so; the reset empties the database.
+                List<string> seen = AdminConsoleUi.Answer(5000, AdminConsoleUi.Click("Yes"), AdminConsoleUi.Click("OK"));
+                AdminConsoleUi.Field<Button>(tab, "btnLoadBackup").PerformClick();
+                Assert.Contains("'MySql Administrator' for loading a MySql backup file", seen.Last());
+                Assert.Single(ui.Db.SlaveGroups);
+                seen = AdminConsoleUi.Answer(5000, AdminConsoleUi.Click("Yes"));
+                AdminConsoleUi.Field<Button>(tab, "btnDBReset").PerformClick();
+                Assert.Single(seen);
+                Assert.Empty(ui.Db.SlaveGroups);
+                Assert.Empty(ui.Db.Operators);
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void AppointmentDialogSavesANewAppointmentOnOk()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                LobbyWithProject(ui);
+                ui.LogIn("anna", "secret");
+                DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
+                CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
+                DateTime today = DateTime.Today;
+                view.SelectionStart = today.AddHours(14);
+                view.SelectionEnd = today.AddHours(15);
+
+                List<string> seen = AdminConsoleUi.Answer(8000, delegate(Form form)
+                {
+                    DSAppointmentProperties2 dialog = form as DSAppointmentProperties2;
+                    if (dialog == null)
+                        return false;
+                    AdminConsoleUi.Field<TextBox>(dialog, "txtName").Text = "Lunch menu";
+                    AdminConsoleUi.Field<ComboBox>(dialog, "comboPages").SelectedItem = "News";
+                    AdminConsoleUi.Field<Button>(dialog, "btnOK").PerformClick();
+                    return true;
+                });
+                SignageServers.Call(tab, "AppointmentDSProperties");
+
+                Assert.Single(seen);
+                DSAppointment saved = ui.Db.AppointmentsWithin(today, today).Single();
+                Assert.Equal("Lunch menu", saved.Title);
+                Assert.Equal("News", saved.StartPageName);
+                Assert.Equal(today.AddHours(14), saved.StartDate);
+                Assert.Equal(today.AddHours(15), saved.EndDate);
+                view.Refresh();
+                Assert.Equal(saved.ID, ((DSAppointment)AdminConsoleUi.Field<object>(AdminConsoleUi.Field<IList>(view, "drawnAppointments").Cast<object>().Single(), "Appointment")).ID);
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+    }
+}
