@@ -159,10 +159,15 @@ namespace Tests.Signage
                     timer.Dispose();
                     return;
                 }
-                foreach (Form form in Application.OpenForms)
+                // The dialog on top: the last modal one open.
+                Form top = null;
+                foreach (Form open in Application.OpenForms)
                 {
-                    if (!form.Modal || !form.Visible)
-                        continue;
+                    if (open.Modal && open.Visible)
+                        top = open;
+                }
+                foreach (Form form in top != null ? new[] { top } : new Form[0])
+                {
                     if (DateTime.Now > end)
                     {
                         form.Close();

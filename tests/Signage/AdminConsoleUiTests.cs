@@ -103,12 +103,12 @@ namespace Tests.Signage
         }
 
         [Fact]
-        public void DisplaysTabListsGroupsAndDisplays()
+        public void DisplaysTabListsGroupsAndDisplaysAndQueuesAPageJump()
         {
             using (AdminConsoleUi ui = new AdminConsoleUi())
             {
                 ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
-                LobbyWithProject(ui);
+                uint display = LobbyWithProject(ui);
                 ui.LogIn("anna", "secret");
 
                 DSTabSlaveAdmin tab = ui.Tab<DSTabSlaveAdmin>("Displays");
@@ -118,6 +118,14 @@ namespace Tests.Signage
                 Assert.Equal(new[] { "Lobby", "Lobby/Entrance" }, Texts(tree.Nodes));
                 Assert.Equal(new object[] { "Welcome" }, projects.Items.Cast<object>().ToArray());
                 Assert.Equal("Welcome", projects.SelectedItem);
+
+                // The group's menu offers the pages of its project; a page jump is queued for its display.
+                SignageServers.Call(tab, "FillContextMenu");
+                ContextMenuStrip menu = AdminConsoleUi.Field<ContextMenuStrip>(tab, "ctxMenuSlaves");
+                menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Page jump to News").PerformClick();
+                DSRemoteControl command = ui.Db.RemoteCommandBySlave(display).Single();
+                Assert.Equal(RemoteCommandType.JumpToPage, command.CommandType);
+                Assert.Equal("1", command.Parameters);
                 Assert.Equal("", ui.ErrorLog);
             }
         }
@@ -244,6 +252,61 @@ namespace Tests.Signage
                 view.Refresh();
                 Assert.Equal(saved.ID, ((DSAppointment)AdminConsoleUi.Field<object>(AdminConsoleUi.Field<IList>(view, "drawnAppointments").Cast<object>().Single(), "Appointment")).ID);
                 Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void SeriesDialogAddsItsDaysToTheAppointmentSavedOnOk()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                LobbyWithProject(ui);
+                ui.LogIn("anna", "secret");
+                DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
+                CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
+                DateTime today = DateTime.Today;
+                view.SelectionStart = today.AddHours(14);
+                view.SelectionEnd = today.AddHours(15);
+
+                // Today's weekday, up to the end of the day a week later: one more appointment.
+                List<string> seen = AdminConsoleUi.Answer(8000,
+                    delegate(Form form)
+                    {
+                        DSAppointmentProperties2 dialog = form as DSAppointmentProperties2;
+                        if (dialog == null)
+                            return false;
+                        AdminConsoleUi.Field<TextBox>(dialog, "txtName").Text = "Lunch menu";
+                        dialog.BeginInvoke(new MethodInvoker(delegate { SignageServers.Call(dialog, "btnSeries_Click", dialog, EventArgs.Empty); }));
+                        return true;
+                    },
+                    delegate(Form form)
+                    {
+                        DSSeriesDialog series = form as DSSeriesDialog;
+                        if (series == null)
+                            return false;
+                        AdminConsoleUi.Field<CheckBox>(series, today.DayOfWeek.ToString().ToLowerInvariant()).Checked = true;
+                        AdminConsoleUi.Field<RadioButton>(series, "radioEndDate").Checked = true;
+                        AdminConsoleUi.Field<DateTimePicker>(series, "dateTimePickerEndDate").Value = today.AddDays(8).AddMinutes(-1);
+                        AdminConsoleUi.Field<Button>(series, "btnOK").PerformClick();
+                        return true;
+                    },
+                    delegate(Form form)
+                    {
+                        if (!(form is DSAppointmentProperties2))
+                            return false;
+                        AdminConsoleUi.Field<Button>(form, "btnOK").PerformClick();
+                        return true;
+                    });
+                SignageServers.Call(tab, "AppointmentDSProperties");
+
+                Assert.Equal(3, seen.Count);
+                DSAppointment saved = ui.Db.AppointmentsWithin(today, today).Single();
+                Assert.True(saved.ExpirationDateUsed);
+                DSAppointment child = ui.Db.AppointmentAt(ui.Db.ChildAppointmentIds(saved.ID).Single());
+                Assert.Equal("Lunch menu", child.Title);
+                Assert.Equal(today.AddDays(7).AddHours(14), child.StartDate);
+                Assert.Equal(today.AddDays(7).AddHours(15), child.EndDate);
             }
         }
     }
