@@ -38,12 +38,18 @@ namespace Tests.Signage
             return list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
-        /// <summary>Group "Lobby" showing project "Welcome" (pages Start, News) on display "Entrance".</summary>
+        /// <summary>Group "Lobby" showing project "Welcome" (pages Start with media field "Screen", News) on display "Entrance".</summary>
         static uint LobbyWithProject(AdminConsoleUi ui)
         {
             ProjectProperties project = new ProjectProperties();
             project.Name = "Welcome";
-            project.Pages.Add(new PageProperties("Start", new Size(320, 240), 1));
+            PageProperties start = new PageProperties("Start", new Size(320, 240), 1);
+            ControlPropertiesMedia screen = new ControlPropertiesMedia(160, 120, 10, 10);
+            screen.Id = 1;
+            screen.Name = "Screen";
+            screen.RemoteIndex = 1;
+            start.Controls.Add(screen);
+            project.Pages.Add(start);
             project.Pages.Add(new PageProperties("News", new Size(320, 240), 2));
             Assert.True(project.Serialize(Path.Combine(ui.Share, "Welcome.tcpd")));
             uint lobby = ui.Db.InsertSlaveGroup("Lobby", 0);
@@ -307,6 +313,68 @@ namespace Tests.Signage
                 Assert.Equal("Lunch menu", child.Title);
                 Assert.Equal(today.AddDays(7).AddHours(14), child.StartDate);
                 Assert.Equal(today.AddDays(7).AddHours(15), child.EndDate);
+            }
+        }
+
+        [Fact]
+        public void AppointmentDialogGivesAMediaFieldAPlaylistFromTheMediaSelection()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                uint display = LobbyWithProject(ui);
+                ui.Db.InsertMediafield("Screen", false, display);
+                DSMediaobject text = new DSMediaobject(0);
+                text.MediaName = text.FullName = "Welcome";
+                text.CreationDate = DateTime.Now;
+                text.Type = DSMediaType.Text;
+                text.TextobjectText = "Welcome to the lobby";
+                text.OperatorId = 1;
+                Assert.True(ui.Db.InsertMediaObject(text));
+                ui.LogIn("anna", "secret");
+                DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
+                CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
+                DateTime today = DateTime.Today;
+                view.SelectionStart = today.AddHours(14);
+                view.SelectionEnd = today.AddHours(15);
+
+                List<string> seen = AdminConsoleUi.Answer(8000,
+                    delegate(Form form)
+                    {
+                        DSAppointmentProperties2 dialog = form as DSAppointmentProperties2;
+                        if (dialog == null)
+                            return false;
+                        AdminConsoleUi.Field<ComboBox>(dialog, "comboControlFields").SelectedItem = "Screen";
+                        PlaylistEditor editor = AdminConsoleUi.Field<PlaylistEditor>(dialog, "playlistEditor");
+                        dialog.BeginInvoke(new MethodInvoker(delegate { SignageServers.Call(editor, "btnAdd_Click", editor, EventArgs.Empty); }));
+                        return true;
+                    },
+                    delegate(Form form)
+                    {
+                        DSMediaSelect select = form as DSMediaSelect;
+                        if (select == null)
+                            return false;
+                        ListView media = AdminConsoleUi.Field<ListView>(select, "listViewMediaobjects");
+                        media.Items.Cast<ListViewItem>().Single(i => i.Text == "Welcome").Selected = true;
+                        AdminConsoleUi.Field<Button>(select, "btnOK").PerformClick();
+                        return true;
+                    },
+                    delegate(Form form)
+                    {
+                        if (!(form is DSAppointmentProperties2))
+                            return false;
+                        AdminConsoleUi.Field<Button>(form, "btnOK").PerformClick();
+                        return true;
+                    });
+                SignageServers.Call(tab, "AppointmentDSProperties");
+
+                Assert.Equal(3, seen.Count);
+                DSAppointment saved = ui.Db.AppointmentsWithin(today, today).Single();
+                uint playlist = ui.Db.PlaylistOfMediafield(saved.ID, display, "Screen");
+                DSPlaylistEntry entry = ui.Db.PlaylistEntriesAt(playlist).Single();
+                Assert.Equal("Welcome", ui.Db.MediaObjectAt(entry.MediaObjectID).MediaName);
+                // A text shows for the default page duration.
+                Assert.Equal(10000, entry.DurationInMilliseconds);
             }
         }
     }
