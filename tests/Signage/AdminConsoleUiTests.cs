@@ -57,6 +57,32 @@ namespace Tests.Signage
             return ui.Db.InsertDisplay("Entrance", lobby);
         }
 
+        /// <summary>
+        /// Selects today 14:00 to 15:00 in the schedule tab and runs its action on it (the new
+        /// appointment's dialog), answering the dialogs with these steps.
+        /// </summary>
+        static List<string> OnSelection(AdminConsoleUi ui, string action, params Func<Form, bool>[] steps)
+        {
+            DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
+            CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
+            view.SelectionStart = DateTime.Today.AddHours(14);
+            view.SelectionEnd = DateTime.Today.AddHours(15);
+            List<string> seen = AdminConsoleUi.Answer(8000, steps);
+            SignageServers.Call(tab, action);
+            return seen;
+        }
+
+        static Func<Form, bool> ClickOk<T>() where T : Form
+        {
+            return delegate(Form form)
+            {
+                if (!(form is T))
+                    return false;
+                AdminConsoleUi.Field<Button>(form, "btnOK").PerformClick();
+                return true;
+            };
+        }
+
         [Fact]
         public void SignageAdminCommandOpensTheConsoleAndTheGroupDecidesTheTabs()
         {
@@ -231,13 +257,9 @@ namespace Tests.Signage
                 ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
                 LobbyWithProject(ui);
                 ui.LogIn("anna", "secret");
-                DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
-                CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
                 DateTime today = DateTime.Today;
-                view.SelectionStart = today.AddHours(14);
-                view.SelectionEnd = today.AddHours(15);
 
-                List<string> seen = AdminConsoleUi.Answer(8000, delegate(Form form)
+                List<string> seen = OnSelection(ui, "AppointmentDSProperties", delegate(Form form)
                 {
                     DSAppointmentProperties2 dialog = form as DSAppointmentProperties2;
                     if (dialog == null)
@@ -247,7 +269,6 @@ namespace Tests.Signage
                     AdminConsoleUi.Field<Button>(dialog, "btnOK").PerformClick();
                     return true;
                 });
-                SignageServers.Call(tab, "AppointmentDSProperties");
 
                 Assert.Single(seen);
                 DSAppointment saved = ui.Db.AppointmentsWithin(today, today).Single();
@@ -255,6 +276,7 @@ namespace Tests.Signage
                 Assert.Equal("News", saved.StartPageName);
                 Assert.Equal(today.AddHours(14), saved.StartDate);
                 Assert.Equal(today.AddHours(15), saved.EndDate);
+                CalendarView view = AdminConsoleUi.Field<CalendarView>(ui.Tab<DSTabScheduleAdmin>("Schedule"), "dayViewSchedule");
                 view.Refresh();
                 Assert.Equal(saved.ID, ((DSAppointment)AdminConsoleUi.Field<object>(AdminConsoleUi.Field<IList>(view, "drawnAppointments").Cast<object>().Single(), "Appointment")).ID);
                 Assert.Equal("", ui.ErrorLog);
@@ -269,14 +291,10 @@ namespace Tests.Signage
                 ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
                 LobbyWithProject(ui);
                 ui.LogIn("anna", "secret");
-                DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
-                CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
                 DateTime today = DateTime.Today;
-                view.SelectionStart = today.AddHours(14);
-                view.SelectionEnd = today.AddHours(15);
 
                 // Today's weekday, up to the end of the day a week later: one more appointment.
-                List<string> seen = AdminConsoleUi.Answer(8000,
+                List<string> seen = OnSelection(ui, "AppointmentDSProperties",
                     delegate(Form form)
                     {
                         DSAppointmentProperties2 dialog = form as DSAppointmentProperties2;
@@ -297,14 +315,7 @@ namespace Tests.Signage
                         AdminConsoleUi.Field<Button>(series, "btnOK").PerformClick();
                         return true;
                     },
-                    delegate(Form form)
-                    {
-                        if (!(form is DSAppointmentProperties2))
-                            return false;
-                        AdminConsoleUi.Field<Button>(form, "btnOK").PerformClick();
-                        return true;
-                    });
-                SignageServers.Call(tab, "AppointmentDSProperties");
+                    ClickOk<DSAppointmentProperties2>());
 
                 Assert.Equal(3, seen.Count);
                 DSAppointment saved = ui.Db.AppointmentsWithin(today, today).Single();
@@ -332,13 +343,9 @@ namespace Tests.Signage
                 text.OperatorId = 1;
                 Assert.True(ui.Db.InsertMediaObject(text));
                 ui.LogIn("anna", "secret");
-                DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");
-                CalendarView view = AdminConsoleUi.Field<CalendarView>(tab, "dayViewSchedule");
                 DateTime today = DateTime.Today;
-                view.SelectionStart = today.AddHours(14);
-                view.SelectionEnd = today.AddHours(15);
 
-                List<string> seen = AdminConsoleUi.Answer(8000,
+                List<string> seen = OnSelection(ui, "AppointmentDSProperties",
                     delegate(Form form)
                     {
                         DSAppointmentProperties2 dialog = form as DSAppointmentProperties2;
@@ -359,14 +366,7 @@ namespace Tests.Signage
                         AdminConsoleUi.Field<Button>(select, "btnOK").PerformClick();
                         return true;
                     },
-                    delegate(Form form)
-                    {
-                        if (!(form is DSAppointmentProperties2))
-                            return false;
-                        AdminConsoleUi.Field<Button>(form, "btnOK").PerformClick();
-                        return true;
-                    });
-                SignageServers.Call(tab, "AppointmentDSProperties");
+                    ClickOk<DSAppointmentProperties2>());
 
                 Assert.Equal(3, seen.Count);
                 DSAppointment saved = ui.Db.AppointmentsWithin(today, today).Single();
@@ -375,6 +375,24 @@ namespace Tests.Signage
                 Assert.Equal("Welcome", ui.Db.MediaObjectAt(entry.MediaObjectID).MediaName);
                 // A text shows for the default page duration.
                 Assert.Equal(10000, entry.DurationInMilliseconds);
+            }
+        }
+
+        [Fact]
+        public void CommandAppointmentDialogSavesAnInstantOnOk()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                LobbyWithProject(ui);
+                ui.LogIn("anna", "secret");
+
+                List<string> seen = OnSelection(ui, "CommandAppProperties", ClickOk<DSCommandAppProperties>());
+
+                Assert.Single(seen);
+                DSAppointment saved = ui.Db.AppointmentsWithin(DateTime.Today, DateTime.Today).Single();
+                Assert.Equal(DateTime.Today.AddHours(14), saved.StartDate);
+                Assert.Equal(saved.StartDate, saved.EndDate);
             }
         }
     }
