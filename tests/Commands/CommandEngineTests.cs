@@ -32,7 +32,33 @@ namespace Tests.Commands
             RssUrl = "http://127.0.0.1:" + httpPort + "/feed/";
             Http.Prefixes.Add(RssUrl);
             Http.Start();
+            Thread server = new Thread(ServeFeed);
+            server.IsBackground = true;
+            server.Start();
             Run = new RunningProject(((IPEndPoint)Smtp.LocalEndpoint).Port, RssUrl, ((IPEndPoint)Device.LocalEndpoint).Port);
+        }
+
+        /// <summary>
+        /// Answers every request with the same two-item feed until the listener closes.
+        /// </summary>
+        private void ServeFeed()
+        {
+            byte[] feed = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>News</title><link>http://127.0.0.1/</link><description>d</description>"
+                + "<item><title>First headline</title><description>First text</description></item>"
+                + "<item><title>Second headline</title><description>Second text</description></item></channel></rss>");
+            try
+            {
+                while (true)
+                {
+                    HttpListenerContext context = Http.GetContext();
+                    context.Response.ContentType = "application/rss+xml";
+                    context.Response.OutputStream.Write(feed, 0, feed.Length);
+                    context.Response.Close();
+                }
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private static int FreePort()
@@ -85,15 +111,20 @@ namespace Tests.Commands
                 run.Code(RunningProject.Own, new byte[] { 151, 1 }, RunningProject.IndicatorId, 120, 40),
                 run.Code(RunningProject.Own, new byte[] { 202, 0 }, RunningProject.FaderId),
                 run.Code(RunningProject.Own, new byte[] { 215, 0 }, RunningProject.LabelId),
+                run.Code(RunningProject.Own, new byte[] { 151, 7 }, RunningProject.IndicatorId, "1"),
+                run.Code(RunningProject.Own, new byte[] { 151, 4 }, RunningProject.SwitchId, true),
                 run.Code(RunningProject.Own, new byte[] { 152, 0 }, 1));
 
-            RunningProject.WaitFor(() => run.Project.CurrentPage == run.Project.Pages[1], "page jump " + run.ErrorLog);
+            RunningProject.WaitFor(() => run.Props.ActivePageIndex == 1, "page jump " + run.ErrorLog);
+            Assert.Same(run.Project.Pages[1], run.Project.CurrentPage);
             Assert.Equal("Hello world", field.Text);
             Assert.Equal(42, fader.Value);
             Assert.False(fader.Enabled);
             Assert.False(label.Visible);
             Assert.Equal(new Rectangle(20, 25, 120, 40), new Rectangle(lamp.Properties.RealLocation, lamp.Properties.RealSize));
             Assert.Equal(1, run.Props.ActivePageIndex);
+            Assert.True(((IIndicator)lamp).StateIsOn);
+            Assert.Equal(ObjectStatus.Down, run.Find(RunningProject.SwitchId).Properties.MouseStatus);
         }
 
         [Fact]
@@ -179,24 +210,19 @@ namespace Tests.Commands
         {
             run.Variable("Temp").Value = "7";
             run.Variable("Result").Value = "old";
-            MacroFunction macro = new MacroFunction();
-            macro.Name = "Calc";
-            macro.Commands.Add(Math("%Temp%", "*", "abc", "Result"));
-            macro.Commands.Add(Math("%Temp%", "/", "0", "Result"));
-            macro.Commands.Add(Math("%Temp%", "*", "1,5", "Count"));
-            macro.Commands.Add(Math("Temp", "+", "x", "Text"));
-            run.Props.MacroFunctions.Add(macro);
-            try
-            {
-                run.Click(run.Code(RunningProject.Own, new byte[] { 255, 4 }, run.Props.MacroFunctions.Count - 1));
-                RunningProject.WaitFor(() => "" + run.Variable("Text").Value == "7x", "macro run " + run.ErrorLog);
-                Assert.Equal("old", "" + run.Variable("Result").Value);
-                Assert.Equal("10.5", ("" + run.Variable("Count").Value).Replace(',', '.'));
-            }
-            finally
-            {
-                run.Props.MacroFunctions.Remove(macro);
-            }
+            List<IxvaraCommand> commands = new List<IxvaraCommand>() {
+                Math("%Temp%", "*", "abc", "Result"),
+                Math("%Temp%", "/", "0", "Result"),
+                Math("%Temp%", "*", "1,5", "Count"),
+                Math("Temp", "+", "x", "Text") };
+
+            // as a timer runs them: without a parent control, a failing command is only logged
+            new priberel.AppCode.CommandExecutor(commands, new List<CommandTrigger>() { CommandTrigger.TimerTicked }).Start(false);
+
+            Assert.Equal("7x", "" + run.Variable("Text").Value);
+            Assert.Equal("old", "" + run.Variable("Result").Value);
+            Assert.Equal("10.5", ("" + run.Variable("Count").Value).Replace(',', '.'));
+            Assert.Contains("not a number operation", run.ErrorLog);
         }
 
         [Fact]
@@ -258,7 +284,10 @@ namespace Tests.Commands
             run.Variable("Count").Value = "none";
             run.Variable("Text").Value = "";
 
-            List<IxvaraCommand> commands = new List<IxvaraCommand>() { at50, onClick, onExit, disabled };
+            IxvaraCommand key = Assign("Temp", "key", CommandTrigger.OnDoubleClick);
+            key.HardwareButtonCode = 100;
+            run.Variable("Temp").Value = "none";
+            List<IxvaraCommand> commands = new List<IxvaraCommand>() { at50, onClick, onExit, disabled, key };
             run.OnUi(delegate { fader.Value = 40; });
             new priberel.AppCode.CommandExecutor(commands, fader, new List<CommandTrigger>() { CommandTrigger.OnClicked, CommandTrigger.OnValueChanged }).Start(false);
             Assert.Equal("clicked", "" + run.Variable("Text").Value);
@@ -270,6 +299,96 @@ namespace Tests.Commands
             new priberel.AppCode.CommandExecutor(commands, fader, new List<CommandTrigger>() { CommandTrigger.OnExit }).Start(false);
             Assert.Equal("exit", "" + run.Variable("Result").Value);
             Assert.Equal("50", "" + run.Variable("Count").Value);
+            Assert.Equal("none", "" + run.Variable("Temp").Value);
+
+            // a hardware key runs the commands carrying its code
+            run.Variable("Result").Value = "none";
+            run.Project.ExecuteEvents(commands, (CommandTrigger)100);
+            RunningProject.WaitFor(() => "" + run.Variable("Temp").Value == "key", "hardware key command");
+            Assert.Equal("none", "" + run.Variable("Result").Value);
+        }
+
+        [Fact]
+        public void WebBrowserCommandsZoomTheBrowser()
+        {
+            IWebbrowser browser = (IWebbrowser)run.Find(RunningProject.BrowserId);
+            object hosted = browser.GetType().GetField("browser", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(browser);
+            run.Click(
+                run.Code(RunningProject.Own, new byte[] { 229, 0 }, RunningProject.BrowserId, 150),
+                run.Code(RunningProject.Own, new byte[] { 230, 0 }, RunningProject.BrowserId, 20),
+                run.Code(RunningProject.Own, new byte[] { 231, 0 }, RunningProject.BrowserId, 30),
+                run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Flag", "zoomed", false));
+            RunningProject.WaitFor(() => "" + run.Variable("Flag").Value == "zoomed", "browser commands " + run.ErrorLog);
+            Assert.Equal(140, ((priberel.Controls.WF.MyBrowser)hosted).ZoomFactor);
+        }
+
+        [Fact]
+        public void AskIfSureRunsTheCommandOnlyOnYes()
+        {
+            RunningProject.Bounded(AskTwice);
+        }
+
+        private void AskTwice()
+        {
+            List<System.Windows.Forms.Form> asked = new List<System.Windows.Forms.Form>();
+            foreach (System.Windows.Forms.DialogResult answer in new[] { System.Windows.Forms.DialogResult.No, System.Windows.Forms.DialogResult.Yes })
+            {
+                run.Variable("Flag").Value = "none";
+                IxvaraCommand guarded = Assign("Flag", "done", CommandTrigger.OnClicked);
+                guarded.AskIfSure = true;
+                run.Click(guarded, Assign("Result", answer.ToString(), CommandTrigger.OnClicked));
+
+                System.Windows.Forms.Form question = null;
+                RunningProject.WaitFor(() => (question = FindQuestion(asked)) != null, "the question " + run.ErrorLog);
+                asked.Add(question);
+                question.BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate { question.DialogResult = answer; }));
+                RunningProject.WaitFor(() => "" + run.Variable("Result").Value == answer.ToString(), "the commands after the question");
+                Assert.Equal(answer == System.Windows.Forms.DialogResult.Yes ? "done" : "none", "" + run.Variable("Flag").Value);
+            }
+        }
+
+        private static System.Windows.Forms.Form FindQuestion(List<System.Windows.Forms.Form> asked)
+        {
+            try
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (form.GetType().Name.Contains("MessageBox") && form.Visible && form.IsHandleCreated && !asked.Contains(form))
+                        return form;
+                }
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            return null;
+        }
+
+        [Fact]
+        public void MacroFunctionsRunFromCommandsAndAtPlaylistEnd()
+        {
+            MacroFunction macro = new MacroFunction();
+            macro.Name = "Lights";
+            macro.Commands.Add(run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Count", 1, true));
+            macro.Commands[0].Trigger = CommandTrigger.Executed;
+            run.Props.MacroFunctions.Add(macro);
+            try
+            {
+                run.Variable("Count").Value = 0;
+                run.Click(run.Code(RunningProject.Own, new byte[] { 255, 4 }, run.Props.MacroFunctions.Count - 1));
+                RunningProject.WaitFor(() => run.Variable("Count").Int == 1, "macro from a command " + run.ErrorLog);
+
+                run.Props.PlaylistEndMacroFunctionIndex = run.Props.MacroFunctions.Count - 1;
+                priberel.Jukebox.WingsPlatinumPlaylist playlist = new priberel.Jukebox.WingsPlatinumPlaylist();
+                playlist.Timelines.Add(new priberel.Jukebox.WingsPlatinumTimeline());
+                playlist.CurrentPlayingIndex = 1;
+                playlist.Play(false);
+                RunningProject.WaitFor(() => run.Variable("Count").Int == 2, "playlist-end macro " + run.ErrorLog);
+            }
+            finally
+            {
+                run.Props.PlaylistEndMacroFunctionIndex = -1;
+                run.Props.MacroFunctions.Remove(macro);
+            }
         }
 
         private IxvaraCommand Assign(string variable, string value, CommandTrigger trigger)
@@ -282,7 +401,7 @@ namespace Tests.Commands
         private IxvaraCommand Math(string input1, string op, string input2, string output)
         {
             IxvaraCommand command = run.Command(RunningProject.Logic, "PerformMathematicalOperation", input1, op, input2, output);
-            command.Trigger = CommandTrigger.Executed;
+            command.Trigger = CommandTrigger.OnTimer;
             return command;
         }
 

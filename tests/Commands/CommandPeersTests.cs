@@ -48,20 +48,9 @@ namespace Tests.Commands
         [Fact]
         public void RssItemsAreFetchedOverHttpIntoTextFields()
         {
-            Thread server = new Thread(delegate()
-            {
-                HttpListenerContext context = fixture.Http.GetContext();
-                byte[] feed = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>News</title><link>http://127.0.0.1/</link><description>d</description>"
-                    + "<item><title>First headline</title><description>First text</description></item>"
-                    + "<item><title>Second headline</title><description>Second text</description></item></channel></rss>");
-                context.Response.ContentType = "application/rss+xml";
-                context.Response.OutputStream.Write(feed, 0, feed.Length);
-                context.Response.Close();
-            });
-            server.IsBackground = true;
-            server.Start();
             ConnectionController feedController = run.Project.Controllers[RunningProject.Rss];
             Program.License = new LicenseModelPremium();
+            feedController.IsActive = true;
             try
             {
                 feedController.Start();
@@ -78,6 +67,7 @@ namespace Tests.Commands
             finally
             {
                 feedController.Stop();
+                feedController.IsActive = false;
                 Program.License = null;
             }
         }
@@ -105,6 +95,11 @@ namespace Tests.Commands
 
         [Fact]
         public void ConnectionCommandsReachTheControllersAndRepliesFillTheControls()
+        {
+            RunningProject.Bounded(ConnectAndReply);
+        }
+
+        private void ConnectAndReply()
         {
             ConnectionController amp = run.Project.Controllers[RunningProject.Tcp];
             Program.License = new LicenseModelPremium();

@@ -69,6 +69,8 @@ namespace Tests.Commands
             Props.Devices.Add(mail);
             DeviceRSSFeed rss = new DeviceRSSFeed("News", null, 0);
             rss.WebAddress = rssUrl;
+            // switched on only by the feed test, so "all" connection commands leave it alone
+            rss.IsActive = false;
             Props.Devices.Add(rss);
             DeviceUserDevice tcp = new DeviceUserDevice("Amp", null, 0);
             tcp.Protocol = DeviceSocketType.TCP;
@@ -177,6 +179,30 @@ namespace Tests.Commands
         public void OnUi(MethodInvoker action)
         {
             Project.Screen.Invoke(action);
+        }
+
+        /// <summary>
+        /// Runs a test body that waits on modal dialogs or sockets, failing instead of hanging.
+        /// </summary>
+        public static void Bounded(ThreadStart body, int timeoutMs = 30000)
+        {
+            Exception failure = null;
+            Thread thread = new Thread(delegate()
+            {
+                try
+                {
+                    body();
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(timeoutMs), "test body did not finish");
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
         }
 
         public static void WaitFor(Func<bool> condition, string what, int timeoutMs = 8000)

@@ -190,6 +190,11 @@ namespace priberel.Jukebox
                 {
                     this.Play(true);
                 }
+                // Playback has ended: the project's playlist-end macro function runs.
+                else if (Program.CurrentProject != null && Program.CurrentProject.Properties.PlaylistEndMacroFunctionIndex > -1)
+                {
+                    Program.CurrentProject.MacroFunctionDelegate(Program.CurrentProject.Properties.PlaylistEndMacroFunctionIndex, false);
+                }
             }
         }
 
