@@ -270,6 +270,29 @@ namespace Tests.Commands
         }
 
         [Fact]
+        public void SchedulerThreadFiresTheCommandsAtTheirTime()
+        {
+            DateTime now = DateTime.Now;
+            // the thread looks first 10 s after its start
+            ScheduledOperations early = Schedule(now.AddSeconds(10), (int)now.AddSeconds(10).DayOfWeek, "fired");
+            ScheduledOperations late = Schedule(now.AddSeconds(13), (int)now.AddSeconds(13).DayOfWeek, "fired");
+            run.Props.ScheduledCommands.AddRange(new[] { early, late });
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            try
+            {
+                run.Variable("Text").Value = "";
+                run.Project.SchedulerStart();
+                RunningProject.WaitFor(() => "" + run.Variable("Text").Value == "fired", "the scheduler thread " + run.ErrorLog, 16000);
+            }
+            finally
+            {
+                typeof(priberel.AppCode.ViewerProject).GetMethod("SchedulerStop", flags).Invoke(run.Project, null);
+                run.Props.ScheduledCommands.Remove(early);
+                run.Props.ScheduledCommands.Remove(late);
+            }
+        }
+
+        [Fact]
         public void TriggersSelectTheCommandsThatRun()
         {
             IxvaraControl fader = run.Find(RunningProject.FaderId);
