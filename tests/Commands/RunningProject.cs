@@ -211,7 +211,7 @@ namespace Tests.Commands
             while (!condition())
             {
                 if (DateTime.Now > end)
-                    Assert.True(false, "timed out waiting for " + what);
+                    Assert.Fail("timed out waiting for " + what);
                 Thread.Sleep(20);
             }
         }
