@@ -271,6 +271,7 @@ namespace Tests.Jukebox
         public void Dispose()
         {
             try { Project.Dispose(); } catch (Exception) { }
+            Project.Screen.Dispose();
             if (Peer != null)
                 Peer.Dispose();
             Program.CurrentProject = null;
