@@ -364,8 +364,19 @@ namespace Tests.Commands
                 System.Windows.Forms.Form question = null;
                 RunningProject.WaitFor(() => (question = FindQuestion(asked)) != null, "the question " + run.ErrorLog);
                 asked.Add(question);
-                question.BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate { question.DialogResult = answer; }));
-                RunningProject.WaitFor(() => "" + run.Variable("Result").Value == answer.ToString(), "the commands after the question");
+                // answered again until the box takes it: an answer given before its modal loop starts is reset
+                RunningProject.WaitFor(delegate
+                {
+                    try
+                    {
+                        question.BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate { question.DialogResult = answer; }));
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    Thread.Sleep(100);
+                    return "" + run.Variable("Result").Value == answer.ToString();
+                }, "the commands after the question");
                 Assert.Equal(answer == System.Windows.Forms.DialogResult.Yes ? "done" : "none", "" + run.Variable("Flag").Value);
             }
         }
@@ -376,7 +387,7 @@ namespace Tests.Commands
             {
                 foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
                 {
-                    if (form.GetType().Name.Contains("MessageBox") && form.Visible && form.IsHandleCreated && !asked.Contains(form))
+                    if (form.GetType().Name == "MessageBoxForm" && form.Visible && form.IsHandleCreated && !asked.Contains(form))
                         return form;
                 }
             }
