@@ -9,6 +9,8 @@ using priberel.AppCode;
 using priberel.Controls.WF;
 using priberel.Helper;
 using priberel.Jukebox;
+using SharedLibrary.Code;
+using SharedLibrary.Devices;
 using Xunit;
 using static Tests.Jukebox.JukeboxRig;
 
@@ -198,6 +200,12 @@ namespace Tests.Jukebox
                 WaitFor(() => rig.Project.ParentWP.CurrentTimeline == 2);
                 Assert.Equal(4.1, rig.Project.ParentWP.Version, 3);
                 Assert.Equal("r7", rig.Project.ParentWP.RevisionString);
+                // The catalogue's version query reaches the version through the dispatch.
+                SystemVariable version = new SystemVariable();
+                IxvaraCommand query = new DeviceWingsPlatinum("Wings", null, 0).CreateCommand("GetApplicationVersion");
+                query.Trigger = CommandTrigger.OnClick;
+                new CommandExecutor(new List<IxvaraCommand> { query }, version, new List<CommandTrigger> { CommandTrigger.OnClick }).Start(false);
+                WaitFor(() => "4.1r7" == "" + version.Value);
 
                 // A text the player sends shows in the label with its remote index.
                 Assert.NotEqual(IntPtr.Zero, rig.Project.Screen.Handle);

@@ -5,6 +5,7 @@ namespace SharedLibrary.Code
         Send,
         Get,
         Link,
-        INFO
+        // the device catalogues mark queries Get, the viewer's dispatch reads them as INFO
+        INFO = Get
     }
 }
