@@ -7,13 +7,14 @@ namespace SharedLibrary.Code
         Word,
         Long,
         String,
-        Number8,
-        Number16,
-        Number32,
-        BYTE,
-        INT16,
-        INT32,
-        VARIABLE_TEXT,
-        VARIABLE_BIGINT
+        // the viewer names the same kinds of value so: numbers of 1, 2 and 4 bytes, text, a number as text
+        Number8 = Byte,
+        Number16 = Word,
+        Number32 = Long,
+        BYTE = Byte,
+        INT16 = Word,
+        INT32 = Long,
+        VARIABLE_TEXT = String,
+        VARIABLE_BIGINT = Decimal
     }
 }
