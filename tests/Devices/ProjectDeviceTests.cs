@@ -34,6 +34,8 @@ namespace Tests.Devices
             project = new WFProject(props);
             Program.CurrentProject = project;
             Program.CurrentScreen = project.Screen;
+            // Work handed to the screen's thread (BeginInvoke) needs the window to exist.
+            IntPtr handle = project.Screen.Handle;
             return project;
         }
 
@@ -105,7 +107,6 @@ namespace Tests.Devices
             label.Commands.Add(command);
             props.Pages[0].Controls.Add(label);
             Open(props);
-            IntPtr handle = project.Screen.Handle;
 
             ConnectionController c = project.Controllers[0];
             c.Start();
@@ -228,7 +229,6 @@ namespace Tests.Devices
                 ProjectProperties props = Props();
                 props.Devices.Add(new DeviceWebResource("Weather", null, 0));
                 Open(props);
-                IntPtr handle = project.Screen.Handle;
                 ConnectionController c = project.Controllers[0];
                 c.Start();
                 Assert.True(Kit.Until(() => c.Connected));
@@ -242,6 +242,14 @@ namespace Tests.Devices
                 // A command's SendHTTPRequest text calls the address it names.
                 c.Send(System.Text.Encoding.ASCII.GetBytes("SendHTTPRequest " + web.Url("/relay?on=1")));
                 Assert.True(Kit.Until(() => { lock (web.Requests) return web.Requests.Exists(r => r.StartsWith("GET /relay?on=1 ")); }), string.Join(";", web.Requests));
+                // The next GetText runs once that request is done; its result shows both have ended.
+                SystemVariable again = new SystemVariable();
+                Assert.True(Kit.Until(() =>
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    if (web.Requests.Count < 3) protocol.GetText(web.Url("/temp"), null, again, "n/a");
+                    return "21.5 C".Equals(again.Value);
+                }), "again: " + again.Value + " / " + string.Join(";", web.Requests));
             }
         }
 
@@ -278,7 +286,6 @@ namespace Tests.Devices
                 macro.Commands.Add(SendTo(1, "STOP", CommandTrigger.Executed));
                 props.MacroFunctions.Add(macro);
                 Open(props);
-                IntPtr handle = project.Screen.Handle;
                 project.Controllers[1].Start();
                 player.Accept();
                 ConnectionController c = project.Controllers[0];
