@@ -112,7 +112,7 @@ namespace Tests.Viewer
                 request.Controls["txtPassword"].Text = "0000";
                 ((Button)request.Controls["btnOK"]).PerformClick();
             });
-            Assert.True(OnScreen(() => request.Visible && request.Controls["labelWrong"].Visible));
+            WaitUntil(() => OnScreen(() => request.Visible && request.Controls["labelWrong"].Visible));
             Assert.Same(lobby.Project.Pages[0], lobby.Project.CurrentPage);
             OnScreen(() =>
             {

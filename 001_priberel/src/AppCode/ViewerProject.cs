@@ -2090,7 +2090,7 @@ namespace priberel.AppCode
                             this.checkThread.Abort();
                         }
 
-                        
+                        this.SchedulerStop();
 
                         this.checkThread = null;
                     }
