@@ -123,6 +123,31 @@ namespace Tests.Devices
         }
 
         [Fact]
+        public void AbbGatewayTakesAControlsGroupWrite()
+        {
+            using (UdpPeer gateway = new UdpPeer())
+            {
+                ProjectProperties props = Props();
+                DeviceABBIPGateway abb = Kit.Net(new DeviceABBIPGateway("ABB", null, 0), DeviceSocketType.UDP, gateway.Port);
+                abb.PhysicalAddress = "1.1.9";
+                props.Devices.Add(abb);
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                Assert.True(Kit.Until(() => c.Connected));
+
+                // the catalogue's write, as a control's command fires it
+                IxvaraCommand write = abb.CreateCommand("GroupAddressWrite");
+                write.Parameters[0].Value = "4/2/10";
+                write.Parameters[1].Value = "1 Byte";
+                write.Parameters[2].Value = "50";
+                write.Trigger = CommandTrigger.OnClick;
+                new CommandExecutor(new System.Collections.Generic.List<IxvaraCommand> { write }, new System.Collections.Generic.List<CommandTrigger> { CommandTrigger.OnClick }).Start(false);
+                Assert.Equal("29-00-BC-E0-11-09-22-0A-02-00-80-32", Kit.Hex(gateway.Receive()));
+            }
+        }
+
+        [Fact]
         public void LanDmxModuleStreamsValuesAndItsListenerTakesReplies()
         {
             using (UdpPeer module = new UdpPeer())

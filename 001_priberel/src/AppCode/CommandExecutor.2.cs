@@ -1104,7 +1104,7 @@ namespace priberel.AppCode
                               }
                               //eib                            
                               else if (Program.CurrentProject.Controllers[execEvt.ConnectionIndex].DeviceType ==
-                                       DeviceProtocolType.EIB)
+                                       DeviceProtocolType.ABB)
                               {
                                   if (Program.CurrentProject.Controllers[execEvt.ConnectionIndex].Connected)
                                   {
