@@ -335,5 +335,96 @@ namespace Tests.Devices
                 Assert.Equal("FF-03-51-00-FD-7F-FE", Kit.Hex(panel.Receive(b => b.Length != 5)));
             }
         }
+
+        /// <summary>Frames data as the panels do: FF, length, data with FF/FE/FD escaped, FE.</summary>
+        static byte[] Frame(byte[] data)
+        {
+            System.Collections.Generic.List<byte> f = new System.Collections.Generic.List<byte> { 0xFF, (byte)data.Length };
+            foreach (byte b in data)
+            {
+                if (b == 0xFF || b == 0xFE || b == 0xFD) { f.Add(0xFD); f.Add((byte)(b ^ 0x80)); }
+                else f.Add(b);
+            }
+            f.Add(0xFE);
+            return f.ToArray();
+        }
+
+        static byte[] Unframe(byte[] frame)
+        {
+            System.Collections.Generic.List<byte> data = new System.Collections.Generic.List<byte>();
+            for (int i = 2; i < frame.Length - 1; i++)
+                data.Add(frame[i] == 0xFD ? (byte)(frame[++i] ^ 0x80) : frame[i]);
+            return data.ToArray();
+        }
+
+        [Fact]
+        public void PeerPanelAskingForAFileGetsItOverTheAnnouncedPort()
+        {
+            // The file goes out on the panel's port + 10000, sent as a 16-bit value: a UDP port below 22000
+            // whose TCP port + 10000 is free too.
+            UdpPeer panel = null;
+            for (int p = 15000 + new Random().Next(5000); panel == null; p++)
+            {
+                try
+                {
+                    System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, p + 10000);
+                    probe.Start();
+                    probe.Stop();
+                    panel = new UdpPeer(p);
+                }
+                catch (System.Net.Sockets.SocketException) { }
+            }
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t11b-" + Guid.NewGuid().ToString("N") + ".tclist");
+            byte[] content = new byte[70000];
+            new Random(5).NextBytes(content);
+            System.IO.File.WriteAllBytes(file, content);
+            using (panel)
+            {
+                try
+                {
+                    ProjectProperties props = Props();
+                    DeviceOwnApplication peer = Kit.Net(new DeviceOwnApplication("Panel", null, 0), DeviceSocketType.UDP, panel.Port);
+                    peer.UseLocalEndPoint = true;
+                    Kit.Typed(peer, DeviceProtocolType.Ixvara);
+                    props.Devices.Add(peer);
+                    Open(props);
+                    ConnectionController c = project.Controllers[0];
+                    c.Start();
+                    panel.Receive();
+                    panel.Reply(Kit.Bytes("FF 02 28 00 FE"));
+                    Assert.True(Kit.Until(() => c.Connected));
+
+                    // The panel asks for the file by name (0x83); the viewer announces it (0x82): name, path,
+                    // port and length, then serves it on that port.
+                    byte[] name = System.Text.Encoding.Default.GetBytes(file);
+                    byte[] ask = new byte[4 + name.Length];
+                    ask[0] = 0x83;
+                    BitConverter.GetBytes((short)name.Length).CopyTo(ask, 2);
+                    name.CopyTo(ask, 4);
+                    panel.Reply(Frame(ask));
+                    byte[] offer = Unframe(panel.Receive(b => b.Length > 5 && b[2] == 0x82));
+                    int n1 = BitConverter.ToInt16(offer, 2);
+                    Assert.EndsWith(System.IO.Path.GetFileName(file), System.Text.Encoding.Default.GetString(offer, 4, n1));
+                    int n2 = BitConverter.ToInt16(offer, 4 + n1);
+                    int port = BitConverter.ToInt16(offer, 6 + n1 + n2);
+                    Assert.Equal(panel.Port + 10000, port);
+                    Assert.Equal(content.Length, BitConverter.ToInt64(offer, 8 + n1 + n2));
+
+                    System.Net.Sockets.TcpClient download = null;
+                    Assert.True(Kit.Until(() => { download = new System.Net.Sockets.TcpClient("127.0.0.1", port); return true; }), "no file listener");
+                    download.ReceiveTimeout = 3000;
+                    System.IO.MemoryStream got = new System.IO.MemoryStream();
+                    download.GetStream().CopyTo(got);
+                    Assert.Equal(content, got.ToArray());
+                    download.Close();
+                    DeviceProtocolIxvara ixvara = (DeviceProtocolIxvara)c.Connection.DeviceProtocol;
+                    Assert.True(Kit.Until(() => !ixvara.FileSending));
+                }
+                finally
+                {
+                    System.IO.File.Delete(file);
+                }
+            }
+        }
     }
 }
