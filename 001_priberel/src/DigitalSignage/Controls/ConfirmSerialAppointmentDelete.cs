@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace priberel.DigitalSignage.Controls
 {
     /// <summary>
-    /// Asks what to delete when the appointment belongs to a series: Yes for the whole series, No
-    /// for only this appointment, Cancel for nothing.
+    /// Asks what to delete (or, through ConfirmSerialAppointmentMove, to move) when the appointment
+    /// belongs to a series: Yes for the whole series, No for only this appointment, Cancel for nothing.
     /// </summary>
     public class ConfirmSerialAppointmentDelete : Form
     {
@@ -16,11 +16,16 @@ namespace priberel.DigitalSignage.Controls
         private Button btnCancel;
 
         public ConfirmSerialAppointmentDelete()
+            : this("Delete")
         {
-            InitializeComponent();
         }
 
-        private void InitializeComponent()
+        protected ConfirmSerialAppointmentDelete(string action)
+        {
+            InitializeComponent(action);
+        }
+
+        private void InitializeComponent(string action)
         {
             this.labelQuestion = new Label();
             this.btnSeries = new Button();
@@ -32,7 +37,7 @@ namespace priberel.DigitalSignage.Controls
             // 
             this.labelQuestion.Location = new Point(12, 12);
             this.labelQuestion.Size = new Size(366, 48);
-            this.labelQuestion.Text = "This appointment is part of a series.\r\nDelete the whole series or only this appointment?";
+            this.labelQuestion.Text = "This appointment is part of a series.\r\n" + action + " the whole series or only this appointment?";
             // 
             // btnSeries
             // 
@@ -58,7 +63,7 @@ namespace priberel.DigitalSignage.Controls
             this.btnCancel.Text = "Cancel";
             this.btnCancel.TabIndex = 2;
             // 
-            // ConfirmSerialAppointmentDelete
+            // form
             // 
             this.AcceptButton = this.btnSeries;
             this.CancelButton = this.btnCancel;
@@ -70,10 +75,10 @@ namespace priberel.DigitalSignage.Controls
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "ConfirmSerialAppointmentDelete";
+            this.Name = GetType().Name;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Delete appointment";
+            this.Text = action + " appointment";
             this.ResumeLayout(false);
         }
     }

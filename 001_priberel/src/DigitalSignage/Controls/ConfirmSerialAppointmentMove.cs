@@ -1,80 +1,14 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace priberel.DigitalSignage.Controls
 {
     /// <summary>
     /// Asks what to move when the appointment belongs to a series: Yes for the whole series, No
     /// for only this appointment, Cancel for nothing.
     /// </summary>
-    public class ConfirmSerialAppointmentMove : Form
+    public class ConfirmSerialAppointmentMove : ConfirmSerialAppointmentDelete
     {
-        private Label labelQuestion;
-        private Button btnSeries;
-        private Button btnSingle;
-        private Button btnCancel;
-
         public ConfirmSerialAppointmentMove()
+            : base("Move")
         {
-            InitializeComponent();
-        }
-
-        private void InitializeComponent()
-        {
-            this.labelQuestion = new Label();
-            this.btnSeries = new Button();
-            this.btnSingle = new Button();
-            this.btnCancel = new Button();
-            this.SuspendLayout();
-            // 
-            // labelQuestion
-            // 
-            this.labelQuestion.Location = new Point(12, 12);
-            this.labelQuestion.Size = new Size(366, 48);
-            this.labelQuestion.Text = "This appointment is part of a series.\r\nMove the whole series or only this appointment?";
-            // 
-            // btnSeries
-            // 
-            this.btnSeries.DialogResult = DialogResult.Yes;
-            this.btnSeries.Location = new Point(12, 70);
-            this.btnSeries.Size = new Size(118, 25);
-            this.btnSeries.Text = "Whole series";
-            this.btnSeries.TabIndex = 0;
-            // 
-            // btnSingle
-            // 
-            this.btnSingle.DialogResult = DialogResult.No;
-            this.btnSingle.Location = new Point(136, 70);
-            this.btnSingle.Size = new Size(118, 25);
-            this.btnSingle.Text = "Only this one";
-            this.btnSingle.TabIndex = 1;
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.DialogResult = DialogResult.Cancel;
-            this.btnCancel.Location = new Point(260, 70);
-            this.btnCancel.Size = new Size(118, 25);
-            this.btnCancel.Text = "Cancel";
-            this.btnCancel.TabIndex = 2;
-            // 
-            // ConfirmSerialAppointmentMove
-            // 
-            this.AcceptButton = this.btnSeries;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(390, 107);
-            this.Controls.Add(this.labelQuestion);
-            this.Controls.Add(this.btnSeries);
-            this.Controls.Add(this.btnSingle);
-            this.Controls.Add(this.btnCancel);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "ConfirmSerialAppointmentMove";
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Move appointment";
-            this.ResumeLayout(false);
         }
     }
 }
