@@ -15,7 +15,7 @@ namespace Tests.Devices
         static string Body(byte[] frame, int from) { return Kit.Hex(frame).Substring(from * 3); }
 
         [Fact]
-        public void N148TunnelConnectsWritesAcksIncomingAndDisconnects()
+        public void N148TunnelConnectsWritesAcksIncomingKeepsAliveAndDisconnects()
         {
             using (UdpPeer gateway = new UdpPeer())
             {
@@ -53,6 +53,12 @@ namespace Tests.Devices
                 }), "cache value: " + status.Value);
 
                 // The sent telegram was acked, so the connection stays.
+                Assert.True(c.Connected);
+
+                // A minute after connecting, the heartbeat asks for the channel's state.
+                gateway.Socket.ReceiveTimeout = 65000;
+                Assert.StartsWith("06-10-02-07-00-10-15-00", Kit.Hex(gateway.Receive(b => b[2] == 0x02 && b[3] == 0x07)));
+                gateway.Reply(Kit.Bytes("06 10 02 08 00 08 15 00"));
                 Assert.True(c.Connected);
 
                 // The gateway closes the channel: the viewer confirms and connects anew.

@@ -193,7 +193,7 @@ namespace Tests.Devices
         }
 
         [Fact]
-        public void Mix16x4ReadsItsZonesOnConnectAndFramesCommandsWithChecksum()
+        public void Mix16x4ReadsItsZonesOnConnectFramesCommandsWithChecksumAndMovesFaders()
         {
             using (TcpPeer mixer = new TcpPeer())
             {
@@ -201,6 +201,14 @@ namespace Tests.Devices
                 props.Devices.Add(Kit.Net(new DeviceMIX16x4("Mixer", null, 0), DeviceSocketType.TCP, mixer.Port));
                 // Zone 0 uses channel 3: on connect the zone (16) and the channel parameters are asked for.
                 props.MIX16x4ZonChas = new System.Collections.Generic.List<System.Collections.Generic.List<int>> { new System.Collections.Generic.List<int> { 3 } };
+                // A fader for the fader level (7) of zone 0, channel 3.
+                ControlPropertiesFader fader = new ControlPropertiesFader(30, 150, 10, 10);
+                fader.MaxValue = 255;
+                IxvaraCommand level = new IxvaraCommand();
+                level.ConnectionIndex = 0;
+                level.Values.AddRange(new byte[] { 0, 3, 7 });
+                fader.Commands.Add(level);
+                props.Pages[0].Controls.Add(fader);
                 Open(props);
                 ConnectionController c = project.Controllers[0];
                 c.Start();
@@ -209,12 +217,44 @@ namespace Tests.Devices
                 Assert.Equal("02-01-00-03-08-00-0E", Kit.Hex(mixer.Read(7)));
                 Assert.True(Kit.Until(() => c.Connected));
 
+                // The mixer's answer for the channel (gain, fader, bass, treble) moves the fader.
+                project.CreateAllEIBCache(null);
+                mixer.Send(Kit.Bytes("02 01 00 03 08 0A 50 0B 0C 77"));
+                priberel.Controls.IxvaraControl shown = project.Pages[0].IxvaraControls[0];
+                Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return shown.Properties.Value == 0x50; }), "fader at " + shown.Properties.Value);
+
                 // A fader's command (zone 1, channel 5, fader, value 64): STX, device, command, sum.
                 c.Send(new byte[] { 0x01, 0x05, 0x02, 0x40 });
                 Assert.Equal("02-01-01-05-02-40-4B", Kit.Hex(mixer.Read(7)));
                 // Other lengths are not the mixer's commands and pass unchanged.
                 c.Send(new byte[] { 0x09, 0x09 });
                 Assert.Equal("09-09", Kit.Hex(mixer.Read(2)));
+            }
+        }
+
+        [Fact]
+        public void HdPlayerGetsItsKeyCommands()
+        {
+            using (TcpPeer player = new TcpPeer())
+            {
+                ProjectProperties props = Props();
+                DeviceHDPlayerLite device = Kit.Net(new DeviceHDPlayerLite("Player", null, 0), DeviceSocketType.TCP, player.Port);
+                props.Devices.Add(device);
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                player.Accept();
+                Assert.True(Kit.Until(() => c.Connected));
+                Assert.IsType<DeviceProtocolHDPlayer>(c.Connection.DeviceProtocol);
+
+                // The catalogue's first two commands are the player's start and stop keys.
+                foreach (string name in new[] { "Power", "Setup" })
+                {
+                    IxvaraCommand command = device.CreateCommand(name);
+                    command.ConnectionIndex = 0;
+                    new CommandExecutor(new System.Collections.Generic.List<IxvaraCommand> { command }, new System.Collections.Generic.List<CommandTrigger> { command.Trigger }).Start(false);
+                }
+                Assert.Equal("q\r\n~\r\n", System.Text.Encoding.ASCII.GetString(player.Read(6)));
             }
         }
 
@@ -358,7 +398,7 @@ namespace Tests.Devices
         }
 
         [Fact]
-        public void PeerPanelAskingForAFileGetsItOverTheAnnouncedPort()
+        public void PeerPanelFilesGoBothWaysOverTheAnnouncedPorts()
         {
             // The file goes out on the panel's port + 10000, sent as a 16-bit value: a UDP port below 22000
             // whose TCP port + 10000 is free too.
@@ -419,10 +459,33 @@ namespace Tests.Devices
                     download.Close();
                     DeviceProtocolIxvara ixvara = (DeviceProtocolIxvara)c.Connection.DeviceProtocol;
                     Assert.True(Kit.Until(() => !ixvara.FileSending));
+
+                    // The other way: the panel offers a content list (0x82) and the viewer fetches it from the
+                    // panel's port into its ContentLists folder.
+                    Program.PATH = file + ".viewer";
+                    System.Net.Sockets.TcpListener serve = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, Kit.FreePort() % 20000 + 10000);
+                    serve.Start();
+                    byte[] listName = System.Text.Encoding.Default.GetBytes("Playlist.tclist");
+                    byte[] give = new byte[18 + listName.Length];
+                    give[0] = 0x82;
+                    BitConverter.GetBytes((short)listName.Length).CopyTo(give, 2);
+                    listName.CopyTo(give, 4);
+                    BitConverter.GetBytes((short)((System.Net.IPEndPoint)serve.LocalEndpoint).Port).CopyTo(give, 6 + listName.Length);
+                    BitConverter.GetBytes((long)content.Length).CopyTo(give, 8 + listName.Length);
+                    panel.Reply(Frame(give));
+                    using (System.Net.Sockets.TcpClient upload = serve.AcceptTcpClient())
+                        upload.GetStream().Write(content, 0, content.Length);
+                    serve.Stop();
+                    string arrived = System.IO.Path.Combine(Program.PATH, "ContentLists", "Playlist.tclist");
+                    Assert.True(Kit.Until(() => System.IO.File.Exists(arrived)), "no " + arrived);
+                    Assert.Equal(content, System.IO.File.ReadAllBytes(arrived));
                 }
                 finally
                 {
                     System.IO.File.Delete(file);
+                    if (System.IO.Directory.Exists(file + ".viewer"))
+                        System.IO.Directory.Delete(file + ".viewer", true);
+                    Program.PATH = "";
                 }
             }
         }

@@ -171,6 +171,7 @@ namespace priberel.AppCode
             this.MacroFunctionDelegate = new MacroFunctionExecute(MacroFunctionMethod);
             this.UpdateJukeboxDelegate = new UpdateJukebox(UpdateJukeboxControls);
             this.UpdatePlaybackViewerDelegate = new UpdatePlaybackViewer(UpdatePlaybackViewerMethod);
+            this.ProcessMIX16x4ParameterDelegate = new ProcessMIX16x4Parameter(ProcessMIX16x4ParameterMethod);
 
             //System events
             Microsoft.Win32.SystemEvents.PowerModeChanged += new Microsoft.Win32.PowerModeChangedEventHandler(SystemEvents_PowerModeChanged);
@@ -711,6 +712,7 @@ namespace priberel.AppCode
 
             try
             {
+                this.objects2UpdateMIX16x4 = new List<IxvaraControl>();
                 for (int i = 0; i < this.Controllers.Count; i++)
                 {
                     if (this.Controllers[i].DeviceType == DeviceProtocolType.ABBussDevice)
@@ -911,6 +913,10 @@ namespace priberel.AppCode
                                             device.GroupAddresses.Add(addr);
                                         }
                                     }
+                                }
+                                else if (this.Controllers[this.Pages[p].IxvaraControls[j].Properties.Commands[i].ConnectionIndex].DeviceType == DeviceProtocolType.MIX16x4 && !this.objects2UpdateMIX16x4.Contains(this.Pages[p].IxvaraControls[j]))
+                                {
+                                    this.objects2UpdateMIX16x4.Add(this.Pages[p].IxvaraControls[j]);
                                 }
                                 
                             }
@@ -1850,7 +1856,7 @@ namespace priberel.AppCode
             {
                 for (int i = 0; i < this.objects2UpdateMIX16x4.Count; i++)
                 {
-                    if(this.objects2UpdateMIX16x4[i].GetType() == typeof(IButton))
+                    if(this.objects2UpdateMIX16x4[i] is IButton)
                     {
                         if (val.Length == 7)
                         {
@@ -1879,7 +1885,7 @@ namespace priberel.AppCode
 
                         }
                     }
-                    else if (this.objects2UpdateMIX16x4[i].GetType() == typeof(IFader))
+                    else if (this.objects2UpdateMIX16x4[i] is IFader)
                     {
                         {
                             for (int j = 0; j < this.objects2UpdateMIX16x4[i].Properties.Commands.Count; j++)

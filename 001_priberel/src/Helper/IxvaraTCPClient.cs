@@ -72,6 +72,9 @@ namespace priberel.Helper
                 case DeviceProtocolType.ITachIR:
                     this.DeviceProtocol = new DeviceProtocolITachIR();
                     break;
+                case DeviceProtocolType.HDPlayerLite:
+                    this.DeviceProtocol = new DeviceProtocolHDPlayer();
+                    break;
                 default:
                     this.DeviceProtocol = new DeviceProtocolRaw();
                     break;
