@@ -30,10 +30,10 @@ namespace SharedLibrary.Code
         CLICK,
         Executed,
         Load,
-        MacroFunctionTrigger,
 
         // Names the viewer runs commands under, for the trigger the designer gives them
         TimerTicked = OnTimer,
-        START_IF_COMMAND = OnIfClauseTrue
+        START_IF_COMMAND = OnIfClauseTrue,
+        MacroFunctionTrigger = Executed
     }
 }
