@@ -53,10 +53,10 @@ namespace Tests.Devices
         }
 
         [Fact]
-        public void MasterModulesAndMediaPlayerPassBytesThroughBothWays()
+        public void MasterModulesMediaPlayerAndIRTransPassBytesThroughBothWays()
         {
             IxvaraDevice[] devices = { new DeviceMasterLite("Lite", null, 0), new DeviceMaster4("M4", null, 0), new DeviceMaster16("M16", null, 0),
-                Kit.Typed(new DeviceNetModule("Player", null, 0), DeviceProtocolType.SCMediaEnginePlayer) };
+                Kit.Typed(new DeviceNetModule("Player", null, 0), DeviceProtocolType.SCMediaEnginePlayer), new DeviceIRTrans("IR", null, 0) };
             foreach (IxvaraNetworkDevice device in devices)
             {
                 using (TcpPeer peer = new TcpPeer())
@@ -64,7 +64,7 @@ namespace Tests.Devices
                     ConnectionController c = Kit.Start(Kit.Net(device, DeviceSocketType.TCP, peer.Port));
                     peer.Accept();
                     Assert.True(Kit.Until(() => c.Connected), device.DisplayName);
-                    Assert.Contains(c.Connection.DeviceProtocol.GetType().Name, new[] { "DeviceProtocolSCMasterLite", "DeviceProtocolSCMaster4", "DeviceProtocolSCMaster16", "DeviceProtocolSCMediaEnginePlayer" });
+                    Assert.Contains(c.Connection.DeviceProtocol.GetType().Name, new[] { "DeviceProtocolSCMasterLite", "DeviceProtocolSCMaster4", "DeviceProtocolSCMaster16", "DeviceProtocolSCMediaEnginePlayer", "DeviceProtocolIR" });
                     c.Send(new byte[] { 0x10, 0x02, 0x05, 0xFF });
                     Assert.Equal("10-02-05-FF", Kit.Hex(peer.Read(4)));
                     peer.Send(new byte[] { 0x41, 0x42 });
