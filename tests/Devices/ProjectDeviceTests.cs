@@ -193,6 +193,29 @@ namespace Tests.Devices
         }
 
         [Fact]
+        public void LanRelayModuleSwitchesTheRelayOfAButtonsCommand()
+        {
+            using (UdpPeer module = new UdpPeer())
+            {
+                ProjectProperties props = Props();
+                DeviceLANRelay8Out relays = Kit.Net(new DeviceLANRelay8Out("Relays", null, 0), DeviceSocketType.UDP, module.Port);
+                relays.ReceivePort = Kit.FreePort();
+                props.Devices.Add(relays);
+                Open(props);
+                ConnectionController c = project.Controllers[0];
+                c.Start();
+                Assert.True(Kit.Until(() => c.Connected));
+
+                IxvaraCommand set = relays.CreateCommand("SetRelay");
+                set.ConnectionIndex = 0;
+                set.Parameters[0].Value = 2;
+                set.Parameters[1].Value = 1;
+                new CommandExecutor(new System.Collections.Generic.List<IxvaraCommand> { set }, new System.Collections.Generic.List<CommandTrigger> { set.Trigger }).Start(false);
+                Assert.Equal("setstate,1:2,1\r", System.Text.Encoding.ASCII.GetString(module.Receive(b => b[0] == (byte)'s')));
+            }
+        }
+
+        [Fact]
         public void Mix16x4ReadsItsZonesOnConnectFramesCommandsWithChecksumAndMovesFaders()
         {
             using (TcpPeer mixer = new TcpPeer())

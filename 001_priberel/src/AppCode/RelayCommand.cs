@@ -5,6 +5,6 @@ namespace priberel.AppCode
     /// </summary>
     public static class RelayCommand
     {
-        public const byte RELAY_SET_CHANNEL_MODE = 0x00;
+        public const byte RELAY_SET_CHANNEL_MODE = 0xA3;
     }
 }
