@@ -13,23 +13,8 @@ namespace Tests.Devices
 {
     /// <summary>The Outlook calendar device on the in-memory Redemption mailbox, read through the viewer's own commands.</summary>
     [Collection("Devices")]
-    public class CalendarTests : IDisposable
+    public class CalendarTests : ProjectTest
     {
-        WFProject project;
-
-        public void Dispose()
-        {
-            Kit.StopAll();
-            if (project != null)
-            {
-                // The protocol's Shutdown releases COM objects, which the stand-in's are not: it throws.
-                foreach (ConnectionController c in project.Controllers)
-                    try { c.Stop(); } catch { }
-                project.Screen.Dispose();
-            }
-            Program.CurrentProject = null;
-            Program.CurrentScreen = null;
-        }
 
         static RDOAppointmentItem Add(RDOItems items, string subject, DateTime start, DateTime end, string location)
         {
@@ -65,17 +50,12 @@ namespace Tests.Devices
             Add(items, "Next month", now.AddDays(30), now.AddDays(30).AddHours(1), "Room 1");
             mail.Logoff();
 
-            ProjectProperties props = new ProjectProperties();
-            props.Pages.Add(new PageProperties("Start", new System.Drawing.Size(800, 600), 10));
+            ProjectProperties props = Props();
             DeviceOutlookCalendar device = new DeviceOutlookCalendar("Cal", null, 0);
             device.Profile = profile;
             device.SaveAppointmentsLocally = false;
             props.Devices.Add(device);
-            Kit.Licensed();
-            project = new WFProject(props);
-            Program.CurrentProject = project;
-            Program.CurrentScreen = project.Screen;
-            IntPtr handle = project.Screen.Handle;
+            Open(props);
 
             ConnectionController c = project.Controllers[0];
             c.Start();

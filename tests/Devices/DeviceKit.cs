@@ -92,6 +92,23 @@ namespace Tests.Devices
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
 
+        /// <summary>What a command with a return command registers: the awaited text with the placeholder %1, into a variable.</summary>
+        public static SystemVariable AwaitReply(ConnectionController c, string awaitedText)
+        {
+            SystemVariable target = new SystemVariable();
+            IxvaraCommand awaited = new IxvaraCommand();
+            awaited.ValuesToWaitFor.AddRange(System.Text.Encoding.ASCII.GetBytes(awaitedText));
+            IxvaraCommandParameter p = new IxvaraCommandParameter();
+            p.Placeholder = "%1";
+            p.ValueType = ParameterType.VARIABLE_TEXT;
+            awaited.Parameters.Add(p);
+            awaited.ReturnCommandSender = target;
+            awaited.ReturnCommandTimestamp = DateTime.Now.Ticks;
+            awaited.ReturnCommandTimeout = 3000;
+            c.AwaitedResponses.Add(awaited);
+            return target;
+        }
+
         public static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -113,6 +130,44 @@ namespace Tests.Devices
             for (int i = 0; i < parts.Length; i++)
                 b[i] = Convert.ToByte(parts[i], 16);
             return b;
+        }
+    }
+
+    /// <summary>A test that opens a running project, so Program's current project and screen exist.</summary>
+    public abstract class ProjectTest : IDisposable
+    {
+        protected WFProject project;
+
+        public virtual void Dispose()
+        {
+            Kit.StopAll();
+            if (project != null)
+            {
+                // The calendar protocol's Shutdown releases COM objects, which the stand-in's are not: it throws.
+                foreach (ConnectionController c in project.Controllers)
+                    try { c.Stop(); } catch { }
+                project.Screen.Dispose();
+            }
+            Program.CurrentProject = null;
+            Program.CurrentScreen = null;
+        }
+
+        protected WFProject Open(ProjectProperties props)
+        {
+            Kit.Licensed();
+            project = new WFProject(props);
+            Program.CurrentProject = project;
+            Program.CurrentScreen = project.Screen;
+            // Work handed to the screen's thread (BeginInvoke) needs the window to exist.
+            IntPtr handle = project.Screen.Handle;
+            return project;
+        }
+
+        protected static ProjectProperties Props()
+        {
+            ProjectProperties props = new ProjectProperties();
+            props.Pages.Add(new PageProperties("Start", new System.Drawing.Size(800, 600), 10));
+            return props;
         }
     }
 

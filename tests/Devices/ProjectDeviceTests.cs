@@ -11,40 +11,8 @@ namespace Tests.Devices
 {
     /// <summary>Device jobs that need the running project (its controllers, screen, listeners).</summary>
     [Collection("Devices")]
-    public class ProjectDeviceTests : IDisposable
+    public class ProjectDeviceTests : ProjectTest
     {
-        WFProject project;
-
-        public void Dispose()
-        {
-            Kit.StopAll();
-            if (project != null)
-            {
-                foreach (ConnectionController c in project.Controllers)
-                    c.Stop();
-                project.Screen.Dispose();
-            }
-            Program.CurrentProject = null;
-            Program.CurrentScreen = null;
-        }
-
-        WFProject Open(ProjectProperties props)
-        {
-            Kit.Licensed();
-            project = new WFProject(props);
-            Program.CurrentProject = project;
-            Program.CurrentScreen = project.Screen;
-            // Work handed to the screen's thread (BeginInvoke) needs the window to exist.
-            IntPtr handle = project.Screen.Handle;
-            return project;
-        }
-
-        static ProjectProperties Props()
-        {
-            ProjectProperties props = new ProjectProperties();
-            props.Pages.Add(new PageProperties("Start", new System.Drawing.Size(800, 600), 10));
-            return props;
-        }
 
         static IxvaraDevice User(string ip, bool active = true)
         {

@@ -19,22 +19,13 @@ namespace Tests.Devices
     /// (built and set by Tests.csproj), without which Mono's serial port cannot open a pty.
     /// </summary>
     [Collection("Devices")]
-    public class SerialProtocolTests : IDisposable
+    public class SerialProtocolTests : ProjectTest
     {
         PtyPair pty;
-        WFProject project;
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Kit.StopAll();
-            if (project != null)
-            {
-                foreach (ConnectionController c in project.Controllers)
-                    c.Stop();
-                project.Screen.Dispose();
-            }
-            Program.CurrentProject = null;
-            Program.CurrentScreen = null;
+            base.Dispose();
             if (pty != null)
                 pty.Dispose();
         }
@@ -54,17 +45,7 @@ namespace Tests.Devices
             Assert.True(Kit.Until(() => c.Connected), "the serial port did not open");
             Assert.Equal("DeviceProtocolRaw", c.Connection.DeviceProtocol.GetType().Name);
 
-            SystemVariable volume = new SystemVariable();
-            IxvaraCommand awaited = new IxvaraCommand();
-            awaited.ValuesToWaitFor.AddRange(Encoding.ASCII.GetBytes("VOL=%1;"));
-            IxvaraCommandParameter p = new IxvaraCommandParameter();
-            p.Placeholder = "%1";
-            p.ValueType = ParameterType.VARIABLE_TEXT;
-            awaited.Parameters.Add(p);
-            awaited.ReturnCommandSender = volume;
-            awaited.ReturnCommandTimestamp = DateTime.Now.Ticks;
-            awaited.ReturnCommandTimeout = 3000;
-            c.AwaitedResponses.Add(awaited);
+            SystemVariable volume = Kit.AwaitReply(c, "VOL=%1;");
 
             c.Send(Encoding.ASCII.GetBytes("GET VOL\r"));
             Assert.True(Kit.Until(() => pty.Received == "GET VOL\r"), "peer got: " + pty.Received);
@@ -79,17 +60,12 @@ namespace Tests.Devices
             pty = new PtyPair();
             using (TcpPeer amp = new TcpPeer())
             {
-                ProjectProperties props = new ProjectProperties();
-                props.Pages.Add(new PageProperties("Start", new System.Drawing.Size(800, 600), 10));
+                ProjectProperties props = Props();
                 props.Devices.Add(OnSerial(new DeviceTouchControlRemote("Remote", null, 0), pty.ViewerPath));
                 props.Devices.Add(Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.TCP, amp.Port));
                 props.MacroFunctions.Add(Macro("Off", 0, "OFF"));
                 props.MacroFunctions.Add(Macro("Play", 3, "PLAY"));
-                Kit.Licensed();
-                project = new WFProject(props);
-                Program.CurrentProject = project;
-                Program.CurrentScreen = project.Screen;
-                IntPtr handle = project.Screen.Handle;
+                Open(props);
                 project.Controllers[1].Start();
                 amp.Accept();
                 ConnectionController remote = project.Controllers[0];

@@ -26,18 +26,7 @@ namespace Tests.Devices
                 peer.Accept();
                 Assert.True(Kit.Until(() => c.Connected));
 
-                // What a command with a return command registers: the awaited text with a placeholder.
-                SystemVariable volume = new SystemVariable();
-                IxvaraCommand awaited = new IxvaraCommand();
-                awaited.ValuesToWaitFor.AddRange(Encoding.ASCII.GetBytes("VOL=%1;"));
-                IxvaraCommandParameter p = new IxvaraCommandParameter();
-                p.Placeholder = "%1";
-                p.ValueType = ParameterType.VARIABLE_TEXT;
-                awaited.Parameters.Add(p);
-                awaited.ReturnCommandSender = volume;
-                awaited.ReturnCommandTimestamp = DateTime.Now.Ticks;
-                awaited.ReturnCommandTimeout = 3000;
-                c.AwaitedResponses.Add(awaited);
+                SystemVariable volume = Kit.AwaitReply(c, "VOL=%1;");
 
                 c.Send(Encoding.ASCII.GetBytes("GET VOL\r"));
                 Assert.Equal("GET VOL\r", Encoding.ASCII.GetString(peer.Read(8)));
