@@ -135,6 +135,48 @@ namespace Tests.Signage
         }
 
         [Fact]
+        public void NewTextIsSavedAndASecondOfTheSameNameIsRefused()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                uint pictures = ui.Db.InsertFolder("Pictures", 0);
+                ui.LogIn("anna", "secret");
+                DSTabMediaContent tab = ui.Tab<DSTabMediaContent>("Media");
+                TreeView tree = AdminConsoleUi.Field<TreeView>(tab, "treeViewFolders");
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                string message = null;
+                Func<Form, bool> fill = delegate(Form form)
+                {
+                    if (!(form is DSEditText))
+                        return false;
+                    AdminConsoleUi.Field<TextBox>(form, "txtName").Text = "Opening hours";
+                    AdminConsoleUi.Field<TextBox>(form, "txtText").Text = "9 to 5";
+                    AdminConsoleUi.Field<Button>(form, "btnOK").PerformClick();
+                    return true;
+                };
+
+                List<string> seen = AdminConsoleUi.Answer(8000, fill);
+                SignageServers.Call(tab, "btnTextAdd_Click", tab, EventArgs.Empty);
+                Assert.Single(seen);
+                Assert.Equal("9 to 5", ui.Db.MediaObjectAt("Opening hours", pictures).TextobjectText);
+
+                // The same name again: the dialog stays open with the message until it is cancelled.
+                seen = AdminConsoleUi.Answer(8000, fill, delegate(Form form)
+                {
+                    message = AdminConsoleUi.Field<Label>(form, "labelMessage").Text;
+                    AdminConsoleUi.Field<Button>(form, "btnCancel").PerformClick();
+                    return true;
+                });
+                SignageServers.Call(tab, "btnTextAdd_Click", tab, EventArgs.Empty);
+                Assert.Equal(new[] { "New text", "New text" }, seen);
+                Assert.Equal("A medium named \"Opening hours\" exists in this folder already.", message);
+                Assert.Single(ui.Db.MediaObjects);
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
         public void DisplaysTabListsGroupsAndDisplaysAndQueuesAPageJump()
         {
             using (AdminConsoleUi ui = new AdminConsoleUi())
