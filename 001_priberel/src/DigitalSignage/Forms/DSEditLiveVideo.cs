@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using priberel.DigitalSignage.Database;
-using SharedLibrary.Components;
 
 namespace priberel.DigitalSignage.Forms
 {
@@ -48,45 +47,12 @@ namespace priberel.DigitalSignage.Forms
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            string name = txtName.Text.Trim();
-            if (name.Length == 0)
+            DSEditText.Save(this, txtName, labelMessage, db, folderId, operatorId, mediaobject, null, delegate(DSMediaobject obj)
             {
-                labelMessage.Text = RM.GetString("ERROR_NAME");
-                txtName.Select();
-                return;
-            }
-
-            DSMediaobject other = db.MediaObjectAt(name, folderId);
-            if (other != null && (mediaobject == null || other.ID != mediaobject.ID))
-            {
-                labelMessage.Text = "A medium named \"" + name + "\" exists in this folder already.";
-                txtName.Select();
-                txtName.SelectAll();
-                return;
-            }
-
-            DSMediaobject obj = mediaobject;
-            if (obj == null)
-            {
-                obj = new DSMediaobject(0);
-                obj.CreationDate = DateTime.Now;
-                obj.FatherFolderId = folderId;
-                obj.OperatorId = operatorId;
-            }
-            obj.MediaName = name;
-            obj.FullName = name;
-            obj.FileSize = 0;
-            obj.Type = type;
-            obj.StreamUrl = ((int)numChannel.Value).ToString();
-
-            bool success = mediaobject == null ? db.InsertMediaObject(obj) : db.UpdateMediaObject(obj);
-            if (!success)
-            {
-                labelMessage.Text = RM.GetString("DB_ERROR");
-                return;
-            }
-            this.DialogResult = DialogResult.OK;
-            this.Close();
+                obj.FileSize = 0;
+                obj.Type = type;
+                obj.StreamUrl = ((int)numChannel.Value).ToString();
+            });
         }
 
         private void InitializeComponent()

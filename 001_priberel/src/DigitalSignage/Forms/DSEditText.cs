@@ -45,6 +45,23 @@ namespace priberel.DigitalSignage.Forms
 
         private void btnOK_Click(object sender, EventArgs e)
         {
+            Save(this, txtName, labelMessage, db, folderId, operatorId, mediaobject, null, delegate(DSMediaobject obj)
+            {
+                obj.FileSize = Encoding.UTF8.GetByteCount(txtText.Text);
+                obj.Type = DSMediaType.Text;
+                obj.TextobjectText = txtText.Text;
+            });
+        }
+
+        /// <summary>
+        /// The OK of the media dialogs (text, link, live video): the name must be given, pass the
+        /// dialog's own check (when it has one) and not be taken by another medium of the folder.
+        /// The edited object, or a new one of the folder and operator, then gets the name and what
+        /// fill sets and is saved; the dialog closes with OK, or shows the error and stays open.
+        /// </summary>
+        internal static void Save(Form dialog, TextBox txtName, Label labelMessage, DSBackend db, uint folderId, uint operatorId,
+            DSMediaobject mediaobject, Func<bool> check, Action<DSMediaobject> fill)
+        {
             string name = txtName.Text.Trim();
             if (name.Length == 0)
             {
@@ -52,6 +69,8 @@ namespace priberel.DigitalSignage.Forms
                 txtName.Select();
                 return;
             }
+            if (check != null && !check())
+                return;
 
             DSMediaobject other = db.MediaObjectAt(name, folderId);
             if (other != null && (mediaobject == null || other.ID != mediaobject.ID))
@@ -62,37 +81,26 @@ namespace priberel.DigitalSignage.Forms
                 return;
             }
 
-            bool success;
-            if (mediaobject == null)
+            DSMediaobject obj = mediaobject;
+            if (obj == null)
             {
-                DSMediaobject obj = new DSMediaobject(0);
-                obj.MediaName = name;
-                obj.FullName = name;
+                obj = new DSMediaobject(0);
                 obj.CreationDate = DateTime.Now;
-                obj.FileSize = Encoding.UTF8.GetByteCount(txtText.Text);
-                obj.Type = DSMediaType.Text;
                 obj.FatherFolderId = folderId;
                 obj.OperatorId = operatorId;
-                obj.TextobjectText = txtText.Text;
-                success = db.InsertMediaObject(obj);
             }
-            else
-            {
-                mediaobject.MediaName = name;
-                mediaobject.FullName = name;
-                mediaobject.FileSize = Encoding.UTF8.GetByteCount(txtText.Text);
-                mediaobject.Type = DSMediaType.Text;
-                mediaobject.TextobjectText = txtText.Text;
-                success = db.UpdateMediaObject(mediaobject);
-            }
+            obj.MediaName = name;
+            obj.FullName = name;
+            fill(obj);
 
+            bool success = mediaobject == null ? db.InsertMediaObject(obj) : db.UpdateMediaObject(obj);
             if (!success)
             {
                 labelMessage.Text = RM.GetString("DB_ERROR");
                 return;
             }
-            this.DialogResult = DialogResult.OK;
-            this.Close();
+            dialog.DialogResult = DialogResult.OK;
+            dialog.Close();
         }
 
         private void InitializeComponent()

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using priberel.DigitalSignage.Database;
-using SharedLibrary.Components;
 
 namespace priberel.DigitalSignage.Forms
 {
@@ -64,60 +63,30 @@ namespace priberel.DigitalSignage.Forms
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            string name = txtName.Text.Trim();
             string url = txtURL.Text.Trim();
             DSMediaType type = SelectedType;
-
-            if (name.Length == 0)
-            {
-                labelMessage.Text = RM.GetString("ERROR_NAME");
-                txtName.Select();
-                return;
-            }
-            if (url.Length == 0)
-            {
-                labelMessage.Text = "Please enter an address.";
-                txtURL.Select();
-                return;
-            }
-            if (type != DSMediaType.Stream && !url.Contains("://"))
+            if (type != DSMediaType.Stream && url.Length > 0 && !url.Contains("://"))
             {
                 url = "http://" + url;
             }
 
-            DSMediaobject other = db.MediaObjectAt(name, folderId);
-            if (other != null && (mediaobject == null || other.ID != mediaobject.ID))
+            DSEditText.Save(this, txtName, labelMessage, db, folderId, operatorId, mediaobject, delegate
             {
-                labelMessage.Text = "A medium named \"" + name + "\" exists in this folder already.";
-                txtName.Select();
-                txtName.SelectAll();
-                return;
-            }
-
-            DSMediaobject obj = mediaobject;
-            if (obj == null)
+                if (url.Length == 0)
+                {
+                    labelMessage.Text = "Please enter an address.";
+                    txtURL.Select();
+                    return false;
+                }
+                return true;
+            }, delegate(DSMediaobject obj)
             {
-                obj = new DSMediaobject(0);
-                obj.CreationDate = DateTime.Now;
-                obj.FatherFolderId = folderId;
-                obj.OperatorId = operatorId;
-            }
-            obj.MediaName = name;
-            obj.FullName = name;
-            obj.FileSize = 0;
-            obj.Type = type;
-            obj.RSSUrl = type == DSMediaType.RSS ? url : "";
-            obj.WebsiteUrl = type == DSMediaType.Website ? url : "";
-            obj.StreamUrl = type == DSMediaType.Stream ? url : "";
-
-            bool success = mediaobject == null ? db.InsertMediaObject(obj) : db.UpdateMediaObject(obj);
-            if (!success)
-            {
-                labelMessage.Text = RM.GetString("DB_ERROR");
-                return;
-            }
-            this.DialogResult = DialogResult.OK;
-            this.Close();
+                obj.FileSize = 0;
+                obj.Type = type;
+                obj.RSSUrl = type == DSMediaType.RSS ? url : "";
+                obj.WebsiteUrl = type == DSMediaType.Website ? url : "";
+                obj.StreamUrl = type == DSMediaType.Stream ? url : "";
+            });
         }
 
         private void InitializeComponent()
