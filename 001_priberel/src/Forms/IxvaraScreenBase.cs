@@ -252,37 +252,16 @@ namespace priberel.Forms
             }
         }
 
+        /// <summary>
+        /// The library's type of the file, except that on a screen a web page shows as a website
+        /// and a text file as text.
+        /// </summary>
         private static DSMediaType GetMediaType(string path)
         {
-            switch (Path.GetExtension(path).ToLower())
-            {
-                case ".jpg":
-                case ".jpeg":
-                case ".png":
-                case ".gif":
-                case ".bmp":
-                case ".tif":
-                case ".tiff":
-                    return DSMediaType.Image;
-                case ".ppt":
-                case ".pps":
-                case ".pptx":
-                case ".ppsx":
-                    return DSMediaType.PPT;
-                case ".pdf":
-                    return DSMediaType.PDF;
-                case ".swf":
-                    return DSMediaType.SWF;
-                case ".txt":
-                    return DSMediaType.Text;
-                case ".htm":
-                case ".html":
-                    return DSMediaType.Website;
-                case ".exe":
-                    return DSMediaType.Executable;
-                default:
-                    return DSMediaType.Video;
-            }
+            if (Path.GetExtension(path).ToLower() == ".txt")
+                return DSMediaType.Text;
+            DSMediaType type = DigitalSignage.Forms.DSFileTransfer.MediaTypeOf(path);
+            return type == DSMediaType.HTML ? DSMediaType.Website : type;
         }
 
         #endregion

@@ -218,7 +218,7 @@ namespace priberel.DigitalSignage.Forms
             return old == null ? db.InsertMediaObject(obj) : db.UpdateMediaObject(obj);
         }
 
-        private static DSMediaType MediaTypeOf(string fileName)
+        internal static DSMediaType MediaTypeOf(string fileName)
         {
             switch (Path.GetExtension(fileName).ToLower())
             {
