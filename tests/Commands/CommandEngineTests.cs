@@ -157,7 +157,6 @@ namespace Tests.Commands
         {
             IxvaraCommand show = run.Code(RunningProject.Own, new byte[] { 151, 3 }, RunningProject.OtherPageFieldId, "%Temp% C", false);
             show.Trigger = CommandTrigger.Executed;
-            run.Variable("Temp").Commands.Add(show);
             try
             {
                 run.Click(
@@ -168,9 +167,14 @@ namespace Tests.Commands
                     run.Code(RunningProject.Own, new byte[] { 203, 2 }, "all", true),
                     run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Temp", "0", false),
                     run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Text", "", false),
+                    run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Flag", "saved", false));
+                RunningProject.WaitFor(() => "" + run.Variable("Flag").Value == "saved", "variable commands " + run.ErrorLog);
+                // each change runs the variable's commands on a thread of its own: only the load's change is shown
+                run.Variable("Temp").Commands.Add(show);
+                run.Click(
                     run.Code(RunningProject.Own, new byte[] { 203, 3 }, "Temp", "one"),
                     run.Code(RunningProject.Own, new byte[] { 203, 0 }, "Flag", "loaded", false));
-                RunningProject.WaitFor(() => "" + run.Variable("Flag").Value == "loaded", "variable commands " + run.ErrorLog);
+                RunningProject.WaitFor(() => "" + run.Variable("Flag").Value == "loaded", "load " + run.ErrorLog);
                 Assert.Equal("25", "" + run.Variable("Temp").Value);
                 Assert.Equal("", "" + run.Variable("Text").Value);
                 RunningProject.WaitFor(() => run.Find(RunningProject.OtherPageFieldId).Text == "25 C", "field showing the variable");
