@@ -239,6 +239,9 @@ namespace Tests.Commands
             run.Click(run.Code(RunningProject.Own, new byte[] { 197, 0 }, 0));
             RunningProject.WaitFor(() => timer.Status == "Disabled", "timer disabled");
             Thread.Sleep(150);
+            // a tick that came before the stop may still be running its commands
+            priberel.AppCode.CommandExecutor tick = run.Project.timerExecutors[timer.Name];
+            RunningProject.WaitFor(() => !tick.IsRunning, "last tick");
             int count = run.Variable("Count").Int;
             Thread.Sleep(300);
             Assert.Equal(count, run.Variable("Count").Int);
@@ -247,6 +250,9 @@ namespace Tests.Commands
         [Fact]
         public void ScheduledCommandsFireOnTheirDayAndMinuteOnce()
         {
+            // the schedule is for this minute: a minute that turns before the check matches none
+            if (DateTime.Now.Second >= 58)
+                Thread.Sleep(2500);
             DateTime now = DateTime.Now;
             ScheduledOperations due = Schedule(now, (int)now.DayOfWeek, "due");
             ScheduledOperations otherDay = Schedule(now, ((int)now.DayOfWeek + 1) % 7, "other day");

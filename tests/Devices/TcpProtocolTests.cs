@@ -119,12 +119,15 @@ namespace Tests.Devices
                 Assert.True(Kit.Until(() => c.Connected));
                 c.Send(new byte[] { 0x31 });
                 Assert.Equal("31", Kit.Hex(peer.Read(1)));
-                // The state was reported on the way: up, down, up again.
-                lock (states)
+                // The state was reported on the way: up, down, up again (the event follows the flag).
+                Assert.True(Kit.Until(() =>
                 {
-                    int first = states.IndexOf(up), lost = states.IndexOf(down, first + 1);
-                    Assert.True(first >= 0 && lost > first && states.LastIndexOf(up) > lost, string.Join(", ", states));
-                }
+                    lock (states)
+                    {
+                        int first = states.IndexOf(up), lost = states.IndexOf(down, first + 1);
+                        return first >= 0 && lost > first && states.LastIndexOf(up) > lost;
+                    }
+                }), string.Join(", ", states));
             }
         }
 
@@ -211,17 +214,17 @@ namespace Tests.Devices
                 ConnectionController c = Kit.Start(device);
                 peer.Accept();
                 Assert.True(Kit.Until(() => c.Connected));
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
                 c.Send(new byte[] { 0x01 });
                 c.Send(new byte[] { 0x02 });
                 c.Send(new byte[] { 0x03 });
-                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
                 Assert.Equal("01", Kit.Hex(peer.Read(1)));
-                long first = watch.ElapsedMilliseconds;
                 Assert.Equal("02", Kit.Hex(peer.Read(1)));
                 long second = watch.ElapsedMilliseconds;
                 Assert.Equal("03", Kit.Hex(peer.Read(1)));
                 long third = watch.ElapsedMilliseconds;
-                Assert.True(second - first >= 100 && third - second >= 100, first + "/" + second + "/" + third);
+                // a late reader only makes these larger
+                Assert.True(second >= 100 && third >= 250, second + "/" + third);
             }
         }
 

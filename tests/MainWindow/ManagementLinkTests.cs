@@ -128,8 +128,8 @@ namespace Tests.MainWindow
             manager.WaitFor(m => m.Type == NetworkMessageFlag.IdentTransmission && m.Body[3] == "Running" && m.Body[6] == "Hall");
 
             manager.Send(NetworkMessageFlag.ProjectEnd);
-            Assert.True(Kit.WaitFor(() => !ProjectExecutor.IsRunning));
-            Assert.Equal(ServerStatus.Idle, Program.Server.Status);
+            // the status is set back after IsRunning
+            Assert.True(Kit.WaitFor(() => !ProjectExecutor.IsRunning && Program.Server.Status == ServerStatus.Idle));
 
             manager.Send(NetworkMessageFlag.ProjectRun, "Hall");
             Assert.True(Kit.WaitFor(() => Program.CurrentScreen != null && Program.CurrentScreen.IsHandleCreated));

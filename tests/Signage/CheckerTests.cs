@@ -110,7 +110,7 @@ namespace Tests.Signage
             try
             {
                 checker.Start();
-                Pump(() => project.Pages.IndexOf(project.CurrentPage) == 1);
+                Pump(() => project.Pages.IndexOf(project.CurrentPage) == 1 && db.RemoteCommandBySlave(display).Count == 0);
             }
             finally
             {
@@ -137,7 +137,7 @@ namespace Tests.Signage
             project.Screen.StopMediaDelegate = delegate(string field, bool alsoPlaylist, bool image) { stopped.Add(field); };
             uint playlist = db.InsertUnnamedPlaylist(0, 1, DateTime.Now);
             DateTime now = DateTime.Now;
-            DateTime end = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second).AddSeconds(3);
+            DateTime end = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second).AddSeconds(6);
             Appointment(db, display, "Media1", now.AddMinutes(-1), end, playlist);
             Appointment(db, display, "Media2", now.AddHours(1), now.AddHours(2), playlist);
             DigitalSignageChecker checker = new DigitalSignageChecker();

@@ -119,8 +119,9 @@ namespace Tests.Viewer
                 request.Controls["txtPassword"].Text = "1234";
                 ((Button)request.Controls["btnOK"]).PerformClick();
             });
-            WaitUntil(() => lobby.Project.CurrentPage == lobby.Project.Pages[2]);
-            Assert.True(Program.LastPasswordRequest.ContainsKey(2));
+            // the time is recorded after the jump
+            WaitUntil(() => Program.LastPasswordRequest.ContainsKey(2));
+            Assert.Same(lobby.Project.Pages[2], lobby.Project.CurrentPage);
         }
 
         [Fact]
@@ -151,6 +152,8 @@ namespace Tests.Viewer
             Point top = new Point(fader.Left + 20, fader.Top + 40);
             Mouse("move", top, MouseButtons.None);
             Mouse("down", top);
+            // the press's commands run on a thread of their own: they end before the release's start
+            WaitUntil(() => lobby.Variable("Level") == "75" && linked.Value == 75);
             Mouse("move", new Point(top.X, fader.Top + 120));
             Mouse("up", new Point(top.X, fader.Top + 120));
             // 120 of 160 pixels down a vertical fader from 0 to 100 is 25.
@@ -162,14 +165,18 @@ namespace Tests.Viewer
         [Fact]
         public void LabelAndTextFieldShowTextWithVariablesReplaced()
         {
+            // the chart is the button's last command: its value tells that this click's commands ran
+            OnScreen(() => lobby.Find(LobbyProject.Chart).Value = 0);
             Click(LobbyProject.Texts);
             WaitUntil(() => lobby.Find(LobbyProject.Label).Text == "Floor 3");
             WaitUntil(() => lobby.Find(LobbyProject.Field).Text == "Room 3-B");
+            WaitUntil(() => lobby.Find(LobbyProject.Chart).Value == 7);
         }
 
         [Fact]
         public void IndicatorStatusBarAndChartTakeTheirValues()
         {
+            OnScreen(() => lobby.Find(LobbyProject.Chart).Value = 0);
             Click(LobbyProject.Texts);
             WaitUntil(() => ((WFIndicator)lobby.Find(LobbyProject.Lamp)).StateIsOn);
             WaitUntil(() => lobby.Variable("Lamp") == "on");

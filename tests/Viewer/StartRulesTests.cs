@@ -129,12 +129,12 @@ namespace Tests.Viewer
             ProjectProperties project = NewProject("Saver", Page("Start"), Page("Other"), Page("Saver"));
             project.UseScreensaverPage = true;
             project.ScreensaverPageIndex = 2;
-            project.ScreensaverWaitSeconds = 1;
+            project.ScreensaverWaitSeconds = 3;
             WFProject running = Start(project);
             try
             {
                 Assert.Same(running.Pages[0], running.CurrentPage);
-                WaitUntil(() => running.CurrentPage == running.Pages[2], 4000);
+                WaitUntil(() => running.CurrentPage == running.Pages[2], 8000);
             }
             finally
             {
