@@ -278,7 +278,7 @@ namespace Tests.Signage
             Assert.Equal(15u, Program.DigitalSignageDBDisplay.DefaultPageDuration);
 
             Assert.True(db.ResetDatabase());
-            Assert.Empty(db.Operators);
+            Assert.Equal("admin", db.Operators.Single().Username);
             Assert.Empty(db.SlaveGroups);
             Assert.Equal(TransferMode.SharedFolder, db.Settings.TransferMode);
         }

@@ -105,6 +105,19 @@ namespace Tests.Signage
         }
 
         [Fact]
+        public void FirstOperatorOfANewDatabaseLogsIn()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                DSAdmin admin = ui.LogIn("admin", "admin");
+
+                TabControl tabs = (TabControl)SignageServers.Get(admin, "tabControl");
+                Assert.Equal(new[] { "Media", "Schedule", "Displays", "Operators", "Monitoring", "System" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
         public void MediaTabListsTheLibrary()
         {
             using (AdminConsoleUi ui = new AdminConsoleUi())
@@ -238,7 +251,7 @@ namespace Tests.Signage
                 DSTabOperatorAdmin tab = ui.Tab<DSTabOperatorAdmin>("Operators");
 
                 TreeView tree = AdminConsoleUi.Field<TreeView>(tab, "treeViewOperators");
-                Assert.Equal(new[] { "Administrators", "Administrators/anna", "Editors", "Editors/bert" }, Texts(tree.Nodes));
+                Assert.Equal(new[] { "Administrators", "Administrators/admin", "Administrators/anna", "Editors", "Editors/bert" }, Texts(tree.Nodes));
                 Assert.Equal("", ui.ErrorLog);
             }
         }
@@ -286,7 +299,7 @@ namespace Tests.Signage
                 AdminConsoleUi.Field<Button>(tab, "btnDBReset").PerformClick();
                 Assert.Single(seen);
                 Assert.Empty(ui.Db.SlaveGroups);
-                Assert.Empty(ui.Db.Operators);
+                Assert.Equal("admin", ui.Db.Operators.Single().Username);
                 Assert.Equal("", ui.ErrorLog);
             }
         }

@@ -234,3 +234,5 @@ INSERT INTO mediatype (ID, typename) VALUES (1, 'Video'), (2, 'Playlist'), (3, '
 INSERT INTO settings (ID, updated) VALUES ('Base settings', NOW());
 
 INSERT INTO operatorgroup (groupname) VALUES ('Administrators');
+
+INSERT INTO operator (username, password, creationDate, lastOperationDate, groupID) VALUES ('admin', SHA1('admin'), NOW(), NOW(), 1);
