@@ -31,11 +31,6 @@ namespace Tests.Signage
         {
             Db = SignageServers.FreshDatabase();
             Share = SignageServers.UseStorage(Db, TransferMode.SharedFolder);
-            // The console cuts the share and "\\" off the project paths it lists; with a separator at
-            // the end of the share, the names come out the same on Linux.
-            DSSettings settings = Db.Settings;
-            settings.PathSharedFolder = Share + Path.DirectorySeparatorChar;
-            Db.Settings = settings;
             // The schedule shows the whole week of today.
             Program.MySettings.DSDaysInView = 7;
         }

@@ -218,6 +218,40 @@ namespace Tests.Signage
         }
 
         [Fact]
+        public void ImportedProjectFileLandsInStorageAndInTheCombo()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                uint lobby = ui.Db.InsertSlaveGroup("Lobby", 0);
+                SignageServers.UseStorage(ui.Db, TransferMode.FTP);
+                ProjectProperties project = new ProjectProperties();
+                project.Name = "SgLobby";
+                project.Pages.Add(new PageProperties("Start", new Size(320, 240), 1));
+                string file = Path.Combine(Program.CommonAppDataPath, "SgLobby.tcpd");
+                Assert.True(project.Serialize(file));
+                ui.LogIn("admin", "admin");
+                DSTabSlaveAdmin tab = ui.Tab<DSTabSlaveAdmin>("Displays");
+                TreeView tree = AdminConsoleUi.Field<TreeView>(tab, "treeViewSlaveGroups");
+                tree.SelectedNode = tree.Nodes[0];
+
+                List<string> seen = AdminConsoleUi.Answer(8000, delegate(Form form)
+                {
+                    OpenFileDialog dialog = AdminConsoleUi.Field<OpenFileDialog>(tab, "openFileDialog1");
+                    AdminConsoleUi.Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                    AdminConsoleUi.Field<Button>(dialog, "openSaveButton").PerformClick();
+                    return true;
+                });
+                AdminConsoleUi.Field<Button>(tab, "btnImportProjectfile").PerformClick();
+
+                Assert.Single(seen);
+                Assert.True(new FileStorageFTP { Database = ui.Db }.FileExists("/SgLobby.tcpd"));
+                Assert.Equal("SgLobby", AdminConsoleUi.Field<ComboBox>(tab, "comboProjects").SelectedItem);
+                Assert.Equal("SgLobby", ui.Db.DisplayGroupAt(lobby).ProjectName);
+                Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
         public void ScheduleTabShowsTheDaysAppointment()
         {
             using (AdminConsoleUi ui = new AdminConsoleUi())

@@ -219,16 +219,10 @@ namespace priberel.DigitalSignage.Controls
 
                 foreach (string projectName in fileNames)
                 {
-                    // A combo entry is the file path without the shared folder, backslashes and
-                    // ".tcpd". For example, "D:\Signage\Lobby.tcpd" with folder "D:\Signage"
-                    // becomes "\Lobby.tcpd", then "Lobby.tcpd", then "Lobby". Replace removes
-                    // these strings wherever they occur in the name.
-                    string name = projectName;
-                    if (!String.IsNullOrEmpty(settings.PathSharedFolder))
-                    {
-                        name = name.Replace(settings.PathSharedFolder, "");
-                    }
-                    name = name.Replace("\\", "");
+                    // A combo entry is the file name without its folder and ".tcpd". For example,
+                    // "D:\Signage\Lobby.tcpd" becomes "Lobby.tcpd", then "Lobby". Replace removes
+                    // ".tcpd" wherever it occurs in the name.
+                    string name = Path.GetFileName(projectName);
                     name = name.Replace(".tcpd", "");
                     comboProjects.Items.Add(name);
                 }
@@ -1479,10 +1473,9 @@ namespace priberel.DigitalSignage.Controls
                 newProjectImported = true;
 
                 string sourcePath = openFileDialog1.FileName;
-                // The file name is the part after the last backslash. For example,
-                // "C:\Shows\Lobby.tcpd" gives "Lobby.tcpd". With no backslash, LastIndexOf returns
-                // -1 and the whole string is kept.
-                string targetPath = sourcePath.Substring(sourcePath.LastIndexOf(@"\") + 1);
+                // The file name without its folder. For example, "C:\Shows\Lobby.tcpd" gives
+                // "Lobby.tcpd".
+                string targetPath = Path.GetFileName(sourcePath);
 
                 if (settings.TransferMode == Database.TransferMode.SharedFolder)
                 {
@@ -1503,7 +1496,7 @@ namespace priberel.DigitalSignage.Controls
                     if (fileStorage.InsertMedia(sourcePath, targetPath))
                     {
                         FillProjectCombo();
-                        targetPath = targetPath.Substring(targetPath.LastIndexOf(@"\") + 1);
+                        targetPath = Path.GetFileName(targetPath);
                         // Setting SelectedIndex raises SelectedIndexChanged. With
                         // newProjectImported set, the imported project is assigned to the selected
                         // group even if the name did not change.
