@@ -1285,7 +1285,7 @@ namespace priberel.DigitalSignage.Controls
                     foreach (ControlProperties control in page.Controls)
                     {
                         // Only remotely addressable controls become media fields, and only of the
-                        // types Movie and VLCPlayer.
+                        // types Media and Textfield.
                         if (control.RemoteIndex > 0)
                         {
                             if (control.ObjectType == ObjectType.Media)
