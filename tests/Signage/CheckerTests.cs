@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using priberel;
 using priberel.AppCode;
+using priberel.Controls.WF;
 using priberel.DigitalSignage;
 using priberel.DigitalSignage.Database;
 using SharedLibrary.Code;
@@ -32,7 +33,7 @@ namespace Tests.Signage
         }
 
         /// <summary>
-        /// A running two-page project with the variable "Temp" and macro 1, as the display shows it.
+        /// A running two-page project with the media field "Media1", the variable "Temp" and macro 1, as the display shows it.
         /// </summary>
         static WFProject RunProject()
         {
@@ -40,6 +41,10 @@ namespace Tests.Signage
             props.Name = "Signage";
             props.Pages.Add(new PageProperties("Start", new Size(320, 240), 10));
             props.Pages.Add(new PageProperties("Second", new Size(320, 240), 20));
+            ControlPropertiesMedia media = new ControlPropertiesMedia(160, 120, 10, 10);
+            media.Id = 1;
+            media.Name = "Media1";
+            props.Pages[0].Controls.Add(media);
             SystemVariable temp = new SystemVariable();
             temp.Name = "Temp";
             temp.Value = "0";
@@ -185,6 +190,40 @@ namespace Tests.Signage
             db.InsertPlaylistEntry(playlist, new DSPlaylistEntry(NewImage(db, folder, image).ID, 0, 5000, false, 10, 1000, false));
             Appointment(db, display, "Media1", DateTime.Now.AddMinutes(30), DateTime.Now.AddMinutes(40), playlist);
             return (List<DSCurrentAppointment>)SignageServers.Call(db, "NextAppointments", display, 1u);
+        }
+
+        [Fact]
+        public void AppointmentShowsThePictureOfItsPlaylistInTheMediaField()
+        {
+            DSBackend db = SignageServers.FreshDatabase();
+            string share = SignageServers.UseStorage(db, TransferMode.SharedFolder);
+            uint display = NewDisplay(db);
+            uint folder = db.InsertFolder("Pictures", 0);
+            Assert.True(new FileStorageShared { Database = db }.CreateFolder("Pictures", 0));
+            using (Bitmap red = new Bitmap(8, 8))
+            {
+                using (Graphics g = Graphics.FromImage(red)) g.Clear(Color.Red);
+                red.Save(Path.Combine(share, "Pictures", "red.png"));
+            }
+            uint playlist = db.InsertUnnamedPlaylist(0, 1, DateTime.Now);
+            db.InsertPlaylistEntry(playlist, new DSPlaylistEntry(NewImage(db, folder, "red.png").ID, 0, 5000, false, 10, 1000, false));
+            Appointment(db, display, "Media1", DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(10), playlist);
+            WFProject project = RunProject();
+            WFMediaNew screen = (WFMediaNew)project.FindObjectInProject("Media1");
+            DigitalSignageChecker checker = new DigitalSignageChecker();
+            try
+            {
+                SignageServers.Set(checker, "currentAppointments", db.CurrentAppointments(display));
+                SignageServers.Call(checker, "StartAppointments");
+                Pump(() => screen.Image != null);
+
+                Assert.NotNull(screen.Image);
+                Assert.Equal(Color.Red.ToArgb(), ((Bitmap)screen.Image).GetPixel(4, 4).ToArgb());
+            }
+            finally
+            {
+                project.Screen.Dispose();
+            }
         }
 
         [Fact]

@@ -329,9 +329,12 @@ namespace priberel.Controls.WF
             {
                 case DSMediaType.Image:
                     this.EnableImageLoop = false;
-                    using (Image img = Image.FromFile(path))
+                    using (Stream stream = File.OpenRead(path))
                     {
-                        this.Image = img;
+                        using (Image img = Image.FromStream(stream))
+                        {
+                            this.Image = img;
+                        }
                     }
                     break;
                 case DSMediaType.Text:
