@@ -16,15 +16,6 @@ namespace priberel.DigitalSignage.Database
     /// </summary>
     public class DSBackendMySql : DSBackend
     {
-        static DSBackendMySql()
-        {
-            // MySql.Data 6.9 predates the name "utf8mb3" that MariaDB 10.6+ and MySQL 8.0.30+ give
-            // the utf8 character set; without it every result in that set fails.
-            Type map = typeof(MySqlConnection).Assembly.GetType("MySql.Data.MySqlClient.CharSetMap");
-            System.Collections.IDictionary mapping = (System.Collections.IDictionary)map.GetField("mapping", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            if (!mapping.Contains("utf8mb3")) mapping["utf8mb3"] = mapping["utf8"];
-        }
-
         public DSBackendMySql()
         {
             
