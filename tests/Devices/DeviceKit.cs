@@ -286,12 +286,8 @@ namespace Tests.Devices
 
         public void SendTo(byte[] data, IPEndPoint to) { Socket.SendTo(data, to); }
 
-        /// <summary>Answers the last sender from another port, as a gateway's data channel does.</summary>
-        public void Reply(byte[] data)
-        {
-            using (Socket other = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
-                other.SendTo(data, LastSender);
-        }
+        /// <summary>Answers the last sender from the port it listens on, as a device does.</summary>
+        public void Reply(byte[] data) { Socket.SendTo(data, LastSender); }
 
         public void Dispose() { Socket.Close(); }
     }

@@ -215,13 +215,16 @@ namespace priberel.Helper
 			{
 				try
 				{
-					while ((this.receiver != null) && (this.receiver.Available > 0))
+					// A reply from the peer's own address and port goes to the connected
+					// transmitter, not to the receiver bound beside it, so both are read.
+					foreach (Socket socket in new Socket[] { this.receiver, this.transmitter })
+					while ((socket != null) && (socket.Available > 0))
 					{
 						// Available counts all queued bytes, but one Receive returns a single
 						// datagram, so only the first n bytes are kept.
-						byte[] input = new byte[this.receiver.Available];
+						byte[] input = new byte[socket.Available];
 
-						int n = this.receiver.Receive(input);
+						int n = socket.Receive(input);
 
 						byte[] inputReceived = new byte[n];
 						Array.Copy(input, inputReceived, n);
