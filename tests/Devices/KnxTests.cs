@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using priberel.AppCode;
 using priberel.DeviceProtocols;
 using SharedLibrary.Code;
@@ -13,6 +14,12 @@ namespace Tests.Devices
         public void Dispose() { Kit.StopAll(); }
 
         static string Body(byte[] frame, int from) { return Kit.Hex(frame).Substring(from * 3); }
+
+        /// <summary>The return address (HPAI) of a connect request: where the gateway answers.</summary>
+        static IPEndPoint Hpai(byte[] connect)
+        {
+            return new IPEndPoint(new IPAddress(new[] { connect[8], connect[9], connect[10], connect[11] }), (connect[12] << 8) | connect[13]);
+        }
 
         [Fact]
         public void N148TunnelConnectsWritesAcksIncomingKeepsAliveAndDisconnects()
@@ -29,7 +36,9 @@ namespace Tests.Devices
                 Assert.Equal("06-10-02-05-00-1A", Kit.Hex(connect).Substring(0, 17));
                 Assert.Equal("04-04-02-00", Body(connect, 22));
                 Assert.False(c.Connected);
-                gateway.Reply(Kit.Bytes("06 10 02 06 00 14 15 00 08 01 7F 00 00 01 0E 57 04 04 11 FF"));
+                // The gateway answers from its own port to the HPAI, as KNXnet/IP gateways do.
+                IPEndPoint viewer = Hpai(connect);
+                gateway.SendTo(Kit.Bytes("06 10 02 06 00 14 15 00 08 01 7F 00 00 01 0E 57 04 04 11 FF"), viewer);
                 Assert.True(Kit.Until(() => c.Connected));
                 DeviceProtocolSiemensN148 knx = (DeviceProtocolSiemensN148)c.Connection.DeviceProtocol;
                 Assert.Equal(0x15, knx.ChannelID);
@@ -39,11 +48,11 @@ namespace Tests.Devices
                 Kit.Step("GroupAddressWrite", status, knx, "1/2/3", "1 Bit", "1");
                 byte[] write = gateway.Receive();
                 Assert.Equal("06-10-04-20-00-15-04-15-00-00-11-00-BC-E0-11-05-0A-03-01-00-81", Kit.Hex(write));
-                gateway.Reply(Kit.Bytes("06 10 04 21 00 0A 04 15 00 00"));
+                gateway.SendTo(Kit.Bytes("06 10 04 21 00 0A 04 15 00 00"), viewer);
 
                 // An incoming telegram (sequence 7) writes 0x2A to 1/2/3 as 1 byte: acked with its own
                 // sequence, and the cache holds the value for the next status read.
-                gateway.Reply(Kit.Bytes("06 10 04 20 00 16 04 15 07 00 29 00 BC E0 11 01 0A 03 02 00 80 2A"));
+                gateway.SendTo(Kit.Bytes("06 10 04 20 00 16 04 15 07 00 29 00 BC E0 11 01 0A 03 02 00 80 2A"), viewer);
                 byte[] ack = gateway.Receive(b => b[2] == 0x04 && b[3] == 0x21);
                 Assert.Equal("06-10-04-21-00-0A-04-15-07-00", Kit.Hex(ack));
                 Assert.True(Kit.Until(() =>
@@ -58,16 +67,16 @@ namespace Tests.Devices
                 // A minute after connecting, the heartbeat asks for the channel's state.
                 gateway.Socket.ReceiveTimeout = 65000;
                 Assert.StartsWith("06-10-02-07-00-10-15-00", Kit.Hex(gateway.Receive(b => b[2] == 0x02 && b[3] == 0x07)));
-                gateway.Reply(Kit.Bytes("06 10 02 08 00 08 15 00"));
+                gateway.SendTo(Kit.Bytes("06 10 02 08 00 08 15 00"), viewer);
                 Assert.True(c.Connected);
 
                 // The gateway closes the channel: the viewer confirms and connects anew.
-                gateway.Reply(Kit.Bytes("06 10 02 09 00 10 15 00 08 01 7F 00 00 01 0E 57"));
+                gateway.SendTo(Kit.Bytes("06 10 02 09 00 10 15 00 08 01 7F 00 00 01 0E 57"), viewer);
                 Assert.Equal("06-10-02-0A-00-08-15-00", Kit.Hex(gateway.Receive(b => b[2] == 0x02 && b[3] == 0x0A)));
                 Assert.True(Kit.Until(() => !c.Connected));
                 gateway.Socket.ReceiveTimeout = 9000;
-                gateway.Receive(b => b[2] == 0x02 && b[3] == 0x05);
-                gateway.Reply(Kit.Bytes("06 10 02 06 00 14 16 00 08 01 7F 00 00 01 0E 57 04 04 11 FF"));
+                viewer = Hpai(gateway.Receive(b => b[2] == 0x02 && b[3] == 0x05));
+                gateway.SendTo(Kit.Bytes("06 10 02 06 00 14 16 00 08 01 7F 00 00 01 0E 57 04 04 11 FF"), viewer);
                 Assert.True(Kit.Until(() => c.Connected));
 
                 // Stopping sends the disconnect request for the new channel.

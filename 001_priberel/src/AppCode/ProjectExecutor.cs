@@ -448,6 +448,7 @@ namespace priberel.AppCode
     public bool ErrorOccured;
     public string ErrorMessage = "";
     protected System.Net.IPEndPoint RemoteEnd;
+    public System.Net.IPEndPoint LocalEnd;
     public ConnectionController Controller;
 
     public priberel.DeviceProtocols.DeviceProtocol DeviceProtocol;

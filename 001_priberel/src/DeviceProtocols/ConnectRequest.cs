@@ -1,10 +1,11 @@
 namespace priberel.DeviceProtocols
 {
     using System;
+    using System.Net;
 
     /// <summary>
-    /// KNXnet/IP CONNECT_REQUEST (0x0205): control and data endpoint of this machine, both on the
-    /// given port, and the connection request information (length, connection type, options).
+    /// KNXnet/IP CONNECT_REQUEST (0x0205): control and data endpoint of this machine, both the
+    /// given endpoint, and the connection request information (length, connection type, options).
     /// </summary>
     public class ConnectRequest
     {
@@ -12,13 +13,13 @@ namespace priberel.DeviceProtocols
 
         private short connectionTypeCode;
         private short[] connectionOptions;
-        private int port;
+        private IPEndPoint endPoint;
 
-        public ConnectRequest(short connectionTypeCode, short[] connectionOptions, int port)
+        public ConnectRequest(short connectionTypeCode, short[] connectionOptions, IPEndPoint endPoint)
         {
             this.connectionTypeCode = connectionTypeCode;
             this.connectionOptions = (connectionOptions != null) ? connectionOptions : new short[0];
-            this.port = port;
+            this.endPoint = endPoint;
         }
 
         /// <summary>
@@ -27,7 +28,7 @@ namespace priberel.DeviceProtocols
         /// </summary>
         public byte[] toByteArray()
         {
-            byte[] hpai = EIBnetIPPacket.BuildHPAI(this.port);
+            byte[] hpai = EIBnetIPPacket.BuildHPAI(this.endPoint);
             byte[] body = new byte[(2 * hpai.Length) + 2 + this.connectionOptions.Length];
             Array.Copy(hpai, 0, body, 0, hpai.Length);
             Array.Copy(hpai, 0, body, hpai.Length, hpai.Length);

@@ -1,6 +1,7 @@
 namespace priberel.DeviceProtocols
 {
     using System;
+    using System.Net;
 
     /// <summary>
     /// KNXnet/IP CONNECTIONSTATE_REQUEST (0x0207): channel ID, a reserved byte and the control
@@ -11,17 +12,17 @@ namespace priberel.DeviceProtocols
         public const int SERVICE_TYPE = 0x207;
 
         private byte channelID;
-        private int port;
+        private IPEndPoint endPoint;
 
-        public ConnectionStateRequest(byte channelID, int port)
+        public ConnectionStateRequest(byte channelID, IPEndPoint endPoint)
         {
             this.channelID = channelID;
-            this.port = port;
+            this.endPoint = endPoint;
         }
 
         public byte[] toByteArray()
         {
-            byte[] hpai = EIBnetIPPacket.BuildHPAI(this.port);
+            byte[] hpai = EIBnetIPPacket.BuildHPAI(this.endPoint);
             byte[] body = new byte[2 + hpai.Length];
             body[0] = this.channelID;
             body[1] = 0;

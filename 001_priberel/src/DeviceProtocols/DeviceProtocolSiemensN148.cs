@@ -199,7 +199,7 @@ namespace priberel.DeviceProtocols
             // The list is rebuilt on every connect, so values seen in an earlier session are
             // dropped.
             this.GroupAddresses = new List<EIBGroupAddress>();
-            ConnectRequest request = new ConnectRequest(this.connection.getConnectionTypeCode(), this.connection.getConnectionOptions(), base.Connection.Port);
+            ConnectRequest request = new ConnectRequest(this.connection.getConnectionTypeCode(), this.connection.getConnectionOptions(), base.Connection.LocalEnd);
             base.Connection.Send(request.toByteArray(), false);
         }
 
@@ -338,7 +338,7 @@ namespace priberel.DeviceProtocols
         /// </summary>
         private void SendAliveMessage()
         {
-            ConnectionStateRequest request = new ConnectionStateRequest(this.ChannelID, base.Connection.Port);
+            ConnectionStateRequest request = new ConnectionStateRequest(this.ChannelID, base.Connection.LocalEnd);
             while (base.Connection.Connected)
             {
                 Thread.Sleep(60000);
@@ -380,7 +380,7 @@ namespace priberel.DeviceProtocols
 
         public override void Shutdown()
         {
-            DisconnectRequest request = new DisconnectRequest((short)this.ChannelID, base.Connection.Port);
+            DisconnectRequest request = new DisconnectRequest((short)this.ChannelID, base.Connection.LocalEnd);
             if (base.Connection.Connected)
             {
                 base.Connection.Send(request.toByteArray(), false);

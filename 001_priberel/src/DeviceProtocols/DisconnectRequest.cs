@@ -1,6 +1,7 @@
 namespace priberel.DeviceProtocols
 {
     using System;
+    using System.Net;
 
     /// <summary>
     /// KNXnet/IP DISCONNECT_REQUEST (0x0209): channel ID, a reserved byte and the control endpoint
@@ -11,17 +12,17 @@ namespace priberel.DeviceProtocols
         public const int SERVICE_TYPE = 0x209;
 
         private short channelID;
-        private int port;
+        private IPEndPoint endPoint;
 
-        public DisconnectRequest(short channelID, int port)
+        public DisconnectRequest(short channelID, IPEndPoint endPoint)
         {
             this.channelID = channelID;
-            this.port = port;
+            this.endPoint = endPoint;
         }
 
         public byte[] toByteArray()
         {
-            byte[] hpai = EIBnetIPPacket.BuildHPAI(this.port);
+            byte[] hpai = EIBnetIPPacket.BuildHPAI(this.endPoint);
             byte[] body = new byte[2 + hpai.Length];
             body[0] = (byte)this.channelID;
             body[1] = 0;

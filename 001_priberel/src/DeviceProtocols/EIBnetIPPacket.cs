@@ -2,7 +2,6 @@ namespace priberel.DeviceProtocols
 {
     using System;
     using System.Net;
-    using System.Net.Sockets;
 
     /// <summary>
     /// A KNXnet/IP frame: the 6-byte header (header length 6, protocol version 0x10, service type,
@@ -62,28 +61,13 @@ namespace priberel.DeviceProtocols
         }
 
         /// <summary>
-        /// Host address protocol information for UDP: length 8, protocol 1, this machine's IPv4
-        /// address and the port the gateway is to answer to. The first IPv4 address that is not a
-        /// loopback one is taken, or 127.0.0.1 when there is none.
+        /// Host address protocol information for UDP: length 8, protocol 1, the IPv4 address and
+        /// port the gateway is to answer to, the endpoint on which the viewer receives.
         /// </summary>
-        internal static byte[] BuildHPAI(int port)
+        internal static byte[] BuildHPAI(IPEndPoint endPoint)
         {
-            byte[] ip = IPAddress.Loopback.GetAddressBytes();
-            try
-            {
-                foreach (IPAddress address in Dns.GetHostAddresses(Dns.GetHostName()))
-                {
-                    if ((address.AddressFamily == AddressFamily.InterNetwork) && !IPAddress.IsLoopback(address))
-                    {
-                        ip = address.GetAddressBytes();
-                        break;
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-            return new byte[] { 8, 1, ip[0], ip[1], ip[2], ip[3], (byte)((port >> 8) & 0xff), (byte)(port & 0xff) };
+            byte[] ip = endPoint.Address.GetAddressBytes();
+            return new byte[] { 8, 1, ip[0], ip[1], ip[2], ip[3], (byte)((endPoint.Port >> 8) & 0xff), (byte)(endPoint.Port & 0xff) };
         }
     }
 }

@@ -171,6 +171,10 @@ namespace priberel.Helper
 
 						this.receiver.Bind((EndPoint)localEP);
 
+						// Where the device reaches this host, on the receiver's port: a KNX gateway
+						// answers to this endpoint.
+						this.LocalEnd = new IPEndPoint(((IPEndPoint)this.transmitter.LocalEndPoint).Address, localEP.Port);
+
 						// Must come before Receive, because Receive never returns.
 						this.DeviceProtocol.Initialize();
 
