@@ -109,6 +109,9 @@ namespace Tests.Devices
             return target;
         }
 
+        /// <summary>The multicast group of the KNX routing tests, joined on the loopback interface.</summary>
+        public const string Group = "239.255.42.3";
+
         public static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -246,17 +249,22 @@ namespace Tests.Devices
         }
     }
 
-    /// <summary>A UDP device on 127.0.0.1.</summary>
+    /// <summary>A UDP device on 127.0.0.1, or a member of a multicast group on the loopback interface.</summary>
     sealed class UdpPeer : IDisposable
     {
         public readonly Socket Socket;
         public IPEndPoint LastSender;
 
-        public UdpPeer(int port = 0)
+        public UdpPeer(int port = 0, string group = null)
         {
             Socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            Socket.Bind(new IPEndPoint(IPAddress.Loopback, port));
+            Socket.Bind(new IPEndPoint(group == null ? IPAddress.Loopback : IPAddress.Any, port));
+            if (group != null)
+            {
+                Socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(IPAddress.Parse(group), IPAddress.Loopback));
+                Socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, IPAddress.Loopback.GetAddressBytes());
+            }
             Socket.ReceiveTimeout = 3000;
         }
 

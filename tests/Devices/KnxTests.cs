@@ -89,9 +89,10 @@ namespace Tests.Devices
         [Fact]
         public void N146RoutingWritesReadsAndCachesIncomingTelegrams()
         {
-            UdpPeer router = new UdpPeer();
+            UdpPeer router = new UdpPeer(0, Kit.Group);
             int port = router.Port;
             DeviceSiemensN146 device = Kit.Net(new DeviceSiemensN146("Routing", null, 0), DeviceSocketType.UDP, port);
+            device.IPAddress = Kit.Group;
             device.PhysicalAddress = "1.1.7";
             ConnectionController c = Kit.Start(device);
             Assert.True(Kit.Until(() => c.Connected));
@@ -105,19 +106,12 @@ namespace Tests.Devices
             // A status read of an address not yet cached asks the bus.
             Kit.Step("GroupAddressRead", status, knx, "2/0/1", true);
             Assert.Equal("06-10-05-30-00-11-29-00-BC-E0-11-07-10-01-01-00-00", Kit.Hex(router.Receive()));
-            router.Dispose();
 
-            // Telegrams from the bus: a cut-off one and one of another protocol are dropped, a whole
-            // one lands in the cache that status reads answer from.
-            using (System.Net.Sockets.UdpClient bus = new System.Net.Sockets.UdpClient())
-            {
-                System.Net.IPEndPoint to = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, port);
-                foreach (string telegram in new[] { "06 10 05 30 00 13 29 00 BC", "07 20 05 30 00 08 01 02", "06 10 05 30 00 13 29 00 BC E0 11 01 10 01 03 00 80 0C 33" })
-                {
-                    byte[] b = Kit.Bytes(telegram);
-                    bus.Send(b, b.Length, to);
-                }
-            }
+            // Telegrams from the bus, which the router passes to the group: a cut-off one and one of
+            // another protocol are dropped, a whole one lands in the cache that status reads answer from.
+            foreach (string telegram in new[] { "06 10 05 30 00 13 29 00 BC", "07 20 05 30 00 08 01 02", "06 10 05 30 00 13 29 00 BC E0 11 01 10 01 03 00 80 0C 33" })
+                router.SendTo(Kit.Bytes(telegram), new IPEndPoint(IPAddress.Parse(Kit.Group), port));
+            router.Dispose();
             Assert.True(Kit.Until(() =>
             {
                 Kit.Step("GroupAddressRead", status, knx, "2/0/1", false);
@@ -129,9 +123,10 @@ namespace Tests.Devices
         [Fact]
         public void AbbGatewayWritesAndCachesBusTelegrams()
         {
-            UdpPeer gateway = new UdpPeer();
+            UdpPeer gateway = new UdpPeer(0, Kit.Group);
             int port = gateway.Port;
             DeviceABBIPGateway device = Kit.Net(new DeviceABBIPGateway("ABB", null, 0), DeviceSocketType.UDP, port);
+            device.IPAddress = Kit.Group;
             device.PhysicalAddress = "1.1.9";
             ConnectionController c = Kit.Start(device);
             Assert.True(Kit.Until(() => c.Connected));
@@ -141,17 +136,12 @@ namespace Tests.Devices
             SystemVariable status = new SystemVariable();
             Kit.Step("GroupAddressWrite", status, abb, "4/2/10", "1 Byte", "50");
             Assert.Equal("29-00-BC-E0-11-09-22-0A-02-00-80-32", Kit.Hex(gateway.Receive()));
-            gateway.Dispose();
 
-            // From the bus: a cut-off frame is dropped, a whole one fills the cache.
-            using (System.Net.Sockets.UdpClient bus = new System.Net.Sockets.UdpClient())
-            {
-                foreach (string telegram in new[] { "29 00 BC E0 11 01", "29 00 BC E0 11 01 22 0A 02 00 80 4B" })
-                {
-                    byte[] b = Kit.Bytes(telegram);
-                    bus.Send(b, b.Length, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, port));
-                }
-            }
+            // From the bus, passed to the group by the gateway: a cut-off frame is dropped, a whole
+            // one fills the cache.
+            foreach (string telegram in new[] { "29 00 BC E0 11 01", "29 00 BC E0 11 01 22 0A 02 00 80 4B" })
+                gateway.SendTo(Kit.Bytes(telegram), new IPEndPoint(IPAddress.Parse(Kit.Group), port));
+            gateway.Dispose();
             Assert.True(Kit.Until(() =>
             {
                 Kit.Step("GroupAddressRead", status, abb, "4/2/10", false);

@@ -60,9 +60,10 @@ namespace Tests.Devices
         [Fact]
         public void IncomingTelegramUpdatesTheLinkedControlThroughTheCache()
         {
-            int port = Kit.FreePort();
+            UdpPeer bus = new UdpPeer(0, Kit.Group);
             ProjectProperties props = Props();
-            DeviceSiemensN146 knx = Kit.Net(new DeviceSiemensN146("KNX", null, 0), DeviceSocketType.UDP, port);
+            DeviceSiemensN146 knx = Kit.Net(new DeviceSiemensN146("KNX", null, 0), DeviceSocketType.UDP, bus.Port);
+            knx.IPAddress = Kit.Group;
             props.Devices.Add(knx);
             // A label whose KNX command (default EIB, value 2) shows group address 3/1/1.
             ControlPropertiesLabel label = new ControlPropertiesLabel(100, 30, 10, 10);
@@ -81,11 +82,8 @@ namespace Tests.Devices
             Assert.True(Kit.Until(() => c.Connected));
             project.CreateAllEIBCache(null);
 
-            using (System.Net.Sockets.UdpClient bus = new System.Net.Sockets.UdpClient())
-            {
-                byte[] on = Kit.Bytes("06 10 05 30 00 11 29 00 BC E0 11 01 19 01 01 00 81");
-                bus.Send(on, on.Length, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, port));
-            }
+            bus.SendTo(Kit.Bytes("06 10 05 30 00 11 29 00 BC E0 11 01 19 01 01 00 81"), new System.Net.IPEndPoint(System.Net.IPAddress.Parse(Kit.Group), bus.Port));
+            bus.Dispose();
             priberel.Controls.IxvaraControl shown = project.Pages[0].IxvaraControls[0];
             Assert.True(Kit.Until(() => { System.Windows.Forms.Application.DoEvents(); return shown.Text == "1"; }), "label shows '" + shown.Text + "'");
         }
@@ -93,10 +91,11 @@ namespace Tests.Devices
         [Fact]
         public void AbbGatewayTakesAControlsGroupWrite()
         {
-            using (UdpPeer gateway = new UdpPeer())
+            using (UdpPeer gateway = new UdpPeer(0, Kit.Group))
             {
                 ProjectProperties props = Props();
                 DeviceABBIPGateway abb = Kit.Net(new DeviceABBIPGateway("ABB", null, 0), DeviceSocketType.UDP, gateway.Port);
+                abb.IPAddress = Kit.Group;
                 abb.PhysicalAddress = "1.1.9";
                 props.Devices.Add(abb);
                 Open(props);

@@ -28,17 +28,13 @@ namespace priberel.DeviceProtocols
             IPEndPoint transmitter_ip = new IPEndPoint(ip, Connection.Port);
             IPEndPoint receiver_ip = new IPEndPoint(IPAddress.Any, Connection.Port);
 
-            // Only a multicast group can be joined; a router given by its own address is sent to directly.
-            bool multicast = (ip.GetAddressBytes()[0] & 0xF0) == 0xE0;
             transmitter.Connect(transmitter_ip);
-            if (multicast)
-                transmitter.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(ip));
+            transmitter.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(ip));
             transmitter.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 5);
 
             receiver.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, 1);
             receiver.Bind(receiver_ip);
-            if (multicast)
-                receiver.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(ip, IPAddress.Any));
+            receiver.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(ip, IPAddress.Any));
 
             Connection.Connected = true;
 
