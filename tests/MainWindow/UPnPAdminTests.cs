@@ -4,8 +4,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using priberel;
 using priberel.AppCode;
+using priberel.Controls.WF;
 using priberel.Forms;
 using SharedLibrary.Code;
+using SharedLibrary.Code.Properties;
 using SharedLibrary.Devices;
 using UPNPLib;
 using Xunit;
@@ -65,7 +67,18 @@ namespace Tests.MainWindow
                     return null;
                 }) }));
 
-            string path = Kit.WriteProject("Media", p => p.Devices.Add(new DeviceUPnP("UPnP", null, 0)));
+            string path = Kit.WriteProject("Media", p =>
+            {
+                DeviceUPnP upnp = new DeviceUPnP("UPnP", null, 0);
+                p.Devices.Add(upnp);
+                // A button whose command is the device's "UPnPAdministrator".
+                IxvaraCommand remote = upnp.CreateCommand("UPnPAdministrator");
+                remote.ConnectionIndex = 0;
+                remote.Trigger = CommandTrigger.OnClick;
+                ControlPropertiesButton button = new ControlPropertiesButton(100, 40, 10, 10);
+                button.Commands.Add(remote);
+                p.Pages[0].Controls.Add(button);
+            });
             // Behind the licence gate: the test sets the licence in its own call.
             Program.License = new LicenseModelPremium();
             ProjectExecutor.ProjectPath = path;
@@ -73,13 +86,18 @@ namespace Tests.MainWindow
             Assert.True(Kit.WaitFor(() => Program.CurrentScreen != null && Program.CurrentScreen.IsHandleCreated
                 && Program.CurrentProject.UPnPDeviceConnection != null && Program.CurrentProject.UPnPDeviceConnection.Renderers.Count == 1));
 
+            // The button is clicked on the page; its command opens the window.
             Program.CurrentScreen.Invoke(new MethodInvoker(() =>
             {
-                // As the "UPnPAdministrator" command opens it.
-                Program.UPnPAdmin = new UPnPAdmin();
-                Program.UPnPAdmin.Owner = Program.CurrentScreen;
-                Program.UPnPAdmin.Show();
-                Program.UPnPAdmin.Start();
+                WFPage page = (WFPage)Program.CurrentProject.CurrentPage;
+                page.OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, 60, 30, 0));
+                page.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 60, 30, 0));
+                page.OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 60, 30, 0));
+            }));
+            Assert.True(Kit.WaitFor(() => Program.UPnPAdmin != null && Program.UPnPAdmin.Visible));
+
+            Program.CurrentScreen.Invoke(new MethodInvoker(() =>
+            {
                 UPnPAdmin admin = Program.UPnPAdmin;
                 ListView renderers = Kit.Field<ListView>(admin, "renderers");
                 TreeView servers = Kit.Field<TreeView>(admin, "servers");

@@ -48,7 +48,6 @@ namespace SharedLibrary.Devices
         RSSFeed,
         WebResource,
         UPnP,
-        UPNP_AV_REMOTE,
         WingsPlatinum,
         AKE,
         AMX,
@@ -83,6 +82,7 @@ namespace SharedLibrary.Devices
         WEB_RESOURCE = WebResource,
         Web = WebResource,
         UPnPDevice = UPnP,
+        UPNP_AV_REMOTE = UPnP,
         WINGS_PLATINUM = WingsPlatinum,
         // The viewer names the KNX gateways by these; they are the types the device classes carry.
         ABBussDevice = ABBIPGateway,
