@@ -5,6 +5,8 @@ using priberel.AppCode;
 using priberel.Controls.WF;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
+using SharedLibrary.Devices;
+using Tests.Devices;
 using Xunit;
 using static Tests.Viewer.ViewerSession;
 
@@ -57,6 +59,40 @@ namespace Tests.Viewer
             {
                 Program.MySettings.PathToPowerpointViewer = "";
                 Stop();
+            }
+        }
+
+        [Fact]
+        public void TextFieldPollsItsWebResource()
+        {
+            using (HttpPeer web = new HttpPeer())
+            {
+                web.Body = "21.5 C";
+                DeviceWebResource weather = new DeviceWebResource("Weather", null, 0);
+                // The field's GetText command: address, interval in seconds, alternative text.
+                IxvaraCommand poll = weather.CreateCommand("GetText");
+                poll.ConnectionIndex = 1;
+                poll.Trigger = CommandTrigger.OnChange;
+                poll.Parameters[0].Value = web.Url("/temp");
+                poll.Parameters[1].Value = 1;
+                poll.Parameters[2].Value = "n/a";
+                ControlPropertiesTextfield field = new ControlPropertiesTextfield(200, 40, 10, 10);
+                field.Commands.Add(poll);
+                ProjectProperties project = NewProject("Weather", Page("One", field));
+                project.Devices.Add(weather);
+                // Behind the licence gate: the test sets the licence in its own call.
+                Program.License = new LicenseModelPremium();
+                try
+                {
+                    Start(project);
+                    // The start waits 2 s for its devices; then the field fetches at once and again each second.
+                    WaitUntil(() => { lock (web.Requests) return web.Requests.Count >= 2; }, 6000);
+                }
+                finally
+                {
+                    Stop();
+                    Program.License = null;
+                }
             }
         }
 

@@ -79,9 +79,10 @@ namespace priberel.Controls.WF
                             updateWebResourceTimer = new System.Windows.Forms.Timer();
                             updateWebResourceTimer.Interval = int.Parse("" + command.Parameters[1].Value) * 1000;
                             updateWebResourceTimer.Tick += new EventHandler(updateWebResourceTimer_Tick);
-                            // The first fetch runs at once. The tick handler then enables the
-                            // timer, which is created disabled.
-                            updateWebResourceTimer_Tick(null, null);
+                            // The first fetch runs on the screen's thread, whose message loop
+                            // drives the timer that the tick handler then enables (it is created
+                            // disabled).
+                            Program.CurrentScreen.BeginInvoke(new EventHandler(updateWebResourceTimer_Tick));
                             break;
                         }
                     }
