@@ -186,8 +186,6 @@ namespace priberel
 
             ProjectView = new ProjectView();
             Application.Run(ProjectView);
-
-            EventLogger.FlushAll();
         }
 
         /// <summary>

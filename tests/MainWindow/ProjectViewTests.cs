@@ -134,6 +134,28 @@ namespace Tests.MainWindow
         }
 
         [Fact]
+        public void ProjectClosedAtOnceLeavesNoSchedulerOnTheDisposedProject()
+        {
+            Kit.WriteProject("Alpha");
+            Kit.OnSta(() =>
+            {
+                using (ProjectView view = Open())
+                {
+                    Select(view, "Alpha");
+                    Kit.Click(Kit.Field<Button>(view, "btnPlay"));
+                    Assert.True(Kit.WaitFor(() => Program.CurrentScreen != null && Program.CurrentScreen.IsHandleCreated));
+                    ViewerProject project = Program.CurrentProject;
+                    Kit.EndProject();
+
+                    // The start-up waits 2 s for the devices before it starts the scheduler.
+                    Assert.False(Kit.WaitFor(() => Kit.Field<System.Threading.Thread>(project, "scheduler") != null, 3000));
+                    Assert.False(ProjectExecutor.IsRunning);
+                    Assert.True(view.Visible);
+                }
+            });
+        }
+
+        [Fact]
         public void PropertiesPageSavesItsSettings()
         {
             Program.MySettings.DSSyncTime = false;

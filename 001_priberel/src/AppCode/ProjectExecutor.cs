@@ -218,6 +218,7 @@ namespace priberel.AppCode
     {
       IsRunning = true;
       WFProject project = null;
+      Thread dynamicComponents = null;
 
       try
       {
@@ -264,7 +265,7 @@ namespace priberel.AppCode
 
         // Connections, timers and the jukebox start beside the screen, so the screen shows while
         // the devices are still connecting.
-        Thread dynamicComponents = new Thread(new ThreadStart(project.StartDynamicComponents));
+        dynamicComponents = new Thread(new ThreadStart(project.StartDynamicComponents));
         dynamicComponents.IsBackground = true;
         dynamicComponents.Start();
 
@@ -290,6 +291,13 @@ namespace priberel.AppCode
         if (project != null)
         {
           priberel.Helper.EventLogger.Log("SYSTEM;Project ended: " + project.Name);
+
+          // A screen closed within its first seconds waits for the start-up thread, so that
+          // nothing starts on the disposed project.
+          if (dynamicComponents != null)
+          {
+            dynamicComponents.Join();
+          }
 
           // Disposing stops the connections, which still read Program.CurrentProject.
           project.Dispose();

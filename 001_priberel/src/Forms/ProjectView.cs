@@ -338,6 +338,7 @@ namespace priberel.Forms
             }
 
             Program.WriteLog("Program ended on " + DateTime.Now.ToShortDateString() + " at " + DateTime.Now.ToShortTimeString());
+            EventLogger.FlushAll();
 
             // Killing the process ends it immediately, so nothing after this line runs.
             // Application.Exit is only reached if Kill throws.
