@@ -2,11 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using priberel;
 using priberel.AppCode;
 using priberel.Controls;
 using priberel.Controls.WF;
 using priberel.DigitalSignage.Controls;
 using priberel.Helper;
+using SharedLibrary.Code;
+using SharedLibrary.Code.Properties;
+using SharedLibrary.Code.Templates;
+using Tests.MainWindow;
 using Xunit;
 using static Tests.Jukebox.JukeboxRig;
 
@@ -132,6 +137,50 @@ namespace Tests.Jukebox
                 Call(view, "OnKeyDown", new KeyEventArgs(Keys.Delete));
                 page.LoadXML();
                 Assert.Empty(rig.Project.JukeboxAppointmentSeries);
+            }
+        }
+
+        [Fact]
+        public void CalendarEditIsSavedWhenTheProjectEndsAndReadAtTheNextStart()
+        {
+            string root = Kit.Init();
+            try
+            {
+                string path = Kit.WriteProject("Evenings", p =>
+                    p.Pages.Add(new PageCalendarProperties("Calendar", new System.Drawing.Size(400, 300), 2, new ControlTemplateLabel())));
+                Appointment saved = new Appointment();
+                saved.StartDate = Today(9, 0).AddDays(1);
+                saved.EndDate = Today(10, 0).AddDays(1);
+                new CalendarXMLReaderWriter().WriteXML(new List<Appointment> { saved }, new List<Appointment>(),
+                    Path.Combine(Path.Combine(Path.Combine(root, "Runtime Storage"), "Evenings"), "Calendar.xml"));
+                Program.License = new LicenseModelAdvanced();
+                Program.LicenseJukebox = new LicenseModelJukebox();
+                Func<WFProject> start = () =>
+                {
+                    ProjectExecutor.ProjectPath = path;
+                    ProjectExecutor.Run();
+                    // The calendar is read by the project's start, before its scheduler runs.
+                    WaitFor(() => Program.CurrentProject != null && Field<System.Threading.Thread>(Program.CurrentProject, "scheduler") != null, 15000);
+                    return (WFProject)Program.CurrentProject;
+                };
+
+                WFProject project = start();
+                WFPageCalendar page = project.JukeboxCalendar;
+                page.Invoke(new MethodInvoker(() =>
+                {
+                    project.WingsPlaylists.Add(new priberel.Jukebox.WingsPlatinumPlaylist(project.Name, 0, "Evening"));
+                    page.UpdatePlaylistsAndTimelines();
+                    Call(Field<CalendarView>(page, "calendarView"), "SelectAppointment", Assert.Single(project.JukeboxAppointments));
+                    Field<ComboBox>(page, "comboPlaylists").SelectedIndex = 0;
+                }));
+                Kit.EndProject();
+
+                Assert.Equal("Evening", Assert.Single(start().JukeboxAppointments).Title);
+            }
+            finally
+            {
+                Kit.EndProject();
+                Kit.Cleanup(root);
             }
         }
 

@@ -299,6 +299,7 @@ namespace priberel.AppCode
             dynamicComponents.Join();
           }
 
+          project.SaveJukebox();
           // Disposing stops the connections, which still read Program.CurrentProject.
           project.Dispose();
 
