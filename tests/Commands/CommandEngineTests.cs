@@ -6,7 +6,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using priberel;
 using priberel.Controls;
+using priberel.Controls.WF;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
 using Xunit;
@@ -150,6 +152,42 @@ namespace Tests.Commands
             using (Image saved = Image.FromFile(shot))
                 Assert.Equal(new Size(50, 40), saved.Size);
             RunningProject.WaitFor(() => ((priberel.Controls.IMedia)run.Find(RunningProject.MediaId)).LastImageCreationTime == File.GetLastWriteTime(image), "image in media field " + run.ErrorLog);
+        }
+
+        [Fact]
+        public void MediaFolderPlaysItsPicturesOneAfterAnotherInTheMediaField()
+        {
+            string folder = Path.Combine(run.DataPath, "folder");
+            Directory.CreateDirectory(folder);
+            foreach (Color color in new[] { Color.Blue, Color.Red })
+            {
+                using (Bitmap bitmap = new Bitmap(8, 8))
+                {
+                    using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(color);
+                    bitmap.Save(Path.Combine(folder, color.Name + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+                }
+            }
+            WFMediaNew media = (WFMediaNew)run.Find(RunningProject.MediaId);
+            ((ControlPropertiesMedia)media.Properties).ImageDuration = 1000;
+            string dsFiles = Program.MySettings.PathDSFiles;
+            // Set as the program's start sets it; the folder's pictures lie outside it.
+            Program.MySettings.PathDSFiles = run.DataPath + "\\DSFiles";
+            Func<int> shown = () =>
+            {
+                int argb = 0;
+                run.OnUi(delegate { if (media.Image != null) argb = ((Bitmap)media.Image).GetPixel(4, 4).ToArgb(); });
+                return argb;
+            };
+            try
+            {
+                run.Click(run.Code(RunningProject.Own, new byte[] { 255, 31 }, RunningProject.MediaId, folder, false));
+                RunningProject.WaitFor(() => shown() == Color.Blue.ToArgb(), "first picture " + run.ErrorLog);
+                RunningProject.WaitFor(() => shown() == Color.Red.ToArgb(), "second picture " + run.ErrorLog);
+            }
+            finally
+            {
+                Program.MySettings.PathDSFiles = dsFiles;
+            }
         }
 
         [Fact]

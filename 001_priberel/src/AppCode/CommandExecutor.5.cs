@@ -1090,8 +1090,8 @@ namespace priberel.AppCode
         }
 
         /// <summary>
-        /// Plays every media file of the folder in name order, pictures for the field's image
-        /// duration, videos to their end.
+        /// Plays every media file of the folder in name order, as PlayFileSequenceInObject plays
+        /// them.
         /// </summary>
         private void LoadMediaFolderToObject(int objectId, string folder, bool loop)
         {
@@ -1137,9 +1137,10 @@ namespace priberel.AppCode
         }
 
         /// <summary>
-        /// Plays files one after another in the field's browser: a page is written that shows
-        /// each picture for the field's image duration and plays each video to its end, from the
-        /// start again when loop is set.
+        /// Plays files (full paths or addresses) one after another through the field's own
+        /// playlist playback, as a signage playlist plays: each picture for the field's image
+        /// duration; any other file as a video, which the playback gives the field's image
+        /// duration when more entries follow; from the start again when loop is set.
         /// </summary>
         private void PlayFileSequenceInObject(int objectId, List<string> files, bool loop, bool muteAudio)
         {
@@ -1148,36 +1149,20 @@ namespace priberel.AppCode
             if (control.Properties is ControlPropertiesMedia && ((ControlPropertiesMedia)control.Properties).ImageDuration > 0)
                 imageDuration = ((ControlPropertiesMedia)control.Properties).ImageDuration;
 
-            StringBuilder list = new StringBuilder();
+            DSCurrentAppointment appointment = new DSCurrentAppointment();
+            appointment.PlaylistEntries = new List<DSPlaylistEntry>();
             foreach (string file in files)
             {
-                string uri = file.Contains("://") ? file : new Uri(file).AbsoluteUri;
-                if (list.Length > 0)
-                    list.Append(",");
-                list.Append("'").Append(uri.Replace("\\", "\\\\").Replace("'", "\\'")).Append("'");
+                bool picture = HasExtension(file, imageExtensions);
+                DSPlaylistEntry entry = new DSPlaylistEntry(0, appointment.PlaylistEntries.Count, picture ? imageDuration : 0, false, 0, 0, muteAudio);
+                entry.MediaObject = new DSMediaobject(0);
+                entry.MediaObject.FullName = file;
+                entry.MediaObject.Type = picture ? DSMediaType.Image : DSMediaType.Video;
+                appointment.PlaylistEntries.Add(entry);
             }
+            appointment.LoopPlaylistEntries = loop;
 
-            StringBuilder page = new StringBuilder();
-            page.Append("<!DOCTYPE html>\r\n<html><head><meta http-equiv=\"X-UA-Compatible\" content=\"IE=edge\">\r\n");
-            page.Append("<style>html,body{margin:0;width:100%;height:100%;overflow:hidden;background:#000}");
-            page.Append("img,video{width:100%;height:100%;object-fit:contain}</style></head>\r\n");
-            page.Append("<body><div id=\"field\" style=\"width:100%;height:100%\"></div><script>\r\n");
-            page.Append("var files=[").Append(list).Append("];\r\n");
-            page.Append("var loop=").Append(loop ? "true" : "false").Append(";var muted=").Append(muteAudio ? "true" : "false");
-            page.Append(";var imageDuration=").Append(imageDuration).Append(";var index=-1;\r\n");
-            page.Append("function next(){index++;if(index>=files.length){if(!loop||files.length==0)return;index=0;}\r\n");
-            page.Append("var field=document.getElementById('field');field.innerHTML='';var file=files[index];\r\n");
-            page.Append("if(/\\.(jpg|jpeg|png|bmp|gif|tif|tiff)$/i.test(file)){var img=document.createElement('img');img.src=file;field.appendChild(img);setTimeout(next,imageDuration);}\r\n");
-            page.Append("else{var v=document.createElement('video');v.src=file;v.autoplay=true;v.muted=muted;v.onended=next;v.onerror=function(){setTimeout(next,1000);};field.appendChild(v);}}\r\n");
-            page.Append("next();\r\n</script></body></html>\r\n");
-
-            string tempFolder = Program.CommonAppDataPath + "\\temp";
-            if (!Directory.Exists(tempFolder))
-                Directory.CreateDirectory(tempFolder);
-            string pageFile = tempFolder + "\\mediasequence_" + objectId + ".html";
-            File.WriteAllText(pageFile, page.ToString(), Encoding.UTF8);
-
-            PlayMediaInObject(objectId, DSMediaType.Website, pageFile, loop, new Uri(Path.GetFullPath(pageFile)).AbsoluteUri, muteAudio);
+            RunOnScreen(new AppointmentPlayback(PlayAppointmentMethod), control, appointment);
         }
 
         /// <summary>

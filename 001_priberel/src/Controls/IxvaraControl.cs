@@ -522,7 +522,9 @@ namespace priberel.Controls
                     case DSMediaType.Website: embedded = media.WebsiteUrl; break;
                     case DSMediaType.Stream: embedded = media.StreamUrl; break;
                 }
-                string path = Program.MySettings.PathDSFiles + media.FolderPath + media.FullName;
+                // A medium of no signage database (ID 0, from a folder or M3U/PLS list played by a
+                // command) names its file by its full path or address.
+                string path = media.ID == 0 ? media.FullName : Program.MySettings.PathDSFiles + media.FolderPath + media.FullName;
                 // A single entry that loops with its playlist keeps playing instead of restarting.
                 bool loop = entry.LoopMedia || (this.playlistOrder.Count == 1 && this.playingAppointment.LoopPlaylistEntries);
                 try
