@@ -293,13 +293,13 @@ namespace priberel.AppCode
           priberel.Helper.EventLogger.Log("SYSTEM;Project ended: " + project.Name);
 
           // A screen closed within its first seconds waits for the start-up thread, so that
-          // nothing starts on the disposed project.
+          // nothing starts on the disposed project. The jukebox it loaded is saved with its edits.
           if (dynamicComponents != null)
           {
             dynamicComponents.Join();
+            project.SaveJukebox();
           }
 
-          project.SaveJukebox();
           // Disposing stops the connections, which still read Program.CurrentProject.
           project.Dispose();
 
