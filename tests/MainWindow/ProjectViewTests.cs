@@ -97,12 +97,23 @@ namespace Tests.MainWindow
         public void PlaysSelectsTheStartupProjectDeletesAndRefreshesTheList()
         {
             Kit.WriteProject("Alpha");
-            Kit.WriteProject("Beta");
+            string beta = Path.GetDirectoryName(Kit.WriteProject("Beta"));
+            using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(240, 180))
+            {
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(picture))
+                    g.Clear(System.Drawing.Color.Red);
+                picture.Save(Path.Combine(beta, "preview.png"), System.Drawing.Imaging.ImageFormat.Png);
+            }
             Kit.OnSta(() =>
             {
                 using (ProjectView view = Open())
                 {
                     Assert.Contains("Alpha", Titles(view));
+                    // A project's preview.png is its thumbnail.
+                    ProjectSelector selector = Kit.Field<ProjectSelector>(view, "projectSelector1");
+                    System.Drawing.Bitmap thumbnail = (System.Drawing.Bitmap)Kit.Find<ProjectPreview>(selector, p => p.Title == "Beta").PreviewImage;
+                    Assert.Equal(new System.Drawing.Size(120, 90), thumbnail.Size);
+                    Assert.Equal(System.Drawing.Color.Red.ToArgb(), thumbnail.GetPixel(60, 45).ToArgb());
                     Select(view, "Alpha");
                     Kit.Click(Kit.Field<Control>(view, "btnSelectAsStartupProject"));
                     Assert.Equal("Alpha", Program.MySettings.StartupProject);

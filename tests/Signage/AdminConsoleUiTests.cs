@@ -431,8 +431,17 @@ namespace Tests.Signage
                 text.TextobjectText = "Welcome to the lobby";
                 text.OperatorId = 1;
                 Assert.True(ui.Db.InsertMediaObject(text));
+                using (Bitmap picture = new Bitmap(4, 4))
+                    picture.Save(Path.Combine(ui.Share, "logo.png"), System.Drawing.Imaging.ImageFormat.Png);
+                DSMediaobject logo = new DSMediaobject(0);
+                logo.MediaName = logo.FullName = "logo.png";
+                logo.CreationDate = DateTime.Now;
+                logo.Type = DSMediaType.Image;
+                logo.OperatorId = 1;
+                Assert.True(ui.Db.InsertMediaObject(logo));
                 ui.LogIn("anna", "secret");
                 DateTime today = DateTime.Today;
+                Image preview = null;
 
                 List<string> seen = OnSelection(ui, "AppointmentDSProperties",
                     delegate(Form form)
@@ -451,6 +460,9 @@ namespace Tests.Signage
                         if (select == null)
                             return false;
                         ListView media = AdminConsoleUi.Field<ListView>(select, "listViewMediaobjects");
+                        // A picture's preview is read from the shared folder, whose path is built with '\'.
+                        SignageServers.Call(select, "StartPreview", media.Items.Cast<ListViewItem>().Single(i => i.Text == "logo.png"));
+                        preview = AdminConsoleUi.Field<Panel>(select, "panelPreview").BackgroundImage;
                         media.Items.Cast<ListViewItem>().Single(i => i.Text == "Welcome").Selected = true;
                         AdminConsoleUi.Field<Button>(select, "btnOK").PerformClick();
                         return true;
@@ -458,6 +470,7 @@ namespace Tests.Signage
                     ClickOk<DSAppointmentProperties2>());
 
                 Assert.Equal(3, seen.Count);
+                Assert.Equal(new Size(4, 4), preview.Size);
                 DSAppointment saved = ui.Db.AppointmentsWithin(today, today).Single();
                 uint playlist = ui.Db.PlaylistOfMediafield(saved.ID, display, "Screen");
                 DSPlaylistEntry entry = ui.Db.PlaylistEntriesAt(playlist).Single();

@@ -229,10 +229,10 @@ namespace priberel.Forms
 
             if (File.Exists(path + @"\preview.png"))
             {
-                // Image.FromFile keeps the file locked until the image is disposed. Only the
-                // 120x90 thumbnail is kept, so preview.png can still be replaced or the folder
-                // deleted.
-                using (Image tmp = Image.FromFile(path + @"\preview.png"))
+                // The file is read through a stream that is closed here. Only the 120x90
+                // thumbnail is kept, so preview.png can still be replaced or the folder deleted.
+                using (Stream stream = File.OpenRead(path + @"\preview.png"))
+                using (Image tmp = Image.FromStream(stream))
                 {
                     preview.PreviewImage = tmp.GetThumbnailImage(120, 90, null, new IntPtr());
                 }

@@ -180,7 +180,11 @@ namespace priberel.DigitalSignage.Forms
                     {
                         case DSMediaType.Image:
                             {
-                                this.panelPreview.BackgroundImage = Image.FromFile(path);
+                                using (Stream stream = File.OpenRead(path))
+                                using (Image img = Image.FromStream(stream))
+                                {
+                                    this.panelPreview.BackgroundImage = new Bitmap(img);
+                                }
                                 break;
                             }
                         case DSMediaType.Website:
