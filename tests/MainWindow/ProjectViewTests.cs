@@ -148,22 +148,34 @@ namespace Tests.MainWindow
         public void ProjectClosedAtOnceLeavesNoSchedulerOnTheDisposedProject()
         {
             Kit.WriteProject("Alpha");
-            Kit.OnSta(() =>
+            // The test host ignores exceptions on background threads; the program dies of them.
+            Exception unhandled = null;
+            UnhandledExceptionEventHandler record = (sender, e) => unhandled = (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += record;
+            try
             {
-                using (ProjectView view = Open())
+                Kit.OnSta(() =>
                 {
-                    Select(view, "Alpha");
-                    Kit.Click(Kit.Field<Button>(view, "btnPlay"));
-                    Assert.True(Kit.WaitFor(() => Program.CurrentScreen != null && Program.CurrentScreen.IsHandleCreated));
-                    ViewerProject project = Program.CurrentProject;
-                    Kit.EndProject();
+                    using (ProjectView view = Open())
+                    {
+                        Select(view, "Alpha");
+                        Kit.Click(Kit.Field<Button>(view, "btnPlay"));
+                        Assert.True(Kit.WaitFor(() => Program.CurrentScreen != null && Program.CurrentScreen.IsHandleCreated));
+                        ViewerProject project = Program.CurrentProject;
+                        Kit.EndProject();
 
-                    // The start-up waits 2 s for the devices before it starts the scheduler.
-                    Assert.False(Kit.WaitFor(() => Kit.Field<System.Threading.Thread>(project, "scheduler") != null, 3000));
-                    Assert.False(ProjectExecutor.IsRunning);
-                    Assert.True(view.Visible);
-                }
-            });
+                        // The start-up waits 2 s for the devices before it walks the pages and starts the scheduler.
+                        Assert.False(Kit.WaitFor(() => unhandled != null || Kit.Field<System.Threading.Thread>(project, "scheduler") != null, 4000));
+                        Assert.False(ProjectExecutor.IsRunning);
+                        Assert.True(view.Visible);
+                    }
+                });
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= record;
+            }
+            Assert.Null(unhandled);
         }
 
         [Fact]

@@ -292,12 +292,20 @@ namespace priberel.AppCode
         {
           priberel.Helper.EventLogger.Log("SYSTEM;Project ended: " + project.Name);
 
-          // A screen closed within its first seconds waits for the start-up thread, so that
-          // nothing starts on the disposed project. The jukebox it loaded is saved with its edits.
+          // A screen closed within its first seconds ends the start-up thread, so that it does not
+          // go on over the closed pages. Only a start-up that ran to its end loaded the jukebox,
+          // which is then saved with its edits.
           if (dynamicComponents != null)
           {
-            dynamicComponents.Join();
-            project.SaveJukebox();
+            if (dynamicComponents.IsAlive)
+            {
+              dynamicComponents.Abort();
+              dynamicComponents.Join();
+            }
+            else
+            {
+              project.SaveJukebox();
+            }
           }
 
           // Disposing stops the connections, which still read Program.CurrentProject.
