@@ -293,8 +293,8 @@ namespace priberel.AppCode
           priberel.Helper.EventLogger.Log("SYSTEM;Project ended: " + project.Name);
 
           // A screen closed within its first seconds ends the start-up thread, so that it does not
-          // go on over the closed pages. Only a start-up that ran to its end loaded the jukebox,
-          // which is then saved with its edits.
+          // go on over the closed pages. The jukebox is saved with its edits only after a start-up
+          // that ran to its end, which loaded it.
           if (dynamicComponents != null)
           {
             if (dynamicComponents.IsAlive)
