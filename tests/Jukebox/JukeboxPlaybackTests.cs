@@ -130,8 +130,13 @@ namespace Tests.Jukebox
             using (JukeboxRig rig = new JukeboxRig(connect: true))
             {
                 Playlist(rig, "Evening", 1);
-                DateTime start = DateTime.Now.AddDays(-7).AddMinutes(-1);
-                Appointment series = Appointment("Evening", start, start.AddMinutes(30));
+                // A series runs by its times of day within one day, so it spans today from 00:00 to
+                // 23:59; in the day's last minute no series starts, so the test waits for the next day.
+                DateTime now = DateTime.Now;
+                if (now.TimeOfDay >= new TimeSpan(23, 59, 0))
+                    System.Threading.Thread.Sleep(now.Date.AddDays(1).AddMilliseconds(100) - now);
+                DateTime start = DateTime.Today.AddDays(-7);
+                Appointment series = Appointment("Evening", start, start.AddHours(23).AddMinutes(59));
                 series.Series = true;
                 typeof(Appointment).GetField(DateTime.Today.DayOfWeek.ToString()).SetValue(series, true);
                 series.ExpirationDateUsed = true;
