@@ -258,7 +258,9 @@ namespace Tests.Signage
             {
                 ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
                 DateTime today = DateTime.Today;
-                uint app = ui.Db.InsertAppointment(today.AddHours(10), today.AddHours(11), false, Color.Blue, Color.Black, false, today, DateTime.Now, "Morning news", 1, 0, "");
+                // The week shown opens on Monday: its appointment at 00:00 is read whatever the hour now.
+                DateTime monday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
+                uint app = ui.Db.InsertAppointment(monday, monday.AddHours(1), false, Color.Blue, Color.Black, false, monday, DateTime.Now, "Morning news", 1, 0, "");
                 ui.LogIn("anna", "secret");
 
                 DSTabScheduleAdmin tab = ui.Tab<DSTabScheduleAdmin>("Schedule");

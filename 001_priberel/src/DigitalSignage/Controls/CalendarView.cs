@@ -90,14 +90,15 @@ namespace priberel.DigitalSignage.Controls
         #region Properties
 
         /// <summary>
-        /// The first day shown; only its date counts.
+        /// The first day shown, kept as its date: a time of day set with it is dropped, so what is
+        /// read back for the shown days starts at that day's 00:00.
         /// </summary>
         public DateTime StartDate
         {
             get { return startDate; }
             set
             {
-                startDate = value;
+                startDate = value.Date;
                 Invalidate();
             }
         }
