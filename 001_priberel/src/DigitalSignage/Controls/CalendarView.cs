@@ -278,7 +278,7 @@ namespace priberel.DigitalSignage.Controls
             dayIndex = Math.Max(0, Math.Min(daysToShow - 1, dayIndex));
             int slotIndex = (p.Y - HeaderHeight + ScrollOffset) / HalfHourHeight;
             slotIndex = Math.Max(0, Math.Min(slotsPerDay - 1, slotIndex));
-            return startDate.Date.AddDays(dayIndex).AddMinutes(slotIndex * 30);
+            return startDate.AddDays(dayIndex).AddMinutes(slotIndex * 30);
         }
 
         internal DrawnAppointment AppointmentAt(Point p)
@@ -558,7 +558,7 @@ namespace priberel.DigitalSignage.Controls
             base.OnPaint(e);
             Graphics g = e.Graphics;
 
-            DateTime firstDay = startDate.Date;
+            DateTime firstDay = startDate;
             DateTime afterLastDay = firstDay.AddDays(daysToShow);
             List<Appointment> appointments = OnResolveAppointments(firstDay, afterLastDay.AddTicks(-1));
 
