@@ -65,7 +65,7 @@ namespace priberel.AppCode
 
         protected virtual void Dispose(bool disposing)
         {
-            if (!disposed)
+            if (!disposed && disposing)
             {
                 for (int i = 0; i < AssociatedFaders.Count; i++)
                 {
