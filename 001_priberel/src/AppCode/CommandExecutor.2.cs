@@ -180,7 +180,7 @@ namespace priberel.AppCode
                                               if (sendBytes[0] == DigitalCommand.FADE_SET_GROUP_VALUE ||
                                                   sendBytes[0] == DigitalCommand.FADE_SET_OUTPUT_VALUE)
                                               {
-                                                  float newFadeValue = parentControl.Value;
+                                                  float newFadeValue = value;
                                                   // value here between 0 and 32767
                                                   if (sendBytes[0] == DigitalCommand.FADE_SET_OUTPUT_VALUE)
                                                   {
@@ -195,15 +195,16 @@ namespace priberel.AppCode
                                                   sendBytes[4] = valBytes[1];
                                                   if (sendBytes[0] == DigitalCommand.FADE_SET_GROUP_VALUE)
                                                   {
-                                                      Program.CurrentProject.FaderValues[sendBytes[2]].SetValue(parentControl.Value, parentControl);
+                                                      Program.CurrentProject.FaderValues[sendBytes[2]].SetValue(value, parentControl);
                                                   }
                                                   else
                                                   {
-                                                      Program.CurrentProject.AudioChannelValues[sendBytes[2]].SetValue(parentControl.Value, parentControl);
+                                                      Program.CurrentProject.AudioChannelValues[sendBytes[2]].SetValue(parentControl != null ? value : (int) newFadeValue, parentControl);
                                                   }
                                               }
                                               else if (sendBytes[0] == DigitalCommand.SWITCH_GROUP_VALUE)
                                               {
+                                                  if (parentControl != null)
                                                   switch (parentControl.MouseStatusBeforeMouseDown)
                                                   {
                                                       case ObjectStatus.DEFAULT:
@@ -1156,6 +1157,11 @@ namespace priberel.AppCode
                                           {
                                               for (int i = 0; i < execEvt.MakroCommands.Count; i++)
                                               {
+                                                  if (execEvt.MakroCommands[i].ConnectionIndex == -1)
+                                                  {
+                                                      execEvt.MakroCommands[i].ConnectionIndex = execEvt.ConnectionIndex;
+                                                  }
+
                                                   ExecuteEvent(execEvt.MakroCommands[i]);
                                               }
                                           }
