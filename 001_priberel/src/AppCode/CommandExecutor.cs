@@ -237,7 +237,11 @@ namespace priberel.AppCode
                     // This runs once after all commands, whether or not individual commands
                     // failed.
                     FinalizeIndicatorStatusUpdate();
-
+                }
+                catch (Exception ex)
+                { }
+                finally
+                {
                     // Process wait events
                     try
                     {
@@ -252,8 +256,6 @@ namespace priberel.AppCode
                     {
                     }
                 }
-                catch (Exception ex)
-                { }
 
                 // Cleared inside the lock, after the pause has been lifted, so callers see "not
                 // running" only once the control accepts events again.
