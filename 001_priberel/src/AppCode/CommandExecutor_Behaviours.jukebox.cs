@@ -342,7 +342,7 @@ namespace priberel.AppCode
                 while (startValue != endValue)
                 {
                     sclanCommand[5] = System.Convert.ToByte(startValue);
-                    ((DeviceProtocols.DeviceProtocolSCLan)Program.CurrentProject.Controllers[connectionIndex].Connection.DeviceProtocol).SendValues[sclanCommand[2]] = (byte)int.Parse(sclanCommand[5].ToString());
+                    ((DeviceProtocols.DeviceProtocolSCLan)Program.CurrentProject.Controllers[connectionIndex].Connection.DeviceProtocol).SendValues[sclanCommand[2] - 1] = (byte)int.Parse(sclanCommand[5].ToString());
 
                     byte[] cmd = new byte[((DeviceProtocols.DeviceProtocolSCLan)Program.CurrentProject.Controllers[connectionIndex].Connection.DeviceProtocol).SendValues.Length + 1];
                     cmd[0] = 160;
@@ -354,7 +354,7 @@ namespace priberel.AppCode
                 }
                 sclanCommand[5] = System.Convert.ToByte(endValue);
 
-                ((DeviceProtocols.DeviceProtocolSCLan)Program.CurrentProject.Controllers[connectionIndex].Connection.DeviceProtocol).SendValues[sclanCommand[2]] = (byte)int.Parse(sclanCommand[5].ToString());
+                ((DeviceProtocols.DeviceProtocolSCLan)Program.CurrentProject.Controllers[connectionIndex].Connection.DeviceProtocol).SendValues[sclanCommand[2] - 1] = (byte)int.Parse(sclanCommand[5].ToString());
 
                 byte[] newCmd = new byte[((DeviceProtocols.DeviceProtocolSCLan)Program.CurrentProject.Controllers[connectionIndex].Connection.DeviceProtocol).SendValues.Length + 1];
                 newCmd[0] = 160;
