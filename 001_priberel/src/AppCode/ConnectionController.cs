@@ -533,7 +533,8 @@ namespace priberel.AppCode
                     // lastSendTime holds DateTime ticks, so SendInterval is scaled by
                     // SCSecond.Millisecond into the same unit before comparing. With SendInterval
                     // 0 every telegram goes straight out and the ring buffer is never touched.
-                    if (SendInterval == 0 || DateTime.Now.Ticks > this.lastSendTime + this.SendInterval * SCSecond.Millisecond)
+                    if (SendInterval == 0 || (this.writePointer == this.readPointer && !this.sendBufferFull
+                        && DateTime.Now.Ticks > this.lastSendTime + this.SendInterval * SCSecond.Millisecond))
                     {
                         this.Connection.Send(toSend, true);
                         this.lastSendTime = DateTime.Now.Ticks;
@@ -552,13 +553,14 @@ namespace priberel.AppCode
                             if (this.writePointer == this.readPointer)
                                 this.sendBufferFull = true;
                             this.sendBufferEmpty = false;
-                            // The drain timer fires first after SendInterval ms and then every
-                            // SendInterval ms. It disposes itself once the buffer is empty, so the
-                            // next queued telegram creates a new one.
-                            if (this.sendBufferCallbackTimer == null)
-                                this.sendBufferCallbackTimer = new System.Threading.Timer(
-                                    new TimerCallback(this.SendBufferCallbackMethod), null, this.SendInterval, this.SendInterval);
                         }
+                        // The drain timer fires first after SendInterval ms and then every
+                        // SendInterval ms. It disposes itself once the buffer is empty, so the
+                        // next queued telegram creates a new one; Stop() disposes it too and keeps
+                        // the queue, so a full queue also creates one.
+                        if (this.sendBufferCallbackTimer == null)
+                            this.sendBufferCallbackTimer = new System.Threading.Timer(
+                                new TimerCallback(this.SendBufferCallbackMethod), null, this.SendInterval, this.SendInterval);
                     }
                 }
             }
