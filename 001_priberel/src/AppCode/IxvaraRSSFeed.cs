@@ -41,8 +41,8 @@ namespace priberel.AppCode
         }
 
         /// <summary>
-        /// Runs until the thread is aborted; any exception also ends the loop, and polling then
-        /// stops for good.
+        /// Runs until the thread is aborted; any other exception during a poll is traced and the
+        /// next poll still runs.
         /// </summary>
         private void Download()
         {
@@ -50,6 +50,8 @@ namespace priberel.AppCode
             {
                 while (true)
                 {
+                    try
+                    {
                     reader = new RSSReader();
                     reader.RdfMode = this.RDF;
                     feed = reader.Retrieve(URL);
@@ -72,6 +74,15 @@ namespace priberel.AppCode
                     {
                         oldHeadlines = newHeadlines;
                         child.Text = newHeadlines;
+                    }
+                    }
+                    catch (ThreadAbortException)
+                    {
+                        throw;
+                    }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                     }
                     Thread.Sleep(this.RefreshInterval * 60 * 1000);
                 }
