@@ -85,7 +85,7 @@ namespace priberel.AppCode
         {
             if (!this.disposed)
             {
-                for (int i = 0; i < AssociatedButtons.Count; i++)
+                for (int i = 0; disposing && i < AssociatedButtons.Count; i++)
                 {
                     try
                     {
