@@ -125,6 +125,19 @@ namespace Tests.Jukebox
         }
 
         [Fact]
+        public void SchedulerStartsTheDueAppointmentWithoutTheShowControlConnection()
+        {
+            using (JukeboxRig rig = new JukeboxRig())
+            {
+                Appointment due = Appointment("Evening", DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(30));
+                rig.Project.JukeboxAppointments.Add(due);
+                Call(rig.Project, "SchedulerCheckAppointments");
+                Assert.True(due.StartEventsExecuted);
+                Assert.Same(due, rig.Project.CurrentStartAppointment);
+            }
+        }
+
+        [Fact]
         public void SchedulerStartsASeriesOnItsWeekdayOnlyBeforeItExpires()
         {
             using (JukeboxRig rig = new JukeboxRig(connect: true))

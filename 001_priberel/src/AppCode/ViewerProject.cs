@@ -1730,7 +1730,7 @@ namespace priberel.AppCode
                         {
                             if (appointment.StartEventsExecuted == false)
                             {
-                                if (this.ParentWP.ApplicationStatus == 1)
+                                if (this.ParentWP != null && this.ParentWP.ApplicationStatus == 1)
                                     this.ExecuteWingsStopTriggerIfSet();
 
                                 this.CurrentStartAppointment = appointment;
@@ -1822,7 +1822,7 @@ namespace priberel.AppCode
 
                                     if (appointment.StartEventsExecuted == false)
                                     {
-                                        if (this.ParentWP.ApplicationStatus == 1)
+                                        if (this.ParentWP != null && this.ParentWP.ApplicationStatus == 1)
                                             this.ExecuteWingsStopTriggerIfSet();
 
                                         this.CurrentStartAppointment = appointment;
