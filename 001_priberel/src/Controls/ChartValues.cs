@@ -26,6 +26,8 @@ namespace priberel.Controls
             reader.Read();
             if (!isEmptyElement)
             {
+                reader.MoveToContent();
+                bool valuesEmpty = reader.IsEmptyElement;
                 reader.ReadStartElement("values");
                 // Entries are added to whatever the dictionary already holds. A duplicate key
                 // makes Add throw.
@@ -45,6 +47,10 @@ namespace priberel.Controls
                     reader.MoveToContent();
                 }
                 reader.ReadEndElement();
+                if (!valuesEmpty)
+                {
+                    reader.ReadEndElement();
+                }
             }
         }
 
