@@ -313,7 +313,7 @@ namespace priberel.Controls.WF
                                             {
                                                 try
                                                 {
-                                                    System.Drawing.Image imgClone = (System.Drawing.Image)cur.Properties.MouseOverImage.Clone();
+                                                    using (System.Drawing.Image imgClone = (System.Drawing.Image)cur.Properties.MouseOverImage.Clone())
                                                     // Only the one key's rectangle is copied from the
                                                     // hover image, so just the key under the pointer
                                                     // changes look.
@@ -334,7 +334,7 @@ namespace priberel.Controls.WF
                                             {
                                                 try
                                                 {
-                                                    System.Drawing.Image imgClone = (System.Drawing.Image)cur.Properties.MouseDownImage.Clone();
+                                                    using (System.Drawing.Image imgClone = (System.Drawing.Image)cur.Properties.MouseDownImage.Clone())
                                                     e.Graphics.DrawImage(imgClone,
                                                         new Rectangle(new Point(imageLocation.X + cur.Properties.RealLocation.X,
                                                                                 imageLocation.Y + cur.Properties.RealLocation.Y),
@@ -556,7 +556,7 @@ namespace priberel.Controls.WF
             // HACK:
             // If this is not called before the GraphicsPath test is done,
             // it will be locked until a content is changed.
-            CreateGraphics();
+            CreateGraphics().Dispose();
             System.Drawing.Drawing2D.Matrix matrix;
             
             foreach (WFControl control in this.controls)
@@ -573,6 +573,8 @@ namespace priberel.Controls.WF
                         region.Transform(matrix);
                         if (region.IsVisible(p))
                         {
+                            matrix.Dispose();
+                            region.Dispose();
                             return control;
                         }
                         else
