@@ -630,7 +630,7 @@ namespace priberel.Controls.WF
                     )
                     {
                         if (A.ExcludedDays.IndexOf(
-                            A.StartDate.AddDays(i).ToShortDateString()) == -1
+                            " " + A.StartDate.AddDays(i).ToShortDateString() + " ") == -1
                         )
                         {
                             if (A.ExpirationDateUsed)
