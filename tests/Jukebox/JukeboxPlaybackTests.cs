@@ -84,6 +84,12 @@ namespace Tests.Jukebox
                 Call(Field<WFButton>(viewer, "btnPlay"), "ExecuteSpecialButtonEvents");
                 WaitFor(() => rig.Peer.Playing == 3);
                 Assert.Same(read, rig.Project.ParentWP.CurrentPlayingPlaylist);
+
+                // A duplicate is saved as well.
+                Field<ListView>(editor, "listAvailablePlaylists").Items[0].Selected = true;
+                editor.DuplicateClicked();
+                editor.LoadXML();
+                Assert.Equal(new[] { "Playlist0", "Playlist00" }, rig.Project.WingsPlaylists.ConvertAll(p => p.Name).ToArray());
             }
         }
 

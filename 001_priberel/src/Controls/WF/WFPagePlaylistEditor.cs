@@ -200,6 +200,7 @@ namespace priberel.Controls.WF
                     // those entries with the original.
                     Program.CurrentProject.WingsPlaylists[Program.CurrentProject.WingsPlaylists.Count - 1].Timelines = new List<Jukebox.WingsPlatinumTimeline>(ActivePlaylist.Timelines);
                     UpdateAvailablePlaylists();
+                    SaveXML();
                 }
             }
         }
