@@ -121,7 +121,7 @@ namespace priberel.DeviceProtocols
             int lenght = data.Length;
 
             // Start packet + Datalenght + (data * 2) + stop packet
-            byte[] output = new byte[100 * 2 + 2];
+            byte[] output = new byte[3 + 2 * lenght];
             int output_position = 0;
             long input_position = 0;
 
@@ -200,7 +200,7 @@ namespace priberel.DeviceProtocols
 
                 msg_body_length = BitConverter.ToInt32(bytes_in, 6);
 
-                if (msg_body_length > bytes_in.Length)
+                if (msg_body_length + 10 > bytes_in.Length)
                 {
                     tmp_buffer = bytes_in;
                     return;
@@ -302,6 +302,8 @@ namespace priberel.DeviceProtocols
                 }
             }
 
+            tmp_buffer = null;
+
             if ((end_position > -1) && (bytes_in.Length > end_position))
             {
                 // if there are more messages afterwords, process them
@@ -309,8 +311,6 @@ namespace priberel.DeviceProtocols
                 Array.Copy(bytes_in, end_position, temp, 0, temp.Length);
                 ProcessInput(temp);
             }
-
-            tmp_buffer = null;
         }
 
         private void FinalizeInputProcessing()
@@ -476,6 +476,8 @@ namespace priberel.DeviceProtocols
                         int bytesRead = Client.Receive(buffer);
                         if (bytesRead > 0)
                             fs.Write(buffer, 0, bytesRead);
+                        else
+                            return;
                     }
                 }
 
