@@ -20,7 +20,8 @@ namespace priberel.DeviceProtocols
 	{
 		readonly OutlookXMLReaderWriter outlookReaderWrite = new OutlookXMLReaderWriter();
 		IRDOFolder calendarFolder;
-		bool outlookLoading;
+		static readonly object outlookLoadingLock = new object();
+		static bool outlookLoading;
 		public Thread WaitForOutlookSlotThread = null;
 		public Thread DownloadAppointmentsThread = null;
 		public int RefreshInterval = 1;
@@ -107,7 +108,7 @@ namespace priberel.DeviceProtocols
 			}
 			catch (Exception) { }
 			
-			Marshal.ReleaseComObject(calendarFolder);
+			if (calendarFolder != null) Marshal.ReleaseComObject(calendarFolder);
 			calendarFolder = null;
 
             Marshal.ReleaseComObject(Session);
@@ -136,10 +137,15 @@ namespace priberel.DeviceProtocols
 
 				while (true)
 				{
-					if (!outlookLoading)
+					bool slotTaken;
+					lock (outlookLoadingLock)
 					{
-						outlookLoading = true;
+						slotTaken = !outlookLoading;
+						if (slotTaken) outlookLoading = true;
+					}
 
+					if (slotTaken)
+					{
 						if (!Session.LoggedOn)
 						{
 							// When the global override is set, profile, subfolder and password
