@@ -53,9 +53,11 @@ namespace priberel.DeviceProtocols {
                 }
             } catch (ThreadAbortException) {
             } catch (Exception ex) {
-                Connection.Connected = false;
-                Connection.ErrorMessage = ex.Message;
-                Connection.Error();
+                if (Connection != null) {
+                    Connection.Connected = false;
+                    Connection.ErrorMessage = ex.Message;
+                    Connection.Error();
+                }
             }
         }
 
@@ -100,6 +102,9 @@ namespace priberel.DeviceProtocols {
         /// </summary>
         internal string GetAllRSSHeadlines(int max_number, string separator, bool line_break) {
             string result = "";
+            if (feed == null) {
+                return result;
+            }
             for (int i = 0; i < feed.Items.Count; i++) {
                 if (i >= max_number) {
                     break;
