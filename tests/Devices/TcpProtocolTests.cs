@@ -38,6 +38,11 @@ namespace Tests.Devices
                 peer.Send(Encoding.ASCII.GetBytes("VOL=42;"));
                 Assert.True(Kit.Until(() => volume.Value != null && volume.Value.ToString() == "42"), "reply did not reach the variable: " + volume.Value);
                 Assert.True(Kit.Until(() => c.AwaitedResponses.Count == 0));
+
+                // Bytes before the reply's fixed text are not part of the value.
+                volume = Kit.AwaitReply(c, "VOL=%1;");
+                peer.Send(Encoding.ASCII.GetBytes("\r\nVOL=7;"));
+                Assert.True(Kit.Until(() => volume.Value != null && volume.Value.ToString() == "7"), "reply did not reach the variable: " + volume.Value);
             }
         }
 

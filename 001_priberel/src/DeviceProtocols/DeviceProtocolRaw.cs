@@ -62,14 +62,15 @@ namespace priberel.DeviceProtocols
 
                                 for (int j = 0; j < splitResponse.Length; j++)
                                 {
-									if (str_bytes.IndexOf(splitResponse[j], startIndex) == -1)
+									int partIndex = str_bytes.IndexOf(splitResponse[j], startIndex);
+									if (partIndex == -1)
                                     {
                                         found = false;
                                         break;
                                     }
 									// Each part must appear in order; the extra + 1 assumes a
 									// parameter is at least one character wide.
-									startIndex += splitResponse[j].Length + 1;
+									startIndex = partIndex + splitResponse[j].Length + 1;
                                 }
 
                                 // Parse the parameters and return the values
@@ -88,7 +89,7 @@ namespace priberel.DeviceProtocols
                                     }
                                     else
                                     {
-                                        int lastIndex = 0;
+                                        int lastIndex = str_bytes.IndexOf(splitResponse[0]);
                                         string returnValue = "";
 
                                         for (int j = 0; j < splitResponse.Length; j++)
