@@ -232,9 +232,9 @@ namespace priberel.DeviceProtocols
         byte[] WriteMessage(byte[] data)
         {
             bytes = data.Length;
-            // Fixed 202-byte buffer: with every data byte escaped, a message of 100 bytes
-            // (MAX_MESSAGE_BYTES) needs 2 + 200 bytes. The trailing STOP byte needs one more.
-            send_data = new byte[202];
+            // Buffer sized for the worst case: START, length, every data byte escaped, and the
+            // trailing STOP byte.
+            send_data = new byte[3 + 2 * bytes];
             i = 0;
             send_bytes = 0;
             message_bytes = 0;
