@@ -386,8 +386,11 @@ namespace priberel.DeviceProtocols
                 base.Connection.Send(request.toByteArray(), false);
             }
             // Restarts numbering so the next session's first Sequence read returns 0.
-            this.innerSequence = 1;
-            this.threadAliveSend.Abort();
+            this.innerSequence = 0;
+            if (this.threadAliveSend != null)
+            {
+                this.threadAliveSend.Abort();
+            }
         }
 
         /// <summary>
@@ -420,6 +423,7 @@ namespace priberel.DeviceProtocols
         /// </summary>
         private void WaitForAckMethod(object o)
         {
+            this.DisposeWaitForTimer();
             base.Connection.Error();
         }
 
