@@ -74,7 +74,7 @@ namespace priberel.DeviceProtocols
             // Only one download runs at a time; a request made while the client is busy is
             // dropped, not queued.
             if (!webClient.IsBusy)
-                webClient.DownloadDataAsync(new Uri(url), img, alternate_text);
+                webClient.DownloadDataAsync(new Uri(url), new Object[] { img, null }, alternate_text);
         }
 
         public void GetText(String url, ITextfield txt, SystemVariable var, String alternate_text)
@@ -96,8 +96,8 @@ namespace priberel.DeviceProtocols
         {
             try
             {
-                // Only array state is handled. Image requests pass the IMedia itself, not an
-                // array, so they never reach FinalizeGetImage here.
+                // Only array state is handled. Image requests pass an array holding the IMedia
+                // first, so they reach FinalizeGetImage here.
                 if (userState is Object[])
                 {
                     Object[] obj_array = (Object[])userState;
