@@ -138,17 +138,21 @@ namespace priberel.DigitalSignage.Controls
             timerDrag.Tick += new EventHandler(timerDrag_Tick);
             treeViewFolders.NodeMouseClick += new TreeNodeMouseClickEventHandler(treeViewFolders_NodeMouseClick);
 
-            // Tree drag, drop and rename handlers are attached only for groups with folder move
-            // rights.
+            // Tree node drag and rename handlers are attached only for groups with folder move
+            // rights. The tree's drop handlers are also attached for groups with media move rights.
             if (currentUsersGroup.FolderMove)
+            {
+                treeViewFolders.AfterLabelEdit += new NodeLabelEditEventHandler(treeViewFolders_AfterLabelEdit);
+                treeViewFolders.BeforeLabelEdit += new NodeLabelEditEventHandler(treeViewFolders_BeforeLabelEdit);
+                treeViewFolders.ItemDrag += new ItemDragEventHandler(treeViewFolders_ItemDrag);
+            }
+
+            if (currentUsersGroup.FolderMove || currentUsersGroup.MediaMove)
             {
                 treeViewFolders.GiveFeedback += new GiveFeedbackEventHandler(treeViewFolders_GiveFeedback);
                 treeViewFolders.DragLeave += new EventHandler(treeViewFolders_DragLeave);
-                treeViewFolders.AfterLabelEdit += new NodeLabelEditEventHandler(treeViewFolders_AfterLabelEdit);
                 treeViewFolders.DragDrop += new DragEventHandler(treeViewFolders_DragDrop);
                 treeViewFolders.DragEnter += new DragEventHandler(treeViewFolders_DragEnter);
-                treeViewFolders.BeforeLabelEdit += new NodeLabelEditEventHandler(treeViewFolders_BeforeLabelEdit);
-                treeViewFolders.ItemDrag += new ItemDragEventHandler(treeViewFolders_ItemDrag);
                 treeViewFolders.DragOver += new DragEventHandler(treeViewFolders_DragOver);
             }
 
@@ -342,6 +346,8 @@ namespace priberel.DigitalSignage.Controls
                     treeViewFolders.DoDragDrop(bitmap, DragDropEffects.Move);
                     DragHelper.ImageList_EndDrag();
                 }
+                dragNode = null;
+                timerDrag.Enabled = false;
 
                 // dispose of artifacts
                 treeGraphic.Dispose();
@@ -565,13 +571,16 @@ namespace priberel.DigitalSignage.Controls
             int mouseY = mousePoint.Y;
 
             // Reuses image 0 of imageListDrag, which only the tree's own drag fills. The drag
-            // starts only when BeginDrag succeeds.
-            if (DragHelper.ImageList_BeginDrag(imageListDrag.Handle, 0, mouseX, mouseY))
+            // image is shown only when BeginDrag succeeds; the drag itself starts either way.
+            bool imageDrag = DragHelper.ImageList_BeginDrag(imageListDrag.Handle, 0, mouseX, mouseY);
+
+            // The drag is started on the tree, not on the list, so the drop arrives in
+            // treeViewFolders_DragDrop. That handler recognises it by dragItems being set and
+            // dragNode being null.
+            treeViewFolders.DoDragDrop(dragItems, DragDropEffects.Move);
+            dragItems = null;
+            if (imageDrag)
             {
-                // The drag is started on the tree, not on the list, so the drop arrives in
-                // treeViewFolders_DragDrop. That handler recognises it by dragItems being set and
-                // dragNode being null.
-                treeViewFolders.DoDragDrop(dragItems, DragDropEffects.Move);
                 DragHelper.ImageList_EndDrag();
             }
         }
@@ -805,7 +814,7 @@ namespace priberel.DigitalSignage.Controls
 
             if (currentUsersGroup.FolderDelete)
             {
-                btnFilesRemoveFolder.Visible = (listViewFiles.SelectedItems.Count > 0) & folderSelected;
+                btnFilesRemoveFolder.Visible = (listViewFiles.SelectedItems.Count > 0) & folderSelected & currentUsersGroup.MediaDelete;
             }
             else
             {
