@@ -1336,7 +1336,14 @@ namespace priberel.DigitalSignage.Controls
                 {
                     selected = treeViewSlaveGroups.SelectedNode.Parent;
                 }
-                UpdateSlavesList(UInt32.Parse(selected.Tag.ToString()), selected.ImageIndex == (int)SlaveImageIndex.Group);
+                if (selected != null)
+                {
+                    UpdateSlavesList(UInt32.Parse(selected.Tag.ToString()), selected.ImageIndex == (int)SlaveImageIndex.Group);
+                }
+                else
+                {
+                    UpdateSlavesList(0, true);
+                }
             }
         }
 
