@@ -326,8 +326,8 @@ namespace Tests.Signage
                 Assert.Equal(ui.Db.Settings.PathSharedFolder, AdminConsoleUi.Field<TextBox>(tab, "txtSharedFolderPath").Text);
                 Assert.Equal(10m, AdminConsoleUi.Field<NumericUpDown>(tab, "numPageDurationInSeconds").Value);
 
-                // MySQL leaves backups to its own tools and says so; the reset empties the database.
-                List<string> seen = AdminConsoleUi.Answer(5000, AdminConsoleUi.Click("Yes"), AdminConsoleUi.Click("OK"));
+                // A backup file is chosen; MySQL leaves backups to its own tools and says so. The reset empties the database.
+                List<string> seen = AdminConsoleUi.Answer(5000, AdminConsoleUi.Click("Yes"), AdminConsoleUi.Click("Open"), AdminConsoleUi.Click("OK"));
                 AdminConsoleUi.Field<Button>(tab, "btnLoadBackup").PerformClick();
                 Assert.Contains("'MySql Administrator' for loading a MySql backup file", seen.Last());
                 Assert.Single(ui.Db.SlaveGroups);

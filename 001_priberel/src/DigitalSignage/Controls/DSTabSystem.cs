@@ -201,6 +201,12 @@ namespace priberel.DigitalSignage.Controls
                     path = ConvertToUNC(path);
                 }
 
+                if (path.Length == 0)
+                {
+                    MessageBox.Show(RM.GetString("ERROR_NO_NETWORK_PATH"));
+                    return;
+                }
+
                 Uri pathAsUri = new Uri(path);
                 // Only UNC paths are stored. A local path shows an error and leaves
                 // PathSharedFolder unchanged.
@@ -262,7 +268,8 @@ namespace priberel.DigitalSignage.Controls
                 MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
             {
-                db.ResetDatabaseWithBackup(openFileDialog1.FileName);
+                if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
+                    db.ResetDatabaseWithBackup(openFileDialog1.FileName);
             }
         }
 
