@@ -151,6 +151,7 @@ namespace priberel.DigitalSignage.Database
             // Playlist and Timeline are copied by reference, not cloned.
             app.Playlist = this.Playlist;
             app.SourceEmbedded = this.SourceEmbedded;
+            app.MD5 = this.MD5;
             app.StartDate = this.StartDate;
             if (StartEvents != null)
             {
