@@ -210,6 +210,12 @@ namespace Tests.Signage
             Assert.Equal(new[] { monday }, db.AppointmentsWithin(new DateTime(2030, 1, 7), new DateTime(2030, 1, 7)).Select(a => a.ID).ToArray());
             Assert.Equal("Start", db.AppointmentAt(monday).StartPageName);
             Assert.True(db.SlaveHasUpdated(display));
+
+            // A medium listed twice keeps both places when an entry before them is deleted.
+            uint twice = db.MediaObjectAt("a.png", folder).ID;
+            Assert.True(db.InsertPlaylistEntry(playlist, new DSPlaylistEntry(twice, 2, 3000, false, 1, 0, false)));
+            Assert.True(db.DeleteFromPlaylist(playlist, db.MediaObjectAt("b.png", folder).ID, 1));
+            Assert.Equal(new[] { 0, 1 }, db.PlaylistEntriesAt(playlist).Select(e => e.Ordernumber).ToArray());
         }
 
         [Fact]

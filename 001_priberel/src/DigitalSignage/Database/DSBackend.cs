@@ -782,7 +782,7 @@ namespace priberel.DigitalSignage.Database
             if (folderId != 0)
                 cmd = "select * from mediaobject where fatherFolderID=@folderID and fullName=@fullName;";
             else
-                cmd = "select * from mediaobject where fatherFolderID is null and fullName=@fullName;";
+                cmd = "select * from mediaobject where (fatherFolderID is null or fatherFolderID=0) and fullName=@fullName;";
             DbDataReader reader = null;
             try
             {
@@ -1853,7 +1853,7 @@ namespace priberel.DigitalSignage.Database
         {
             try
             {
-                string cmd = "update playlist_mediaObject set orderNumber=@newOrderNumber where playlistID=@playlistId and mediaobjectID = @mediaObjectId;";
+                string cmd = "update playlist_mediaObject set orderNumber=@newOrderNumber where playlistID=@playlistId and mediaobjectID = @mediaObjectId and orderNumber=@newOrderNumber+1;";
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 parameters.Add("@newOrderNumber", newOrderNumber);
                 parameters.Add("@playlistId", playlistId);
@@ -3328,7 +3328,7 @@ namespace priberel.DigitalSignage.Database
             DbDataReader reader = null;
             try
             {
-                string cmd = "select count(*) from mediaobject where operatorID=@operatorID;";
+                string cmd = "select count(*) from appointment where creatorID=@operatorID;";
                 reader = CreateReader(cmd, "@operatorID", operatorId);
                 if (reader != null)
                 {
@@ -4739,7 +4739,7 @@ namespace priberel.DigitalSignage.Database
             {
                 string cmd = "insert into transfer (Typ, Name, Transfering, LastActivity, slaveID) values (@dsMode, @filename, true, NOW(), @slaveId);";
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
-                parameters.Add("@dsMode", (int)dsMode);
+                parameters.Add("@dsMode", (int)dSMode);
                 parameters.Add("@filename", filename);
                 parameters.Add("@slaveId", slaveId);
                 if (ExecuteCommand(cmd, parameters) > 0)
