@@ -111,11 +111,12 @@ namespace Tests.Signage
             db.InsertRemoteCommand(display, RemoteCommandType.ExecuteMacro, "1");
             db.InsertRemoteCommand(display, RemoteCommandType.JumpToPage, "1");
             db.InsertRemoteCommand(display, RemoteCommandType.JumpToPage, "0", DateTime.Now.AddHours(1));
+            db.InsertRemoteCommand(display, RemoteCommandType.JumpToPage, "0", DateTime.Now.AddMinutes(-5));
             DigitalSignageChecker checker = new DigitalSignageChecker();
             try
             {
                 checker.Start();
-                Pump(() => project.Pages.IndexOf(project.CurrentPage) == 1 && db.RemoteCommandBySlave(display).Count == 0);
+                Pump(() => project.Pages.IndexOf(project.CurrentPage) == 1 && db.RemoteCommandBySlave(display).Count == 1);
             }
             finally
             {
@@ -126,8 +127,9 @@ namespace Tests.Signage
             // The variable was set before the button ran, the button before the page jump.
             Assert.Equal(new[] { "button 3 temp 25 page 0" }, seen.ToArray());
             Assert.Equal(1, project.Pages.IndexOf(project.CurrentPage));
-            // All ran and left the queue; the one due in an hour was dropped unrun.
-            Assert.Empty(db.RemoteCommandBySlave(display));
+            // All ran and left the queue; the one five minutes overdue was dropped unrun, and the one
+            // due in an hour waits for its time.
+            Assert.True(db.RemoteCommandBySlave(display)[0].ExecutionTime > DateTime.Now);
         }
 
         [Fact]

@@ -216,15 +216,15 @@ namespace priberel.DigitalSignage
                             Boolean startCommand = false;
                             Boolean deleteCommand = false;
 
-                            // Dated commands run only from 60 seconds before their time until 1
-                            // second after it. Commands due later than 60 seconds are deleted, and
-                            // commands more than 1 second overdue are left in the queue untouched.
+                            // Dated commands run only from 1 second before their time until 60
+                            // seconds after it. Commands more than 60 seconds overdue are deleted,
+                            // and commands due later are left in the queue until their time.
                             if (control.UseDate)
                             {
                                 TimeSpan diff = DateTime.Now.Subtract(control.ExecutionTime);
 
-                                if (diff.TotalSeconds <= 1 && diff.TotalSeconds >= -60) startCommand = true;
-                                else if (diff.TotalSeconds < -60) deleteCommand = true;
+                                if (diff.TotalSeconds >= -1 && diff.TotalSeconds <= 60) startCommand = true;
+                                else if (diff.TotalSeconds > 60) deleteCommand = true;
                             }
                             else startCommand = deleteCommand = true;
                             
@@ -306,9 +306,13 @@ namespace priberel.DigitalSignage
                         lock (Program.DigitalSignageDBDisplay)
                             this.currentAppointments = Program.DigitalSignageDBDisplay.CurrentAppointments(Program.MySettings.DSDisplayID);
 
-                        // A null result means the query failed; the pass is skipped, and the
-                        // continue also skips the 10 second sleep.
-                        if (this.currentAppointments == null) continue;
+                        // A null result means the query failed; the pass is skipped after the
+                        // same 10 second wait, because continue bypasses the sleep at the end.
+                        if (this.currentAppointments == null)
+                        {
+                            Thread.Sleep(10000);
+                            continue;
+                        }
 
                         int sleepMilliseconds = 0;
                         foreach (DSCurrentAppointment app in oldApps)
