@@ -74,9 +74,14 @@ namespace priberel.DigitalSignage
 					// There is no need to throw an exception here as the folder already exists
 					return false;
 				}
-				// The URI is built from the folder name alone under the server root, while the
-				// existence check above uses the father's path plus the name.
-				FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + settings.FTPSettings.Address + "/" + folderName));
+				// The URI is built from the father's path plus the folder name, the same path the
+				// existence check above uses.
+				string folderPath = (fathersPath + folderName).Replace("\\", "/").Replace("//", "/");
+				if (!folderPath.StartsWith("/"))
+				{
+					folderPath = "/" + folderPath;
+				}
+				FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + settings.FTPSettings.Address + folderPath));
 				request.Method = WebRequestMethods.Ftp.MakeDirectory;
 				request.UseBinary = true;
 				request.KeepAlive = false;
@@ -299,17 +304,16 @@ namespace priberel.DigitalSignage
 			{
 				DSMediaobject mediaObject = db.MediaObjectAt(mediaId);
 				string folderPath = db.BuildDirectoryPath("", mediaObject.FatherFolderId);
-				// If a file with the new name already exists, nothing is renamed but true is still
-				// returned, so callers cannot tell a skipped rename from a done one.
+				// If a file with the new name already exists, nothing is renamed and false is
+				// returned.
 				if(!FileExistsFTP(folderPath + newMediaName))
 				{
-					// The result of the rename is ignored, so a failed rename still returns true.
-					MoveDirectoryOrFileFTP(folderPath + mediaObject.FullName, folderPath + newMediaName);
-					return true;
+					// The result of the rename is returned to the caller.
+					return MoveDirectoryOrFileFTP(folderPath + mediaObject.FullName, folderPath + newMediaName);
 				}
 				else
 				{
-					return true;
+					return false;
 				}
 			}
 			catch
@@ -900,9 +904,10 @@ namespace priberel.DigitalSignage
 		/// <returns>True if the download was successful false otherwise.</returns>
 		private bool DownloadFTP(string sourcePath, string destPath, bool overwrite)
 		{
+			FileStream fileStream = null;
+			FtpWebResponse response = null;
 			try
 			{
-				FileStream fileStream = null;
 				if (overwrite && File.Exists(destPath))
 				{
 					File.Delete(destPath);
@@ -922,7 +927,7 @@ namespace priberel.DigitalSignage
 				request.KeepAlive = false;
 				request.Proxy = proxySettings;
 				request.Credentials = new NetworkCredential(settings.FTPSettings.User, settings.FTPSettings.Password);
-				FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+				response = (FtpWebResponse)request.GetResponse();
 				Stream responseStream = response.GetResponseStream();
 				int bufferSize = 2048;
 				int bytesRead;
@@ -959,6 +964,17 @@ namespace priberel.DigitalSignage
 			catch
 			{
 				return false;
+			}
+			finally
+			{
+				if (fileStream != null)
+				{
+					fileStream.Close();
+				}
+				if (response != null)
+				{
+					response.Close();
+				}
 			}
 		}
 
