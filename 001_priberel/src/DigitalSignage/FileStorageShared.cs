@@ -274,14 +274,14 @@ namespace priberel.DigitalSignage
 				string folderPath = db.BuildDirectoryPathSharedFolder("", mediaObject.FatherFolderId);
 				if(!File.Exists(folderPath + newMediaName))
 				{
-					// If the new name already exists, nothing is renamed but true is still
+					// If the new name already exists, nothing is renamed and false is
 					// returned.
 					File.Move(folderPath + mediaObject.FullName, folderPath + newMediaName);
 					return true;
 				}
 				else
 				{
-					return true;
+					return false;
 				}
 			}
 			catch
