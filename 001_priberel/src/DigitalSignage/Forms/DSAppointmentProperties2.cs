@@ -208,7 +208,7 @@ namespace priberel.DigitalSignage.Forms
                     FillPagesCombo();
                 }
             }
-            else
+            else if (comboDisplayGroup.Items.Count > 0)
             {
                 comboDisplayGroup.SelectedIndex = 0;
             }
@@ -596,7 +596,7 @@ namespace priberel.DigitalSignage.Forms
         private void btnOK_Click(object sender, System.EventArgs e)
         {
             appointment.Title = txtName.Text;
-            appointment.StartPageName = comboPages.SelectedItem.ToString();
+            appointment.StartPageName = comboPages.SelectedItem != null ? comboPages.SelectedItem.ToString() : tempStartPageName;
             DateTime date = dtPickerStartDate.Value;
             DateTime time = dtPickerStartTime.Value;
             DateTime endTime = dtPickerEndTime.Value;
