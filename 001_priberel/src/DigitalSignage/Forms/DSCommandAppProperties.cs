@@ -336,6 +336,7 @@ namespace priberel.DigitalSignage.Forms
             {
                 this.db.DeleteAppointment(childID);
             }
+            this.appointment.StartPageName = this.tempStartPageName;
             List<uint> childIDs = new List<uint>();
             foreach (DSAppointment uidt in this.childAppointments)
             {
