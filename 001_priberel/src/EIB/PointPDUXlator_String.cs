@@ -64,8 +64,8 @@ namespace priberel.EIB
 			}
 			if (this.charset.Equals("ISO-8859-1"))
 			{
-				// Encoding.Default is the system's ANSI code page.
-				return System.Text.Encoding.@Default.GetString(array);
+				// Each byte is one ISO-8859-1 character.
+				return System.Text.Encoding.GetEncoding("ISO-8859-1").GetString(array);
 			}
 			if (this.charset.Equals("US-ASCII"))
 			{
@@ -95,7 +95,7 @@ namespace priberel.EIB
 					byte[] array2;
 					if (this.charset.Equals("ISO-8859-1"))
 					{
-						array2 = System.Text.Encoding.@Default.GetBytes(this.content);
+						array2 = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(this.content);
 					}
 					else
 					{
