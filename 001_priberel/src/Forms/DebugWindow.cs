@@ -189,7 +189,22 @@ namespace priberel.Forms
 
 		private void DebugWindow_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
 		{
-			Program.CurrentScreen.DebugWindowOpened = false;
+			foreach(ConnectionController controller in Program.CurrentProject.Controllers)
+			{
+				controller.ConnectionStateChangedEvent -= new ConnectionController.ConnectionStateChanged(controller_ConnectionStateChangedEvent);
+			}
+			foreach(SystemVariable variable in Program.CurrentProject.Properties.SystemVariables)
+			{
+				variable.ValueChangedEvent -= new SharedLibrary.Code.SystemVariable.ValueChanged(var_ValueChangedEvent);
+			}
+			foreach(IxvaraTimer timer in Program.CurrentProject.Properties.Timers)
+			{
+				timer.StatusChangedEvent -= new SharedLibrary.Code.IxvaraTimer.StatusChanged(timer_StatusChangedEvent);
+			}
+			if (Program.CurrentScreen != null)
+			{
+				Program.CurrentScreen.DebugWindowOpened = false;
+			}
 		}
 
 		private void listViewDevices_DoubleClick(object sender, System.EventArgs e)
