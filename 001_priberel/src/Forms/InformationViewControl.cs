@@ -203,7 +203,7 @@ namespace priberel.Forms
 					webClient.DownloadFile(installFileUri, iniFilename);
 
 					labelAvailableVersion.Text = IniFile.ReadValue(iniFilename, "Global", "Version").Trim();
-					if (Application.ProductVersion.CompareTo(labelAvailableVersion.Text) < 0)
+					if (new Version(Application.ProductVersion).CompareTo(new Version(labelAvailableVersion.Text)) < 0)
 						btnUpdate.Enabled = true;
 					else
 						btnUpdate.Enabled = false;
@@ -217,7 +217,7 @@ namespace priberel.Forms
 						webClient.DownloadFile(installFileUri, iniFilename);
 
 						labelAvailableVersion.Text = IniFile.ReadValue(iniFilename, "Global", "Version").Trim();
-						if (Application.ProductVersion.CompareTo(labelAvailableVersion.Text) < 0)
+						if (new Version(Application.ProductVersion).CompareTo(new Version(labelAvailableVersion.Text)) < 0)
 							btnUpdate.Enabled = true;
 						else
 							btnUpdate.Enabled = false;
