@@ -17,6 +17,8 @@ namespace priberel.Forms
 
 		private WFProject project;
 		
+		private bool cursorHidden;
+		
 		private System.ComponentModel.IContainer components;
 		
 		public IxvaraScreenWF(WFProject proj) : base( proj.Properties.Resolution )
@@ -105,10 +107,12 @@ namespace priberel.Forms
 				this.MinimizeBox = false;
 			}
 			
-			if(Program.MySettings.HideCursor)
-				Cursor.Hide();
-			else
+			if(Program.MySettings.HideCursor) {
+				if(!cursorHidden) { Cursor.Hide(); cursorHidden = true; }
+			} else if(cursorHidden) {
 				Cursor.Show();
+				cursorHidden = false;
+			}
 		}
 		
 		protected override void Dispose(bool disposing)
