@@ -967,12 +967,17 @@ namespace priberel.Forms
                     else
                     {
                         comboLiveVideoType2.SelectedIndex = 0;
-                        ApplyAdapterSettings2(true);
                     }
 
                     // This is called directly, because setting SelectedIndex to its current value
                     // raises no event and the form would not be filled.
                     comboLiveVideoType2_SelectedIndexChanged(null, null);
+
+                    // The analog capture is built only once the form holds this channel's values.
+                    if (comboLiveVideoType2.SelectedIndex == 0)
+                    {
+                        ApplyAdapterSettings2(true);
+                    }
                 }
                 else
                 {
