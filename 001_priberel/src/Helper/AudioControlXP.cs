@@ -11,7 +11,7 @@ namespace priberel.Helper
         {
             this.volume = MixerXp.getVolume();
 
-            new Thread(threadMixer).Start();
+            new Thread(threadMixer) { IsBackground = true }.Start();
         }
         public int Volume
         {
