@@ -33,9 +33,9 @@ namespace priberel.DeviceProtocols {
         public override void ProcessInput(byte[] bytes_in) {
             EventLogger.Log("RECEIVED;" + Connection.Controller.Name, bytes_in);
             try {
-                // A five-byte message framed by 0x3F carries the button number in byte 3; other
+                // A five-byte message framed by START_BYTE and STOP_BYTE carries the button number in byte 3; other
                 // messages carry it in byte 2. Button numbers start at 1.
-                if (bytes_in.Length == 5 && bytes_in[0] == 0x3F && bytes_in[4] == 0x3F) {
+                if (bytes_in.Length == 5 && bytes_in[0] == START_BYTE && bytes_in[4] == STOP_BYTE) {
                     MacroFunctionExecute(ButtonAssociations[bytes_in[3] - 1]);
                 } else {
                     // Short or malformed messages and unknown buttons raise an exception, which is

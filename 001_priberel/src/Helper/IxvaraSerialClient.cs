@@ -137,13 +137,12 @@ namespace priberel.Helper
                 if (this.Client.BytesToRead > 0)
                 {
                     byte[] bytes = new byte[this.Client.BytesToRead];
-                    char[] chars = new char[this.Client.BytesToRead];
-                    int count = this.Client.Read(chars, 0, chars.Length);
+                    int count = this.Client.Read(bytes, 0, bytes.Length);
                     if (count > 0)
                     {
-                        // Characters read through the port's encoding are turned back into ASCII
-                        // bytes before being passed to the protocol.
-                        bytes = System.Text.Encoding.ASCII.GetBytes(chars, 0, count);
+                        // The raw bytes read from the port are trimmed to the count actually read
+                        // before being passed to the protocol.
+                        Array.Resize(ref bytes, count);
                         this.DeviceProtocol.ProcessInput(bytes);
                         // logging
                         try
@@ -162,7 +161,6 @@ namespace priberel.Helper
                         // received string; larger chunks leave it unchanged.
                         if (bytes.Length < 1000)
                             Controller.LastReceivedString = System.Text.Encoding.ASCII.GetString(bytes,0 , bytes.Length);
-                        chars = null;
                         bytes = null;
                     }
                     else
