@@ -124,6 +124,12 @@ namespace Tests.Devices
                 Assert.True(Kit.Until(() => c.Connected));
                 c.Send(new byte[] { 0x31 });
                 Assert.Equal("31", Kit.Hex(peer.Read(1)));
+                // A peer that closes the link in order is also seen to go, and the link comes back.
+                peer.Client.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                peer.Client.Close();
+                Assert.True(Kit.Until(() => !c.Connected));
+                peer.Accept(9000);
+                Assert.True(Kit.Until(() => c.Connected));
                 // The state was reported on the way: up, down, up again (the event follows the flag).
                 Assert.True(Kit.Until(() =>
                 {

@@ -148,8 +148,8 @@ namespace priberel.Helper
                 // Daten empfangen
                 byte[] receiveBytes = new byte[1024];
                 int bytes;
-                // Receive blocks; a return of 0 means the peer closed, and the loop then retries
-                // every 10 ms.
+                // Receive blocks; a return of 0 means the peer closed, and the connection is then
+                // treated as aborted.
                 bytes = this.client.Receive(receiveBytes, 0, receiveBytes.Length, SocketFlags.None);
 
                 if (bytes > 0)
@@ -174,7 +174,7 @@ namespace priberel.Helper
 
                     l = null;
                 }
-                else System.Threading.Thread.Sleep(10);
+                else throw new SocketException((int)SocketError.ConnectionReset);
 
                 receiveBytes = null;
             }
