@@ -170,9 +170,15 @@ namespace priberel.Helper
 
                         l = null;
                     }
-                    else System.Threading.Thread.Sleep(100);
+                    else
+                    {
+                        System.Threading.Thread.Sleep(100);
+                        // The client closed the connection; release it so Main accepts the next one.
+                        this.Close();
+                        return;
+                    }
 
-                    // After every read, including an empty one, a fixed two-byte command is passed
+                    // After every read that returned data, a fixed two-byte command is passed
                     // through the protocol and sent.
                     this.Send(new byte[]{ 0x28, 0x00}, true);
                 }
