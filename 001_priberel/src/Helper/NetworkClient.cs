@@ -72,7 +72,7 @@ namespace priberel.Helper
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             finally
             {
@@ -137,7 +137,7 @@ namespace priberel.Helper
                 {
                     throw new FileNotFoundException(RM.GetString("FILE_NOT_FOUND"), name);
                 }
-                using (FileStream fs = File.Open(Application.StartupPath + @"\" + name, FileMode.Open))
+                using (FileStream fs = File.Open(Application.StartupPath + @"\" + name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     long size = fs.Length;
                     long bytesSent = 0L;
@@ -339,6 +339,10 @@ namespace priberel.Helper
                 this.SendIdentMessage(this.Status);
                 while ((this.client != null) && this.client.Connected)
                 {
+                    if (this.client.Poll(0, SelectMode.SelectRead) && (this.client.Available == 0))
+                    {
+                        break;
+                    }
                     if (this.client.Available > 0)
                     {
                         this.bytes = null;
@@ -574,8 +578,16 @@ namespace priberel.Helper
                         {
                             case TransferMode.Project:
                                 this.SendStatusMessage(RM.GetString("EXTRACTING"));
-                                this.ExtractProject();
-                                Program.UpdateProjectList = true;
+                                try
+                                {
+                                    this.ExtractProject();
+                                    Program.UpdateProjectList = true;
+                                }
+                                catch (Exception ex)
+                                {
+                                    // A failed extraction is reported, as a failed update is, and the list stays as it is.
+                                    Program.ErrorOccured(RM.GetString("ERROR_PROJECT_LOAD") + ": " + ex.Message);
+                                }
                                 break;
 
                             case TransferMode.Update:
@@ -732,7 +744,7 @@ namespace priberel.Helper
             int index = 0;
             for (int i = 0; i < files.Length; i++)
             {
-                using (FileStream stream = File.Open(files[i], FileMode.Open))
+                using (FileStream stream = File.Open(files[i], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     length = stream.Length;
                     files[i] = files[i].Replace(Program.CommonAppDataPath + @"\", "");
