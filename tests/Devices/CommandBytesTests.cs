@@ -22,6 +22,9 @@ namespace Tests.Devices
             IxvaraCommand connect = new DeviceOwnDevice("Own", null, 0).CreateCommand("Connect");
             connect.Parameters[0].Value = "%Value%";
             Assert.Equal(new byte[] { 218, 3 }, processor.ProcessValue(connect.Values, connect.Parameters, 3));
+            // a value beyond the byte's range is not sent, and the parameter still takes the next value
+            processor.ProcessValue(connect.Values, connect.Parameters, 300);
+            Assert.Equal(new byte[] { 218, 4 }, processor.ProcessValue(connect.Values, connect.Parameters, 4));
         }
     }
 }

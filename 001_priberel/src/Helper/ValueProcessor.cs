@@ -39,6 +39,8 @@ namespace priberel.Helper
                             // Saved so the overwrite below can be undone, keeping the configured
                             // value (e.g. "%Value%") for the next call.
                             noalter_value = param.Value;
+                            try
+                            {
 
                             switch (param.ValueType)
                             {
@@ -216,7 +218,11 @@ namespace priberel.Helper
                                 }
                             }
 
-                            param.Value = noalter_value;
+                            }
+                            finally
+                            {
+                                param.Value = noalter_value;
+                            }
                         }
                     }
                 }
