@@ -75,7 +75,7 @@ namespace priberel.Jukebox
             }
             set
             {
-                innerAvailable = true;
+                innerAvailable = value;
                 UpdateListViewItem();
             }
         }
