@@ -292,6 +292,7 @@ namespace SharedLibrary.Code
 					sure = true;
 					if (cmd.Parameters != null && Parameters != null)
 					{
+						if (cmd.Parameters.Count != Parameters.Count) { return false; }
 						if (cmd.Parameters.Count == Parameters.Count)
 						{
 							for (int t = 0; t < Parameters.Count; t++)
@@ -301,6 +302,7 @@ namespace SharedLibrary.Code
 									return false;
 								}
 							}
+							if (cmd.Values.Count != Values.Count) { return false; }
 							if (cmd.Values.Count == Values.Count)
 							{
 								for (int t = 0; t < Values.Count; t++)
