@@ -16,8 +16,8 @@ namespace SharedLibrary.Code.Properties
     public class ControlPropertiesChart : ControlProperties, ISerializable
     {
         /// <summary>
-        /// Difference between the start time and a sample's timestamp, both in SCSecond.Second
-        /// units; it is compared against 12, 24 and 168 to pick the high/low windows.
+        /// Difference between the start time and a sample's timestamp, rounded up to whole hours;
+        /// it is compared against 12, 24 and 168 to pick the high/low windows.
         /// </summary>
         private long cumulated_hours = 0;
         private long time_begin = 0;
@@ -28,17 +28,16 @@ namespace SharedLibrary.Code.Properties
         /// </summary>
         private double scaleY = 4.0d;
         /// <summary>
-        /// Horizontal pixels per time unit. It matches the Minutes setting of Scaling, which is
-        /// applied only through the Scaling setter, so a new chart keeps this factor until Scaling
-        /// is assigned.
+        /// Horizontal pixels per time unit. It matches the default Hours setting of Scaling, and
+        /// the Scaling setter updates it whenever Scaling is assigned.
         /// </summary>
-        private double scaleX = 1.0d / 1.2d;
+        private double scaleX = 1.0d / 72d;
 
         //[0.2.2.0]
         private double newHourMax12 = double.MinValue;
         /// <summary>
         /// The running extremes start at the opposite limits so the first sample in a window always
-        /// replaces them. They are never reset, so they accumulate across every redraw.
+        /// replaces them. They are reset at the start of every redraw.
         /// </summary>
         private double newHourMin12 = double.MaxValue;
         private double newHourMax24 = double.MinValue;
@@ -388,6 +387,12 @@ namespace SharedLibrary.Code.Properties
                         {
                             int timescale = 1;
                             time_begin = DateTime.Now.Ticks / SCSecond.Second;
+                            newHourMax12 = double.MinValue;
+                            newHourMin12 = double.MaxValue;
+                            newHourMax24 = double.MinValue;
+                            newHourMin24 = double.MaxValue;
+                            newWeekMax = double.MinValue;
+                            newWeekMin = double.MaxValue;
                             foreach (long timestamp in Values.Keys)
                             {
                                 double value = Values[timestamp];
@@ -408,11 +413,10 @@ namespace SharedLibrary.Code.Properties
                                 }
 
                                 //[0.2.2.0]: inizio
-                                cumulated_hours = time_begin - timestamp;
+                                cumulated_hours = (time_begin - timestamp + 3599) / 3600;
                                 
                                 // The three windows overlap, so one sample can update all of them.
-                                // The thresholds 12, 24 and 168 are compared in the same units as
-                                // the timestamps.
+                                // The thresholds 12, 24 and 168 are compared in hours.
                                 if (cumulated_hours <= 12)
                                 {
                                     if (value > newHourMax12) newHourMax12 = value;
@@ -439,12 +443,12 @@ namespace SharedLibrary.Code.Properties
                     }
 
                     //[0.2.2.0]: inizio
-                    hourMax12 = Math.Round(newHourMax12, 2);
-                    hourMax24 = Math.Round(newHourMax24, 2);
-                    hourMin12 = Math.Round(newHourMin12, 2);
-                    hourMin24 = Math.Round(newHourMin24, 2);
-                    weekMax = Math.Round(newWeekMax, 2);
-                    weekMin = Math.Round(newWeekMin, 2);
+                    hourMax12 = newHourMax12 == double.MinValue ? 0 : Math.Round(newHourMax12, 2);
+                    hourMax24 = newHourMax24 == double.MinValue ? 0 : Math.Round(newHourMax24, 2);
+                    hourMin12 = newHourMin12 == double.MaxValue ? 0 : Math.Round(newHourMin12, 2);
+                    hourMin24 = newHourMin24 == double.MaxValue ? 0 : Math.Round(newHourMin24, 2);
+                    weekMax = newWeekMax == double.MinValue ? 0 : Math.Round(newWeekMax, 2);
+                    weekMin = newWeekMin == double.MaxValue ? 0 : Math.Round(newWeekMin, 2);
                     //[0.2.2.0]: fine
                 }
             }
@@ -538,9 +542,8 @@ namespace SharedLibrary.Code.Properties
             new_prop.visible = visible;
             new_prop.showInDesignView = showInDesignView;
             new_prop.groupName = groupName;
-            // Assigned to the field, so the copy's scaleX keeps its constructor value and does not
-            // follow this Scaling.
-            new_prop.scaling = scaling;
+            // Assigned through the property, so the copy's scaleX follows this Scaling.
+            new_prop.Scaling = scaling;
             new_prop.loggedValueString = loggedValueString;
             new_prop.loggedValue = loggedValue;
             new_prop.unitX = unitX;
