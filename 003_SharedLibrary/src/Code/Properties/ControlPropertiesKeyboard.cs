@@ -417,6 +417,7 @@ namespace SharedLibrary.Code.Properties
             new_prop.keysList = keysList;
             new_prop.buttonCountHorz = buttonCountHorz;
             new_prop.buttonCountVert = buttonCountVert;
+            new_prop.mode = mode;
             // This recomputes the button size from the copied realSize and counts, so the copy is
             // consistent before its first image build.
             new_prop.UpdateButtonSize();
