@@ -375,9 +375,10 @@ namespace SharedLibrary.Code.Properties
             copy.enableImageLoop = enableImageLoop;
             copy.imageDuration = imageDuration;
             // The image is cloned so that each copy can dispose its own without affecting the
-            // other; imageDesc is not copied and keeps its empty default.
+            // other.
             if (image != null)
                 copy.image = (Image)image.Clone();
+            copy.imageDesc = imageDesc;
             return copy;
         }
         #endregion
