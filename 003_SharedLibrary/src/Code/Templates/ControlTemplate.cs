@@ -451,17 +451,17 @@ namespace SharedLibrary.Code.Templates
 			template.Down_BackColor = this.Down_BackColor;
 			template.Down_BackColor2 = this.Down_BackColor2;
 			template.Down_GradientMode = this.Down_GradientMode;
-			template.Down_Image = this.Down_Image;
+			template.Down_Image = this.Down_Image == null ? null : (Image)this.Down_Image.Clone();
 			template.Down_ImagesTiled = this.Down_ImagesTiled;
 			template.Down_LineColor = this.Down_LineColor;
 			template.GradientMode = this.GradientMode;
-			template.Image = this.Image;
+			template.Image = this.Image == null ? null : (Image)this.Image.Clone();
 			template.ImagesTiled = this.ImagesTiled;
 			template.LineColor = this.LineColor;
 			template.Over_BackColor = this.Over_BackColor;
 			template.Over_BackColor2 = this.Over_BackColor2;
 			template.Over_GradientMode = this.Over_GradientMode;
-			template.Over_Image = this.Over_Image;
+			template.Over_Image = this.Over_Image == null ? null : (Image)this.Over_Image.Clone();
 			template.Over_ImagesTiled = this.Over_ImagesTiled;
 			template.Over_LineColor = this.Over_LineColor;
 			template.Shape = this.Shape;
@@ -591,7 +591,7 @@ namespace SharedLibrary.Code.Templates
 		{
 			return new ControlTemplateChart(this.Name)
 				       {
-				       	Author = this.Author, BackColor = this.BackColor, Description = this.Description, Font = this.Font, ForeColor = this.ForeColor, LineColor = this.LineColor, ReadOnly = this.ReadOnly, Size = this.Size, BackColor2 = this.BackColor2, GradientMode = this.GradientMode, Image = this.Image, ImageDescription = this.ImageDescription, UseColors = this.UseColors, LineWidth = this.LineWidth
+				       	Author = this.Author, BackColor = this.BackColor, Description = this.Description, Font = this.Font, ForeColor = this.ForeColor, LineColor = this.LineColor, ReadOnly = this.ReadOnly, Size = this.Size, BackColor2 = this.BackColor2, GradientMode = this.GradientMode, Image = this.Image == null ? null : (Image)this.Image.Clone(), ImageDescription = this.ImageDescription, UseColors = this.UseColors, LineWidth = this.LineWidth
 				       	};
 		}
 
@@ -730,7 +730,7 @@ namespace SharedLibrary.Code.Templates
 		{
 			return new ControlTemplateFader(this.Name)
 				       {
-				       	Author = this.Author, BackColor = this.BackColor, Description = this.Description, Font = this.Font, ForeColor = this.ForeColor, LineColor = this.LineColor, ReadOnly = this.ReadOnly, Size = this.Size, Knob_BackColor = this.Knob_BackColor, BackColor2 = this.BackColor2, Down_BackColor = this.Down_BackColor, Down_BackColor2 = this.Down_BackColor2, Down_GradientVertical = this.Down_GradientVertical, Down_Image = this.Down_Image, BorderColor = this.BorderColor, Down_BorderColor = this.Down_BorderColor, GradientVertical = this.GradientVertical, Image = this.Image, KnobSize = this.KnobSize, LabelMax = this.LabelMax, LabelMin = this.LabelMin, GridHeight = this.GridHeight, UseColors = this.UseColors
+				       	Author = this.Author, BackColor = this.BackColor, Description = this.Description, Font = this.Font, ForeColor = this.ForeColor, LineColor = this.LineColor, ReadOnly = this.ReadOnly, Size = this.Size, Knob_BackColor = this.Knob_BackColor, BackColor2 = this.BackColor2, Down_BackColor = this.Down_BackColor, Down_BackColor2 = this.Down_BackColor2, Down_GradientVertical = this.Down_GradientVertical, Down_Image = this.Down_Image == null ? null : (Image)this.Down_Image.Clone(), BorderColor = this.BorderColor, Down_BorderColor = this.Down_BorderColor, GradientVertical = this.GradientVertical, Image = this.Image == null ? null : (Image)this.Image.Clone(), KnobSize = this.KnobSize, LabelMax = this.LabelMax, LabelMin = this.LabelMin, GridHeight = this.GridHeight, UseColors = this.UseColors
 				       	};
 		}
 
@@ -878,7 +878,7 @@ namespace SharedLibrary.Code.Templates
 		{
 			return new ControlTemplateIndicator(this.Name)
 				       {
-				       	Author = this.Author, BackColor = this.BackColor, Description = this.Description, Font = this.Font, ForeColor = this.ForeColor, LineColor = this.LineColor, ReadOnly = this.ReadOnly, Size = this.Size, BackColor2 = this.BackColor2, Off_BackColor = this.Off_BackColor, Off_BackColor2 = this.Off_BackColor2, Off_GradientMode = this.Off_GradientMode, Off_LineColor = this.Off_LineColor, GradientMode = this.GradientMode, Image = this.Image, ImageDescription = this.ImageDescription, Off_Image = this.Off_Image, Off_ImageDescription = this.Off_ImageDescription, UseColors = this.UseColors, Shape = this.Shape, CornerRadius = this.CornerRadius, BorderWidth = this.BorderWidth
+				       	Author = this.Author, BackColor = this.BackColor, Description = this.Description, Font = this.Font, ForeColor = this.ForeColor, LineColor = this.LineColor, ReadOnly = this.ReadOnly, Size = this.Size, BackColor2 = this.BackColor2, Off_BackColor = this.Off_BackColor, Off_BackColor2 = this.Off_BackColor2, Off_GradientMode = this.Off_GradientMode, Off_LineColor = this.Off_LineColor, GradientMode = this.GradientMode, Image = this.Image == null ? null : (Image)this.Image.Clone(), ImageDescription = this.ImageDescription, Off_Image = this.Off_Image == null ? null : (Image)this.Off_Image.Clone(), Off_ImageDescription = this.Off_ImageDescription, UseColors = this.UseColors, Shape = this.Shape, CornerRadius = this.CornerRadius, BorderWidth = this.BorderWidth
 				       	};
 		}
 

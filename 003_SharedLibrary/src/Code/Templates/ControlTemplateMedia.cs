@@ -86,7 +86,7 @@ namespace SharedLibrary.Code.Templates
                  LineColor = this.LineColor,
                  ReadOnly = this.ReadOnly,
                  Size = this.Size,
-                 DefaultImage = (Image)this.DefaultImage,
+                 DefaultImage = this.DefaultImage != null ? (Image)this.DefaultImage.Clone() : null,
             };
             return result;
         }
