@@ -170,8 +170,8 @@ namespace SharedLibrary.Code.Templates
                 ForeColor2 = this.ForeColor2,
                 Foreground_LineColor = this.Foreground_LineColor,
 
-                Background_Image = (Image)this.Background_Image,
-                Foreground_Image = (Image)this.Foreground_Image,
+                Background_Image = this.Background_Image == null ? null : (Image)this.Background_Image.Clone(),
+                Foreground_Image = this.Foreground_Image == null ? null : (Image)this.Foreground_Image.Clone(),
 
                 Background_ImageDescription = this.Background_ImageDescription,
                 Foreground_ImageDescription = this.Foreground_ImageDescription,
