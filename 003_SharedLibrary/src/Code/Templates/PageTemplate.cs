@@ -118,7 +118,7 @@ namespace SharedLibrary.Code.Templates
                             BackColor1 = this.BackColor1,
                             BackColor2 = this.BackColor2,
                             BackgroundGradient = this.BackgroundGradient,
-                            BackgroundImage = (Image)this.BackgroundImage,
+                            BackgroundImage = this.BackgroundImage == null ? null : (Image)this.BackgroundImage.Clone(),
                             BackgroundImageDescription = this.BackgroundImageDescription,
                             BackgroundImageMode = this.BackgroundImageMode,
                             BackgroundType = this.BackgroundType,
@@ -178,8 +178,8 @@ namespace SharedLibrary.Code.Templates
                     return;
                 }
 
-                using (var stream = new MemoryStream(value))
-                    BackgroundImage = new Bitmap(stream);
+                var stream = new MemoryStream(value);
+                BackgroundImage = new Bitmap(stream);
             }        
         }
 
