@@ -743,7 +743,7 @@ namespace SharedLibrary.Devices
 			commands.Add(command);
 
 			// As with the fader link, this maps the fader onto 0x28 down to 0x00. The parameter is
-			// declared with minimum 0x28 and maximum 0x00 to match.
+			// declared 0x00..0x28, as with the fader link.
 			command = new IxvaraEvent(this, "SetZoneVolumeLink",
 				new List<byte>()
 				{
@@ -771,8 +771,8 @@ namespace SharedLibrary.Devices
 					"ChannelValue",
 					(byte)0x00, 
 					ParameterType.Byte, 
-					0x28, 
-					(byte)0x00,
+					0x00, 
+					(byte)0x28,
 					(byte)0x28,
 					ControlType.MinMaxHex),
 					#endregion
