@@ -366,7 +366,7 @@ namespace SharedLibrary.Devices
 			command = new IxvaraEvent(this, "SetWakeupTimer", new List<byte> { 255, 36 }, 0,
 				new List<IxvaraCommandParameter> {
 					new IxvaraCommandParameter(0, "Mode", "Suspend|Hibernate", ParameterType.String, ControlType.StringList),
-					new IxvaraCommandParameter(0, "SleepDurationInMinutes", 720, ParameterType.Byte, 1, 10080, ControlType.MinMax)
+					new IxvaraCommandParameter(0, "SleepDurationInMinutes", 720, ParameterType.Decimal, 1, 10080, ControlType.MinMax)
 				}, CommandType.Send);
 			command.AllowedObjectTypes = (ObjectType[])allowedObjectsForEvent.Clone();
 			command.AllowedTriggerTypes = (CommandTrigger[])allowedTriggersForEvent.Clone();
