@@ -164,10 +164,11 @@ namespace SharedLibrary.Devices {
 
             retDict.Add("Output fields", "");
             // Each entry must hold at least three strings (index, type, name), otherwise get[2]
-            // throws. A second entry would repeat the same key and make Add throw, so only zero or
-            // one output object can be listed.
+            // throws. Each entry's key carries its position, so every output object gets its own key.
+            int outputNo = 0;
             foreach (List<string> get in outputObjects) {
-                retDict.Add("\tRemote index", get[0] + ", Object type: " + get[1] + ", Name: " + get[2]);
+                outputNo++;
+                retDict.Add("\t" + outputNo + ". Remote index", get[0] + ", Object type: " + get[1] + ", Name: " + get[2]);
             }
 
             return retDict;
