@@ -48,11 +48,17 @@ namespace SharedLibrary.Devices
 
         public override bool Equals(object other)
         {
-            // Any two web resource devices compare equal, whatever their name, proxy or login
-            // settings; only the runtime type is checked.
-            if (other is DeviceWebResource) return true;
+            // Two web resource devices compare equal when their display name, proxy, port and login
+            // settings match.
+            DeviceWebResource d = other as DeviceWebResource;
+            if (d == null) return false;
 
-            return false;
+            return object.Equals(displayName, d.displayName)
+                && object.Equals(Proxy, d.Proxy)
+                && object.Equals(Port, d.Port)
+                && object.Equals(AuthentificationRequired, d.AuthentificationRequired)
+                && object.Equals(Username, d.Username)
+                && object.Equals(Password, d.Password);
         }
 
         protected override List<IxvaraCommand> CreateCommandsCollection()
