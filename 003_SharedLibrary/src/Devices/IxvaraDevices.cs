@@ -83,8 +83,8 @@ namespace SharedLibrary.Devices
         private NetworkStream iTachStream;
 
         /// <summary>
-        /// Only acts while alive; aborting the threads ends the blocking reads, but the transmitter
-        /// and receiver sockets are not closed here.
+        /// Only acts while alive; aborting the threads ends the blocking reads, and the transmitter
+        /// and receiver sockets are closed here.
         /// </summary>
         public void Stop()
         {
@@ -112,6 +112,16 @@ namespace SharedLibrary.Devices
                 { 
                     readerThread.Abort();
                     readerThread = null;
+                }
+                if (transmitter != null)
+                {
+                    transmitter.Close();
+                    transmitter = null;
+                }
+                if (receiver != null)
+                {
+                    receiver.Close();
+                    receiver = null;
                 }
             }
         }
@@ -242,8 +252,10 @@ namespace SharedLibrary.Devices
                 while (true)
                 {
                     // Read blocks until data arrives; a value of 0 means the peer closed the
-                    // stream, and the loop then keeps spinning on empty strings.
+                    // stream, and reading then stops.
                     int bytes = iTachStream.Read(frame, 0, frame.Length);
+                    if (bytes == 0)
+                        return;
                     oldData = System.Text.Encoding.ASCII.GetString(frame, 0, bytes);
 
                     // if data contains sendir than set data 
@@ -281,6 +293,7 @@ namespace SharedLibrary.Devices
                             {
                                 BytesReceivedEvent(newBytes);
                             }
+                            data = string.Empty;
                         }
                     }
                 }
@@ -293,6 +306,7 @@ namespace SharedLibrary.Devices
             }
             
 
+            var source = Protocol == DeviceSocketType.UDP ? receiver : transmitter;
             while (true)
             {
                 try
@@ -300,11 +314,11 @@ namespace SharedLibrary.Devices
                     // Available is read again for each frame, so the buffer is sized to what is
                     // queued right now; for UDP one Receive takes one datagram and may return
                     // fewer bytes.
-                    while (receiver.Available > 0)
+                    while (source.Available > 0)
                     {
-                        var frame = new Byte[receiver.Available];
+                        var frame = new Byte[source.Available];
 
-                        var count = receiver.Receive(frame);
+                        var count = source.Receive(frame);
                         // The protected bytes field is replaced each time, so a subclass reading
                         // it sees the latest frame only.
                         bytes = new Byte[count];
@@ -445,6 +459,7 @@ namespace SharedLibrary.Devices
                 description = description,
                 displayName = displayName,
                 isActive = isActive,
+                IPAddress = IPAddress,
                 Protocol = Protocol,
                 ReceivePort = ReceivePort,
                 SendPort = SendPort
