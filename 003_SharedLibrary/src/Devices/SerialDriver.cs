@@ -1693,6 +1693,7 @@ namespace SharedLibrary.Devices
             {
                 if (file != null)
                     file.Close();
+                throw;
             }
         }
         #endregion
