@@ -54,7 +54,7 @@ namespace priberel.AppCode
         }
         protected virtual void Dispose(bool disposing)
         {
-            if (!this.disposed)
+            if (!this.disposed && disposing)
             {
                 for (int i = 0; i < this.AssociatedFaders.Count; i++)
                 {
