@@ -159,16 +159,16 @@ namespace priberel.Controls.WF
         private string FindUniqueName(string prefix)
         {
             int number = 0;
-            string bla = prefix + number.ToString();
+            string candidate = prefix + number.ToString();
             while (Program.CurrentProject.WingsPlaylists.Find(delegate(Jukebox.WingsPlatinumPlaylist pl)
             {
-                return pl.Name == bla;
+                return pl.Name == candidate;
             }) != null)
             {
                 number++;
-                bla = prefix + number.ToString();
+                candidate = prefix + number.ToString();
             }
-            return bla;
+            return candidate;
         }
 
         public void DeleteClicked()
