@@ -70,10 +70,6 @@ namespace priberel.Helper
             {
                 return;
             }
-            catch (Exception)
-            {
-                throw;
-            }
             finally
             {
                 if (archive != null)
