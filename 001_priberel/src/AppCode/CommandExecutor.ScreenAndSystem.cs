@@ -1384,7 +1384,7 @@ namespace priberel.AppCode
                         break;
                     if (series.Weekdays.IndexOf(((int)day.DayOfWeek).ToString()) == -1)
                         continue;
-                    if (series.ExcludedDays.IndexOf(" " + day.ToShortDateString() + " ") > -1)
+                    if (series.IsExcluded(day))
                         continue;
 
                     DateTime start = day.Add(startTime);

@@ -1772,7 +1772,7 @@ namespace priberel.AppCode
                         if (DateTime.Now.CompareTo(appointment.StartDate) >= 0)
                         {
                             if (appointment.StartEventsExecuted == true &&
-                                appointment.EndDate.Hour <= hour && appointment.EndDate.Minute <= minute && appointment.Weekdays.IndexOf("" + dayOfWeek) > -1 && appointment.ExcludedDays.IndexOf(" " + DateTime.Now.ToShortDateString() + " ") == -1)
+                                appointment.EndDate.Hour <= hour && appointment.EndDate.Minute <= minute && appointment.Weekdays.IndexOf("" + dayOfWeek) > -1 && !appointment.IsExcluded(DateTime.Now))
                             {
                                 if (appointment.ExpirationDateUsed)
                                 {
@@ -1806,7 +1806,7 @@ namespace priberel.AppCode
 
                         if (DateTime.Now.CompareTo(appointment.StartDate) >= 0)
                         {
-                            if (appointment.Weekdays.IndexOf("" + dayOfWeek) > -1 && appointment.ExcludedDays.IndexOf(" " + DateTime.Now.ToShortDateString() + " ") == -1)
+                            if (appointment.Weekdays.IndexOf("" + dayOfWeek) > -1 && !appointment.IsExcluded(DateTime.Now))
                             {
                                 int start = appointment.StartDate.Hour * 60 + appointment.StartDate.Minute;
                                 int end = appointment.EndDate.Hour * 60 + appointment.EndDate.Minute;

@@ -131,6 +131,14 @@ namespace priberel.Helper
         }
 
         /// <summary>
+        /// Whether the day stands in ExcludedDays; the padding keeps 1/1 from matching inside 11/1.
+        /// </summary>
+        public bool IsExcluded(DateTime day)
+        {
+            return excludedDays.IndexOf(" " + day.ToShortDateString() + " ") > -1;
+        }
+
+        /// <summary>
         /// The weekdays of a series as digits of their DayOfWeek numbers, Sunday 0 to Saturday 6,
         /// e.g. "15" for Monday and Friday.
         /// </summary>

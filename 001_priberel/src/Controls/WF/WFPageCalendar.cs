@@ -629,9 +629,7 @@ namespace priberel.Controls.WF
                         A.StartDate.AddDays(i).DayOfWeek.GetHashCode().ToString()) > -1
                     )
                     {
-                        if (A.ExcludedDays.IndexOf(
-                            " " + A.StartDate.AddDays(i).ToShortDateString() + " ") == -1
-                        )
+                        if (!A.IsExcluded(A.StartDate.AddDays(i)))
                         {
                             if (A.ExpirationDateUsed)
                             {
@@ -758,7 +756,7 @@ namespace priberel.Controls.WF
                     else if (result == DialogResult.No)
                     {
                         // The date is padded with spaces on both sides, in the format that the
-                        // ExcludedDays substring search in AddSeriesAppointmentsToList relies on.
+                        // Appointment.IsExcluded search relies on.
                         calendarView.SelectedAppointment.ParentSeriesAppointment.ExcludedDays +=
                             " " + calendarView.SelectedAppointment.StartDate.ToShortDateString() + " ";
                     }
