@@ -172,7 +172,6 @@ namespace priberel.Helper
                     }
                     else
                     {
-                        System.Threading.Thread.Sleep(100);
                         // The client closed the connection; release it so Main accepts the next one.
                         this.Close();
                         return;
