@@ -293,25 +293,19 @@ namespace SharedLibrary.Code
 					if (cmd.Parameters != null && Parameters != null)
 					{
 						if (cmd.Parameters.Count != Parameters.Count) { return false; }
-						if (cmd.Parameters.Count == Parameters.Count)
+						for (int t = 0; t < Parameters.Count; t++)
 						{
-							for (int t = 0; t < Parameters.Count; t++)
+							if (!cmd.Parameters[t].Equals(Parameters[t]))
 							{
-								if (!cmd.Parameters[t].Equals(Parameters[t]))
-								{
-									return false;
-								}
+								return false;
 							}
-							if (cmd.Values.Count != Values.Count) { return false; }
-							if (cmd.Values.Count == Values.Count)
+						}
+						if (cmd.Values.Count != Values.Count) { return false; }
+						for (int t = 0; t < Values.Count; t++)
+						{
+							if (!cmd.Values[t].Equals(Values[t]))
 							{
-								for (int t = 0; t < Values.Count; t++)
-								{
-									if (!cmd.Values[t].Equals(Values[t]))
-									{
-										return false;
-									}
-								}
+								return false;
 							}
 						}
 					}
