@@ -404,7 +404,10 @@ namespace Tests.Devices
                 }
                 catch (System.Net.Sockets.SocketException) { }
             }
-            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t11b-" + Guid.NewGuid().ToString("N") + ".tclist");
+            // The viewer sends files of its content lists (and media) folder.
+            Program.PATH = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t11b-" + Guid.NewGuid().ToString("N"));
+            string file = System.IO.Path.Combine(Program.PATH, "ContentLists", "Sent.tclist");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
             byte[] content = new byte[70000];
             new Random(5).NextBytes(content);
             System.IO.File.WriteAllBytes(file, content);
@@ -452,7 +455,6 @@ namespace Tests.Devices
 
                     // The other way: the panel offers a content list (0x82) and the viewer fetches it from the
                     // panel's port into its ContentLists folder.
-                    Program.PATH = file + ".viewer";
                     System.Net.Sockets.TcpListener serve = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, Kit.FreePort() % 20000 + 10000);
                     serve.Start();
                     byte[] listName = System.Text.Encoding.Default.GetBytes("Playlist.tclist");
@@ -472,9 +474,7 @@ namespace Tests.Devices
                 }
                 finally
                 {
-                    System.IO.File.Delete(file);
-                    if (System.IO.Directory.Exists(file + ".viewer"))
-                        System.IO.Directory.Delete(file + ".viewer", true);
+                    System.IO.Directory.Delete(Program.PATH, true);
                     Program.PATH = "";
                 }
             }

@@ -362,7 +362,8 @@ namespace priberel.DeviceProtocols
                             short n = BitConverter.ToInt16(msg_body, 2);
                             string filename2 = Encoding.Default.GetString(msg_body, 4, n);
 
-                            if (File.Exists(filename2))
+                            // Only files of the media and content list folders are sent.
+                            if (File.Exists(filename2) && (IsInsideFolder(Program.MySettings.PathDSFiles, filename2) || IsInsideFolder(Program.PATH + @"\ContentLists", filename2)))
                                 SendFile(filename2.Replace(Directory.GetParent(filename2).FullName + @"\", ""), filename2, Directory.GetParent(filename2).FullName);
                         }
                         break;
