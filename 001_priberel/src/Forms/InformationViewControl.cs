@@ -198,7 +198,7 @@ namespace priberel.Forms
 				// ini-Datei von Webseite laden
 				try
 				{
-					Uri installFileUri = new Uri("http://updates.example/files/IXVARA2/priberel.ini");
+					Uri installFileUri = new Uri("https://updates.example/files/IXVARA2/priberel.ini");
 					webClient = new System.Net.WebClient();
 					webClient.DownloadFile(installFileUri, iniFilename);
 
@@ -212,7 +212,7 @@ namespace priberel.Forms
 				{
 					try
 					{
-						Uri installFileUri = new Uri("http://updates.example/files/IXVARA2/priberel.ini");
+						Uri installFileUri = new Uri("https://updates.example/files/IXVARA2/priberel.ini");
 						webClient = new System.Net.WebClient();
 						webClient.DownloadFile(installFileUri, iniFilename);
 
@@ -485,6 +485,9 @@ namespace priberel.Forms
 					if (File.Exists(Program.PathUpdateFile)) File.Delete(Program.PathUpdateFile);
 
 					string location = IniFile.ReadValue(iniFilename, "Global", "Location" + Program.MySettings.Language.ToUpper());
+					// The installer is run, so it comes over HTTPS only.
+					if (!location.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+						return;
 
 					webClient = new System.Net.WebClient();
 					webClient.Headers.Add(System.Net.HttpRequestHeader.CacheControl, "no-cache");
