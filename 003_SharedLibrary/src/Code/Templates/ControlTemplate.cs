@@ -217,9 +217,9 @@ namespace SharedLibrary.Code.Templates
 		}
 
 		/// <summary>
-		/// Restricts template files to types of this library, of System.Drawing and to basic value types.
+		/// Restricts template and design files to types of this library, of System.Drawing and to basic value types.
 		/// </summary>
-		private sealed class TemplateBinder : SerializationBinder
+		internal sealed class TemplateBinder : SerializationBinder
 		{
 			private static readonly string[] AllowedCoreTypes = { "System.String", "System.Boolean", "System.Byte", "System.Char", "System.Int16", "System.Int32", "System.Int64", "System.Single", "System.Double" };
 

@@ -106,6 +106,8 @@ namespace SharedLibrary.Code.Templates
             {
                 str = File.Open(path, FileMode.Open);
                 BinaryFormatter bf = new BinaryFormatter();
+                // A design holds templates only, so it admits the types of a template file.
+                bf.Binder = new ControlTemplate.TemplateBinder();
                 ProjectDesign d = (ProjectDesign)bf.Deserialize(str);
                 str.Close();
 
