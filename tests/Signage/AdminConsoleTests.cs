@@ -47,6 +47,9 @@ namespace Tests.Signage
                 Assert.Equal("Wrong user name or password.", ((Label)SignageServers.Get(admin, "labelLoginMessage")).Text);
             }
             Assert.Equal("anna", db.OperatorAt("anna", "secret").Username);
+            // the stored value itself is no password
+            string stored = BitConverter.ToString(System.Security.Cryptography.SHA1.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes("secret"))).Replace("-", "").ToLower();
+            Assert.Null(db.OperatorAt("anna", stored));
         }
 
         [Fact]
@@ -84,6 +87,12 @@ namespace Tests.Signage
             Assert.True(db.DeleteFolder(archive));
             Assert.False(Directory.Exists(Path.Combine(share, "Pictures", "Archive")));
             Assert.Empty(db.SubFolders(pictures));
+
+            // A name too long for its column fails and is logged, not taken for a command that touched no rows.
+            string log = Path.Combine(Program.CommonAppDataPath, "errorlog.txt");
+            int logged = File.Exists(log) ? File.ReadAllText(log).Length : 0;
+            Assert.Equal(0u, db.InsertFolder(new string('a', 300), 0));
+            Assert.Contains("InsertFolder", File.ReadAllText(log).Substring(logged));
         }
 
         [Fact]

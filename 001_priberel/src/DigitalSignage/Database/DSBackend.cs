@@ -2419,7 +2419,7 @@ namespace priberel.DigitalSignage.Database
             DbDataReader reader = null;
             try
             {
-                string cmd = "select * from operator where username=@username and (password=SHA1(@password) or password=@password);";
+                string cmd = "select * from operator where username=@username and password=SHA1(@password);";
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 parameters.Add("@username", username);
                 parameters.Add("@password", password);

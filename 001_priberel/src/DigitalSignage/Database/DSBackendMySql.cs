@@ -11,8 +11,8 @@ using MySql.Data.MySqlClient;
 namespace priberel.DigitalSignage.Database
 {
     /// <summary>
-    /// MySQL backend of DSBackend; unlike the SQL Server backend, errors in readers and commands
-    /// are swallowed and reported as null or 0.
+    /// MySQL backend of DSBackend; unlike the SQL Server backend, errors in readers are swallowed
+    /// and reported as null. Command errors reach the caller, as in the SQL Server backend.
     /// </summary>
     public class DSBackendMySql : DSBackend
     {
@@ -214,8 +214,8 @@ namespace priberel.DigitalSignage.Database
             {
                 MySqlCommand _command = new MySqlCommand(command, (MySqlConnection)conn);
 
-                // A return of 0 means nothing ran or an error occurred, which looks the same as a
-                // command that touched no rows.
+                // A return of 0 means nothing ran, which looks the same as a command that touched no
+                // rows.
                 if (conn != null && conn.State == System.Data.ConnectionState.Open)
                 {
                     return _command.ExecuteNonQuery();
@@ -224,7 +224,7 @@ namespace priberel.DigitalSignage.Database
             }
             catch (Exception )
             {
-                return 0;
+                throw;
             } 
         }
 
@@ -253,7 +253,7 @@ namespace priberel.DigitalSignage.Database
             }
             catch (Exception )
             {
-                return 0;
+                throw;
             } 
         }
 
@@ -284,7 +284,7 @@ namespace priberel.DigitalSignage.Database
             }
             catch (Exception )
             {
-                return 0;
+                throw;
             }
         }
 
