@@ -134,8 +134,8 @@ namespace Tests.Viewer
             Assert.Equal(ObjectStatus.Down, toggle.Status);
             Assert.Equal(ObjectStatus.ACTIVE, toggle.MouseStatusBeforeMouseDown);
             WaitUntil(() => lobby.Variable("Switch") == "on");
-            // The switch command tells its group "on": the linked switch gets value 1 (shown as 2).
-            WaitUntil(() => linked.Value == 2);
+            // The switch command tells its group "on": the linked switch gets value 1.
+            WaitUntil(() => linked.Value == 1);
 
             Click(LobbyProject.Toggle);
             Assert.Equal(ObjectStatus.Normal, toggle.Status);

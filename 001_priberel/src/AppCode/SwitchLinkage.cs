@@ -59,9 +59,7 @@ namespace priberel.AppCode
                     // every button.
                     if (Sender == null || !Sender.Equals(AssociatedButtons[i]))
                     {
-                        // Buttons hold twice the channel value, e.g. channel 5 gives button value
-                        // 10.
-                        AssociatedButtons[i].Value = Value * 2;
+                        AssociatedButtons[i].Value = Value;
                         // Only flags a redraw; the timer repaints later.
                         AssociatedButtons[i].ShouldBeRedrawedByTimer = true;
                     }
