@@ -1,10 +1,13 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using priberel;
 using priberel.AppCode;
 using priberel.Controls.WF;
 using SharedLibrary.Code;
 using SharedLibrary.Code.Properties;
+using SharedLibrary.Code.Templates;
 using SharedLibrary.Devices;
 using Tests.Devices;
 using Xunit;
@@ -94,6 +97,63 @@ namespace Tests.Viewer
                     Program.License = null;
                 }
             }
+        }
+
+        [Fact]
+        public void TickerTextSitsWhereItsAlignmentSays()
+        {
+            // A vertical ticker aligned to the bottom, and a horizontal one aligned to the right.
+            ControlPropertiesTextfield up = Ticker(1, TickMode.Vertical, 10);
+            ((ControlTemplateTextfield)up.Template).AlignmentVertical = StringAlignment.Far;
+            ControlPropertiesTextfield across = Ticker(2, TickMode.Horizontal, 60);
+            ((ControlTemplateTextfield)across.Template).AlignmentHorizontal = StringAlignment.Far;
+            WFProject running = Start(NewProject("Ticker", Page("One", up, across)));
+            try
+            {
+                // Tickers draw while their window is in the foreground, which no window manager tells here.
+                OnScreen(() => typeof(System.Windows.Forms.Form).GetMethod("OnActivated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Program.CurrentScreen, new object[] { System.EventArgs.Empty }));
+                // 300 wide: the vertical ticker's text stays at the left, the paused horizontal one's at the right edge.
+                Assert.InRange(TextColumns(running, 1).Max(), 0, 99);
+                Assert.InRange(TextColumns(running, 2).Min(), 200, 299);
+            }
+            finally
+            {
+                Stop();
+            }
+        }
+
+        static ControlPropertiesTextfield Ticker(int id, TickMode mode, int y)
+        {
+            ControlPropertiesTextfield field = new ControlPropertiesTextfield(300, 40, 10, y);
+            field.Id = id;
+            field.Text = "II";
+            field.TickerMode = mode;
+            field.ForeColor = Color.Red;
+            return field;
+        }
+
+        /// <summary>The columns of the red text in the paused ticker's last drawn frame.</summary>
+        static List<int> TextColumns(WFProject running, int id)
+        {
+            WFTextfield field = (WFTextfield)running.FindObjectInProject(id, false);
+            field.TickerEnabled = false;
+            object device = null;
+            WaitUntil(() => (device = typeof(WFTextfield).GetField("device", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(field)) != null);
+            System.Threading.Thread.Sleep(300);
+            List<int> columns = new List<int>();
+            WaitUntil(() =>
+            {
+                lock (device)
+                {
+                    Bitmap frame = (Bitmap)device.GetType().GetField("backBuffer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(device);
+                    for (int x = 0; x < frame.Width; x++)
+                        for (int y = 0; y < frame.Height; y++)
+                            if (frame.GetPixel(x, y).R > 200 && frame.GetPixel(x, y).G < 80)
+                                columns.Add(x);
+                }
+                return columns.Count > 0;
+            });
+            return columns;
         }
 
         static bool Child<T>(WFPage page, Rectangle bounds)

@@ -473,8 +473,8 @@ namespace priberel.Controls.WF
                                     switch (((ControlTemplateTextfield)((ControlProperties)((ControlPropertiesTextfield)props)).Template).AlignmentVertical)
                                     {
                                         case StringAlignment.Near: fnt = DrawTextFormat.Top; break;
-                                        case StringAlignment.Center: fnt = DrawTextFormat.Center; break;
-                                        case StringAlignment.Far: fnt = DrawTextFormat.Right; break;
+                                        case StringAlignment.Center: fnt = DrawTextFormat.VerticalCenter; break;
+                                        case StringAlignment.Far: fnt = DrawTextFormat.Bottom; break;
                                     }
                                 }
                                 if (((ControlPropertiesTextfield)props).TickerMode != TickMode.Vertical)
@@ -482,8 +482,8 @@ namespace priberel.Controls.WF
                                     switch (((ControlTemplateTextfield)((ControlProperties)((ControlPropertiesTextfield)props)).Template).AlignmentHorizontal)
                                     {
                                         case StringAlignment.Near: fnt = DrawTextFormat.Left; break;
-                                        case StringAlignment.Center: fnt = DrawTextFormat.VerticalCenter; break;
-                                        case StringAlignment.Far: fnt = DrawTextFormat.Bottom; break;
+                                        case StringAlignment.Center: fnt = DrawTextFormat.Center; break;
+                                        case StringAlignment.Far: fnt = DrawTextFormat.Right; break;
                                     }
                                 }
                                 switch (((ControlPropertiesTextfield)props).TickerMode)
