@@ -144,6 +144,12 @@ namespace Tests.Signage
                 Assert.Equal(new[] { "Pictures", "Welcome" }, Texts(files));
                 Assert.Equal(Color.Black, files.Items[0].ForeColor);
                 Assert.Equal("", ui.ErrorLog);
+
+                // A folder that storage cannot make (its father is a file) fails at once, with no new names tried.
+                uint broken = ui.Db.InsertFolder("Broken", 0);
+                File.WriteAllText(Path.Combine(ui.Share, "Broken"), "");
+                Assert.ThrowsAny<Exception>(() => SignageServers.Call(tab, "AddNewFolder", "New Folder", broken, true));
+                Assert.Empty(ui.Db.SubFolders(broken));
             }
         }
 
@@ -271,6 +277,33 @@ namespace Tests.Signage
                 Assert.Equal(app, ((DSAppointment)AdminConsoleUi.Field<object>(drawn.Cast<object>().Single(), "Appointment")).ID);
                 Assert.True(view.StartDate <= today && today < view.StartDate.AddDays(view.DaysToShow));
                 Assert.Equal("", ui.ErrorLog);
+            }
+        }
+
+        [Fact]
+        public void OccurrenceMovedOutOfItsSeriesNowFlagsItsDisplay()
+        {
+            using (AdminConsoleUi ui = new AdminConsoleUi())
+            {
+                ui.Db.InsertOperator("anna", "secret", "Anna", "Berg", 1, "");
+                uint display = ui.Db.InsertDisplay("Entrance", ui.Db.InsertSlaveGroup("Lobby", 0));
+                DateTime now = DateTime.Now;
+                uint series = ui.Db.InsertAppointment(now.AddHours(-1), now.AddHours(1), false, Color.Blue, Color.Black, false, now, now, "News", 1, 0, "");
+                uint running = ui.Db.InsertAppointment(now.AddHours(-1), now.AddHours(1), false, Color.Blue, Color.Black, false, now, now, "News", 1, series, "");
+                Assert.True(ui.Db.AssignPlaylistToMediafield(running, display, "Media1", ui.Db.InsertUnnamedPlaylist(0, 1, now), false));
+                Assert.True(ui.Db.SlaveSetUpdated(display, false));
+                ui.LogIn("anna", "secret");
+
+                // The running occurrence is dragged to later today and detached ("Only this one").
+                DSAppointment moved = ui.Db.AppointmentAt(running);
+                moved.StartDate = now.AddHours(2);
+                moved.EndDate = now.AddHours(3);
+                List<string> seen = AdminConsoleUi.Answer(8000, AdminConsoleUi.Click("Only this one"));
+                SignageServers.Call(ui.Tab<DSTabScheduleAdmin>("Schedule"), "dayViewSchedule_AppointmentMove", null, new priberel.Helper.AppointmentEventArgs(moved));
+
+                Assert.Single(seen);
+                Assert.Equal(now.AddHours(2).ToString("g"), ui.Db.AppointmentAt(running).StartDate.ToString("g"));
+                Assert.True(ui.Db.SlaveHasUpdated(display));
             }
         }
 

@@ -62,7 +62,8 @@ namespace priberel.DigitalSignage
 		/// </summary>
 		/// <param name="folderName">The name of the folder.</param>
 		/// <param name="fatherFolderId">The id of the father folder.</param>
-		/// <returns>True if the creation of the folder was successful false otherwise.</returns>
+		/// <returns>True if the folder was created, false if it already exists. Other failures are
+		/// raised.</returns>
 		public bool CreateFolder(string folderName, uint fatherFolderId)
 		{
 			try
@@ -107,11 +108,11 @@ namespace priberel.DigitalSignage
 				{
 					proxySettings = null;
 				}
-				return false;
+				throw;
 			}
 			catch 
 			{
-				return false;
+				throw;
 			} 
 		}
 

@@ -36,7 +36,8 @@ namespace priberel.DigitalSignage
 		/// </summary>
 		/// <param name="folderName">The name of the folder.</param>
 		/// <param name="fatherFolderId">The id of the father folder.</param>
-		/// <returns>True if the creation of the folder was successful false otherwise.</returns>
+		/// <returns>True if the folder was created, false if it already exists. Other failures are
+		/// raised.</returns>
 		public bool CreateFolder(string folderName, uint fatherFolderId)
 		{
 			try 
@@ -55,7 +56,7 @@ namespace priberel.DigitalSignage
 			}
 			catch 
 			{
-				return false;
+				throw;
 			} 
 		}
 

@@ -417,9 +417,9 @@ namespace priberel.DigitalSignage.Controls {
 						// The moved occurrence becomes a standalone appointment.
 						app.IsSerie = false;
 						app.ParentSeriesAppointmentId = 0;
+						DSAppointment testApp = db.AppointmentAt(app.ID);
 						db.UpdateAppointment(app);
 						bool pushToSlave = false;
-						DSAppointment testApp = db.AppointmentAt(app.ID);
 						if(testApp.StartDate != app.StartDate || testApp.EndDate != app.EndDate) {
 							// Displays are flagged for update only when the old or the new time
 							// range contains the current moment.
