@@ -127,6 +127,8 @@ namespace Tests.MainWindow
                 Assert.Contains("Browse:0", actions);
                 int load = actions.IndexOf("SetAVTransportURI:http://127.0.0.1/song.mp3");
                 Assert.True(load >= 0 && actions.IndexOf("Play", load) > load && actions.IndexOf("Pause", load) > load, string.Join(",", actions));
+                // the chosen file plays: no Next skips past it
+                Assert.DoesNotContain("Next", actions);
             }
         }
 

@@ -202,7 +202,7 @@ namespace priberel.Forms {
 
         /// <summary>
         /// Stop is tried first with its errors ignored, since the renderer may have nothing loaded.
-        /// The URI must then be set before Next and Play act on it.
+        /// The URI must then be set before Play acts on it.
         /// </summary>
         private void files_DoubleClick(object sender, EventArgs e) {
             try {
@@ -210,7 +210,6 @@ namespace priberel.Forms {
             } catch {
             }
             this.MediaLoad();
-            this.MediaNext();
             this.MediaPlay();
             this.refresh_timer.Start();
         }
