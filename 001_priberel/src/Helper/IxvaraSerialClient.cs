@@ -206,6 +206,9 @@ namespace priberel.Helper
                     // actually written to the port.
                     if (wrapProtocol)
                         byteData = this.DeviceProtocol.ProcessOutput(byteData);
+                    // The protocol may return null to send nothing for a command.
+                    if (byteData == null)
+                        return;
                     this.Client.Write(byteData, 0, byteData.Length);
                     // logging
                     try
