@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using SharedLibrary.Code;
@@ -125,6 +126,24 @@ namespace Tests.SharedLibrary
             connect.Parameters[0].Value = "10.0.0.5";
             Assert.Equal("127.0.0.1", device.CreateCommand("ControlServerConnect").Parameters[0].Value);
             Assert.Null(device.CreateCommand("NoSuchCommand"));
+        }
+
+        [Fact]
+        public void DriverFunctionThatFailsToConvertIsReported()
+        {
+            // A pause with no closing bracket in the second function.
+            string driver = Path.Combine(Path.GetTempPath(), "amp" + Guid.NewGuid().ToString("N") + ".ptd");
+            File.WriteAllText(driver, "[Driver]\r\nName=Amp\r\n[On]\r\nSend=\"ON\"\r\n[Wait]\r\nSend=\"A\"#pause(500\r\n");
+            try
+            {
+                DeviceUserDevice device = new DeviceUserDevice("Amp", null, 0);
+                device.DriverFilename = driver;
+                Assert.Contains("Wait", Assert.ThrowsAny<Exception>(() => device.Commands).Message);
+            }
+            finally
+            {
+                File.Delete(driver);
+            }
         }
     }
 }

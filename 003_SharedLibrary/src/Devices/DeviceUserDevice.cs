@@ -133,7 +133,8 @@ namespace SharedLibrary.Devices {
 
         /// <summary>
         /// Commands are loaded fresh from the driver file on every read, bypassing
-        /// CreateCommandsCollection. A missing file or a failed load gives an empty list.
+        /// CreateCommandsCollection. A missing file or a failed load gives an empty list; a
+        /// function that fails to convert raises its error.
         /// </summary>
         public override List<IxvaraCommand> Commands {
             get {

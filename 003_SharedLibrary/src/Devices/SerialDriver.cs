@@ -682,14 +682,13 @@ namespace SharedLibrary.Devices
                     }
                     catch (Exception ex)
                     {
-                        // Any failure in one function aborts the loop. The outer catch below
-                        // swallows it, so the caller gets only the commands built before the
-                        // failing function, with no error.
+                        // Any failure in one function aborts the loop and reaches the caller,
+                        // naming the function and its send pattern.
                         throw new Exception(Components.RM.GetString("ERROR") + ": " + this.Functions[i].Name + "\r\n" + this.Functions[i].Send + "\r\n" + ex.Message);
                     }
                 }
             }
-            catch { }
+            catch { throw; }
             return events;
         }
         /// <summary>
