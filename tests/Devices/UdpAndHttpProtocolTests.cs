@@ -53,5 +53,24 @@ namespace Tests.Devices
                 }
             }
         }
+
+        [Fact]
+        public void DeviceLinkListensOnItsReceivePort()
+        {
+            DeviceUserDevice device = Kit.Net(new DeviceUserDevice("Amp", null, 0), DeviceSocketType.UDP, Kit.FreePort());
+            int receivePort = Kit.FreePort();
+            device.ReceivePort = receivePort;
+            device.Start();
+            try
+            {
+                using (UdpClient peer = new UdpClient())
+                    Assert.True(Kit.Until(() => { peer.Send(new byte[] { 0x6F, 0x6B }, 2, new IPEndPoint(IPAddress.Loopback, receivePort)); return device.LastReceivedString == "ok"; }));
+                Assert.Equal(receivePort, device.ReceivePort);
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
     }
 }

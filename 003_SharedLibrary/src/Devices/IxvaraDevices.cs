@@ -193,12 +193,12 @@ namespace SharedLibrary.Devices
                             receiver = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                         }
 
-                        // The port offsets are never assigned here, so remote and local both use
-                        // SendPort; ReceivePort is then overwritten with that same value.
+                        // The port offsets are never assigned here, so remote uses SendPort and
+                        // local the ReceivePort set, or SendPort when none is set.
                         var remote = new IPEndPoint(System.Net.IPAddress.Parse(IPAddress), SendPort + remotePortOffset);
-                        var local = new IPEndPoint(System.Net.IPAddress.Any, SendPort + localPortOffset);
+                        var local = new IPEndPoint(System.Net.IPAddress.Any, (ReceivePort > 0 ? ReceivePort : SendPort) + localPortOffset);
                         // SendPort and ReceivePort are rewritten on every connect, so saved
-                        // settings reflect the ports actually used, not the ones typed in.
+                        // settings reflect the ports actually used.
                         SendPort = remote.Port;
                         ReceivePort = local.Port;
 
