@@ -485,11 +485,16 @@ namespace priberel.AppCode
       // The wait before restarting keeps a failing device from being reconnected in a tight loop.
       System.Threading.Thread.Sleep(5500);
 
-      try
+      // The restart runs on a thread of its own: its Stop aborts the connection thread, which may
+      // be this one, and would then never start the new connection.
+      new System.Threading.Thread(delegate()
       {
-        Controller.KillAndRestart(null, null);
-      }
-      catch { }
+        try
+        {
+          Controller.KillAndRestart(null, null);
+        }
+        catch { }
+      }).Start();
     }
 
     public bool Connected
