@@ -110,10 +110,6 @@ namespace priberel.DigitalSignage
 				}
 				throw;
 			}
-			catch 
-			{
-				throw;
-			} 
 		}
 
 		/// <summary>

@@ -40,24 +40,17 @@ namespace priberel.DigitalSignage
 		/// raised.</returns>
 		public bool CreateFolder(string folderName, uint fatherFolderId)
 		{
-			try 
+			// The backend builds paths for the shared folder separately from the FTP paths,
+			// and the folder name is appended straight to the father's path.
+			string fathersPath = db.BuildDirectoryPathSharedFolder("", fatherFolderId);
+				//Error :The directory specified cannot be created if it already exists.
+			if(Directory.Exists(fathersPath + folderName))
 			{
-				// The backend builds paths for the shared folder separately from the FTP paths,
-				// and the folder name is appended straight to the father's path.
-				string fathersPath = db.BuildDirectoryPathSharedFolder("", fatherFolderId);
-					//Error :The directory specified cannot be created if it already exists.
-				if(Directory.Exists(fathersPath + folderName))
-				{
-						// There is no need to throw an exception here as the folder already exists
-					return false;
-				}
-				Directory.CreateDirectory(fathersPath + folderName);
-				return true;
+					// There is no need to throw an exception here as the folder already exists
+				return false;
 			}
-			catch 
-			{
-				throw;
-			} 
+			Directory.CreateDirectory(fathersPath + folderName);
+			return true;
 		}
 
 		/// <summary>

@@ -454,8 +454,6 @@ namespace SharedLibrary.Devices
         {
             List<IxvaraCommand> events = new List<IxvaraCommand>();
 
-            try
-            {
                 for (int i = 0; i < this.Functions.Count; i++)
                 {
                     try
@@ -687,8 +685,6 @@ namespace SharedLibrary.Devices
                         throw new Exception(Components.RM.GetString("ERROR") + ": " + this.Functions[i].Name + "\r\n" + this.Functions[i].Send + "\r\n" + ex.Message);
                     }
                 }
-            }
-            catch { throw; }
             return events;
         }
         /// <summary>

@@ -210,82 +210,61 @@ namespace priberel.DigitalSignage.Database
 
         protected override int ExecuteCommand(string command)
         {
-            try
-            {
-                MySqlCommand _command = new MySqlCommand(command, (MySqlConnection)conn);
+            MySqlCommand _command = new MySqlCommand(command, (MySqlConnection)conn);
 
-                // A return of 0 means nothing ran, which looks the same as a command that touched no
-                // rows.
-                if (conn != null && conn.State == System.Data.ConnectionState.Open)
-                {
-                    return _command.ExecuteNonQuery();
-                }
-                return 0;
-            }
-            catch (Exception )
+            // A return of 0 means nothing ran, which looks the same as a command that touched no
+            // rows.
+            if (conn != null && conn.State == System.Data.ConnectionState.Open)
             {
-                throw;
-            } 
+                return _command.ExecuteNonQuery();
+            }
+            return 0;
         }
 
         protected override int ExecuteCommand(string command, string column, object value)
         {
-            try
+            command = command.Replace('@', '?');
+            column = column.Replace('@', '?');
+            MySqlCommand _command = new MySqlCommand(command, (MySqlConnection)conn);
+            MySqlParameter param = new MySqlParameter();
+            param.ParameterName = column;
+            if (value is DateTime)
             {
-                command = command.Replace('@', '?');
-                column = column.Replace('@', '?');
-                MySqlCommand _command = new MySqlCommand(command, (MySqlConnection)conn);
-                MySqlParameter param = new MySqlParameter();
-                param.ParameterName = column;
-                if (value is DateTime)
-                {
-                    value = DateTime2String((DateTime)value);
-                }
-
-                param.Value = value;
-                _command.Parameters.Add(param);
-
-                if (conn != null && conn.State == System.Data.ConnectionState.Open)
-                {
-                    return _command.ExecuteNonQuery();
-                }
-                return 0;
+                value = DateTime2String((DateTime)value);
             }
-            catch (Exception )
+
+            param.Value = value;
+            _command.Parameters.Add(param);
+
+            if (conn != null && conn.State == System.Data.ConnectionState.Open)
             {
-                throw;
-            } 
+                return _command.ExecuteNonQuery();
+            }
+            return 0;
         }
 
         protected override int ExecuteCommand(string command, Dictionary<string, object> parameters)
         {
-            try
+            command = command.Replace('@', '?');
+            MySqlCommand _command = new MySqlCommand(command, (MySqlConnection)conn);
+            foreach (String column in parameters.Keys)
             {
-                command = command.Replace('@', '?');
-                MySqlCommand _command = new MySqlCommand(command, (MySqlConnection)conn);
-                foreach (String column in parameters.Keys)
+                MySqlParameter param = new MySqlParameter();
+                param.ParameterName = column.Replace('@', '?');
+                Object value = parameters[column];
+                if (value is DateTime)
                 {
-                    MySqlParameter param = new MySqlParameter();
-                    param.ParameterName = column.Replace('@', '?');
-                    Object value = parameters[column];
-                    if (value is DateTime)
-                    {
-                        value = DateTime2String((DateTime)value);
-                    }
-                    param.Value = value;
-                    _command.Parameters.Add(param);
+                    value = DateTime2String((DateTime)value);
                 }
+                param.Value = value;
+                _command.Parameters.Add(param);
+            }
 
-                if (conn != null && conn.State == System.Data.ConnectionState.Open)
-                {
-                    return _command.ExecuteNonQuery();
-                }
-                return 0;
-            }
-            catch (Exception )
+            if (conn != null && conn.State == System.Data.ConnectionState.Open)
             {
-                throw;
+                return _command.ExecuteNonQuery();
             }
+            return 0;
         }
 
         public override string DateTime2String(DateTime dt)
