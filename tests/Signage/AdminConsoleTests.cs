@@ -89,10 +89,9 @@ namespace Tests.Signage
             Assert.Empty(db.SubFolders(pictures));
 
             // A name too long for its column fails and is logged, not taken for a command that touched no rows.
-            string log = Path.Combine(Program.CommonAppDataPath, "errorlog.txt");
-            int logged = File.Exists(log) ? File.ReadAllText(log).Length : 0;
+            int logged = SignageServers.ReadLog().Length;
             Assert.Equal(0u, db.InsertFolder(new string('a', 300), 0));
-            Assert.Contains("InsertFolder", File.ReadAllText(log).Substring(logged));
+            Assert.Contains("InsertFolder", SignageServers.ReadLog().Substring(logged));
         }
 
         [Fact]

@@ -49,7 +49,7 @@ namespace Tests.Signage
             return db;
         }
 
-        static string ReadLog()
+        internal static string ReadLog()
         {
             string log = Path.Combine(Program.CommonAppDataPath, "errorlog.txt");
             return File.Exists(log) ? File.ReadAllText(log) : "";

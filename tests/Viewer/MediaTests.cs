@@ -148,8 +148,11 @@ namespace Tests.Viewer
                     Bitmap frame = (Bitmap)device.GetType().GetField("backBuffer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(device);
                     for (int x = 0; x < frame.Width; x++)
                         for (int y = 0; y < frame.Height; y++)
-                            if (frame.GetPixel(x, y).R > 200 && frame.GetPixel(x, y).G < 80)
+                        {
+                            Color pixel = frame.GetPixel(x, y);
+                            if (pixel.R > 200 && pixel.G < 80)
                                 columns.Add(x);
+                        }
                 }
                 return columns.Count > 0;
             });
